@@ -1,0 +1,61 @@
+namespace TagManager
+{
+    /// <summary>
+    /// Inside TagManager this name hides UnityEngine.GameObject. The values are compared as plain
+    /// strings, so they must match the tags exactly.
+    /// </summary>
+    public class GameObject
+    {
+        public const string Player = "Player";
+        public const string NPC = "NPC";
+        public const string UIManager = "UIManager";
+    }
+
+    /// <summary>
+    /// Must match the scene names exactly, case included.
+    /// </summary>
+    public class SceneName
+    {
+        public const string A01_StartScene = "A01_StartScene";
+        public const string A02_BattleScene01 = "A02_BattleScene01";
+    }
+
+    public class Layer
+    {
+        public const string Team01 = "Team01";
+        public const string Team02 = "Team02";
+        public const string Team03 = "Team03";
+        public const string Team04 = "Team04";
+
+        public const string FloorCollider = "FloorCollider";
+    }
+
+    public class Axis
+    {
+        public const string HorizontalPosition = "HorizontalPosition";
+        public const string VerticalPosition = "VerticalPosition";
+        public const string HorizontalRotation = "HorizontalRotation";
+        public const string VerticalRotation = "VerticalRotation";
+    }
+
+    public class Unit
+    {
+        /// <summary>
+        /// Kept as a string, not a number.
+        /// </summary>
+        public const string StatRelate = "10000";
+    }
+
+    public class Excel
+    {
+        public class PR
+        {
+            public const int TableVersion = 12000001;
+        }
+    }
+
+    public class ClassCode
+    {
+        public const int Warrior = 1;
+    }
+}
