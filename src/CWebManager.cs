@@ -16,8 +16,11 @@ public class CWebManager : MonoBehaviour
     public const int ARG = 90001;     // 인자
     public const int PHURCHASE = 80001;     // 결제정보
 
-    const string TIME_URL1 = "https://www.google.com";
-    const string TIME_URL2 = "https://www.baidu.com";
+    // The one server setting: GAME_SERVER_URL points the game server and the clock hosts elsewhere.
+    static string SETTING { get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL"); } }
+    public static string SERVER_URL { get { return SETTING ?? "http://203.0.113.10/oasis/server.php"; } }
+    static string TIME_URL1 { get { return SETTING ?? "https://www.google.com"; } }
+    static string TIME_URL2 { get { return SETTING ?? "https://www.baidu.com"; } }
 
     static CWebManager _instance;
 

@@ -70,7 +70,7 @@ public class DataManager : Updater
         // so it means finished, not succeeded.
         isArgument = false;
 
-        string url = "http://203.0.113.10/oasis/server.php";
+        string url = CWebManager.SERVER_URL;
         WWWForm wf = new WWWForm();
         wf.AddField("cmd", "public_argument_china");
 

@@ -13,6 +13,9 @@ public class ExpProgress
 		Fail
 	}
 
+	// Explore table Option codes: which heart gains count toward a running exploration.
+	public const int TYPE_RECORD_TAPSKILL_15 = 1, TYPE_RECORD_SEED_HEART_15 = 2, TYPE_RECORD_TIME_HEART_15 = 3, TYPE_BUFF_HEART_15 = 4;
+
 	/// <summary>
 	/// Only the most recently constructed instance is tracked; the static properties all read it
 	/// and return defaults when it is null.

@@ -307,7 +307,7 @@ public class GameScene : Updater
 		//구입해서 소진하지 못한 아이템 검사
 		SettingPaymentItem();
 		SettingOneWaySDK();
-		string url = "http://203.0.113.10/oasis/server.php";
+		string url = CWebManager.SERVER_URL;
 		WWWForm form = new WWWForm();
 		form.AddField( "cmd", "payment_restore" );
 		form.AddField( "userid", SystemInfo.deviceUniqueIdentifier.ToString() );

@@ -188,7 +188,7 @@ public class Option_Popup : WindowPanel
 	public void LoadCloud(){
 		string cmd = "data_load";
 		UIControlManager.Instance.ShowPurchaseCover();
-		string url = "http://203.0.113.10/oasis/server.php";
+		string url = CWebManager.SERVER_URL;
         WWWForm form = new WWWForm();
         form.AddField( "cmd", cmd);
         form.AddField( "uid", SystemInfo.deviceUniqueIdentifier);
@@ -199,7 +199,7 @@ public class Option_Popup : WindowPanel
 		string data = EX2ServerData.GetStringSave();
 		string cmd = "data_save";
 		UIControlManager.Instance.ShowPurchaseCover();
-		string url = "http://203.0.113.10/oasis/server.php";
+		string url = CWebManager.SERVER_URL;
         WWWForm form = new WWWForm();
         form.AddField( "cmd", cmd);
         form.AddField( "uid", SystemInfo.deviceUniqueIdentifier);

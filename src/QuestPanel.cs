@@ -338,7 +338,7 @@ public class QuestPanel : PanelCommon
         // The sound plays even when the player cannot afford the level.
         if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost)
         {
-            PlayBtnAni();
+            PlayBtnAni("Click");
             resetMenu = GameScene.Instance.LevelUpQuest(g_ListIndex);
             CalcSystem.Instance.SAVE_HEART -= g_BuyCost;
             UIControlManager.Instance.UpdateActiveTutorial(false, ActTutoMgr.eTRIGGER.QUEST_LEVELUP, GameScene.Instance.GetLevel(g_ListIndex));

@@ -16,10 +16,10 @@ public class QuitPopup : WindowPanel
 
 	void SetData ()
 	{
-		GameScene.Instance.SetText<Text>(Util.Find_N_Get<Text>(base.transform,"Title/Text"),100151);
-		GameScene.Instance.SetText<Text>(Util.Find_N_Get<Text>(base.transform,"Info/Button_Yes/Text"),100149);
-		GameScene.Instance.SetText<Text>(Util.Find_N_Get<Text>(base.transform,"Info/Button_No/Btn_Text"),100150);
-		GameScene.Instance.SetText<Text>(Util.Find_N_Get<Text>(base.transform,"Info/Info_after"),100148);
+		GameScene.Instance.SetText(Util.Find_N_Get<Text>(base.transform,"Title/Text"),100151);
+		GameScene.Instance.SetText(Util.Find_N_Get<Text>(base.transform,"Info/Button_Yes/Text"),100149);
+		GameScene.Instance.SetText(Util.Find_N_Get<Text>(base.transform,"Info/Button_No/Btn_Text"),100150);
+		GameScene.Instance.SetText(Util.Find_N_Get<Text>(base.transform,"Info/Info_after"),100148);
 	}
 
 	public void Quit()

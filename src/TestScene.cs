@@ -59,36 +59,36 @@ public class TestScene : MonoBehaviour {
 
     public void OnDay()
     {
-		CameraManager.Instance.DayOn ();
+		SuperManager.ins.DayOn ();
     }
 
     public void OnNight()
     {
-		CameraManager.Instance.NightOn ();
+		SuperManager.ins.NightOn ();
     }
 
     public void OnDawn()
     {
-		CameraManager.Instance.DawnOn ();
+		SuperManager.ins.DawnOn ();
     }
 
     public void OnRain()
     {
-		CameraManager.Instance.RainOn ();
+		SuperManager.ins.RainOn ();
     }
 
     public void OnSnow()
     {
-		CameraManager.Instance.SnowOn ();
+		SuperManager.ins.SnowOn ();
     }
 
     public void OnRainbow()
     {
-		CameraManager.Instance.RainbowOn ();
+		SuperManager.ins.RainbowOn ();
     }
 
     public void OnCherry()
     {
-		CameraManager.Instance.CherryOn ();
+		SuperManager.ins.SetCherry (true);
     }
 }

@@ -1206,7 +1206,7 @@ public class UIControlManager : Updater {
 
         GameScene.Instance.SetText(explore_TimeInfo, 100073, "00:00");
 
-        ExpProgress.STATUS = (end ? ExpProgress.eSTATUS.CompRewarding : ExpProgress.eSTATUS.Failure);
+        ExpProgress.STATUS = (end ? ExpProgress.eSTATUS.Complete : ExpProgress.eSTATUS.Fail);
 
         // Flags the Explore menu entry so the "new" badge shows through UpdateUpdateNew.
         UpdatePoint.SetPointReady(MenuIndex.Explore, mm);
