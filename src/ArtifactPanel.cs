@@ -237,6 +237,12 @@ public class ArtifactPanel : PanelCommon
 	public void ClickArtifactDetailInfo ()
 	{
 		SoundManager.PlayEffect ("button");
+		ArtifactInfo info = UIControlManager.Instance.GetPopup<ArtifactInfo> ("Popup_ArtifactInfo");
+		if (info == null) {
+			GameObject obj = UIControlManager.Instance.LoadPopup ("Popup_ArtifactInfo", true);
+			if (obj != null) info = obj.GetComponent<ArtifactInfo> ();
+		}
+		if (info != null) info.SetArtifactDetailInfo (g_ListIndex, g_value, GameScene.Instance.m_ArtifactData.ArtifactTotalHeartEffect);
 	}
 
 	//ボタン類の有無
@@ -274,7 +280,7 @@ public class ArtifactPanel : PanelCommon
 			return;
 		}
 		if (Btn != null) {
-			Btn.interactable = (CalcSystem.Instance.SAVE_PIECE >= g_BuyCost);
+			Btn.interactable = (CalcSystem.Instance.SAVE_PIECE >= g_BuyCost) && !GameScene.Instance.IsArtifactLocked ((ArtifactTabIndex2)g_ListIndex);
 		}
 		UpdateNewPoint (MenuIndex.Artifact);
 	}

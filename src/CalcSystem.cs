@@ -192,19 +192,18 @@ public class CalcSystem : MonoBehaviour {
 		ES2EX.CheckNLoad(ES2EX.GetTag("SeedUpdate"), (DateTime d)=>{
 			seed_pre = d;
 		});
+		ES2EX.CheckNLoad(ES2EX.GetTag("SeedGain"), (int d)=>{
+			seed_gain = d;
+		});
 		ES2EX.CheckNLoad(ES2EX.GetTag("SeedEnd"), (DateTime d)=>{
 			seed_end = d;
 			var _coolTm = (double)SAVE_SEED_COOL;
-			// A saved end time further ahead than the cooldown of the seeds now held is cut back
-			// to that cooldown, and the tick clock restarts from now.
+			// A saved end time further ahead than the whole run of the saved seeds is cut back
+			// to that length, and the tick clock restarts from now.
 			if(seed_end > CWebManager.Instance.CLIENT_T.AddSeconds(_coolTm)){
 				seed_end = CWebManager.Instance.CLIENT_T.AddSeconds(_coolTm);
 				seed_pre = CWebManager.Instance.CLIENT_T;
 			}
-		});
-
-		ES2EX.CheckNLoad(ES2EX.GetTag("SeedGain"), (int d)=>{
-			seed_gain = d;
 		});
 	}
 

@@ -183,8 +183,6 @@ public static class EX2ServerData
             SetAppend<int>(doc, elmLvSaveData, "SpringLv", lvSaveData.SpringLv.ToString());
             SetAppend<int>(doc, elmLvSaveData, "FlowerLv", lvSaveData.FlowerLv.ToString());
             SetAppend<int>(doc, elmLvSaveData, "MirageLv", lvSaveData.MirageLv.ToString());
-            // QuestBonus is written here, but GetStringLoad does not read it back. A restore
-            // therefore leaves it at its LvSaveData default.
             SetAppend<int>(doc, elmLvSaveData, "QuestBonus", lvSaveData.QuestBonus.ToString());
             SetAppend<int>(doc, elmLvSaveData, "Explore1Lv", lvSaveData.Explore1Lv.ToString());
             SetAppend<int>(doc, elmLvSaveData, "Explore2Lv", lvSaveData.Explore2Lv.ToString());
@@ -436,6 +434,7 @@ public static class EX2ServerData
                     lvSaveData.SpringLv = int.Parse(GetValue(elm, "SpringLv"));
                     lvSaveData.FlowerLv = int.Parse(GetValue(elm, "FlowerLv"));
                     lvSaveData.MirageLv = int.Parse(GetValue(elm, "MirageLv"));
+                    lvSaveData.QuestBonus = int.Parse(GetValue(elm, "QuestBonus"));
                     lvSaveData.Explore1Lv = int.Parse(GetValue(elm, "Explore1Lv"));
                     lvSaveData.Explore2Lv = int.Parse(GetValue(elm, "Explore2Lv"));
                     lvSaveData.Explore3Lv = int.Parse(GetValue(elm, "Explore3Lv"));

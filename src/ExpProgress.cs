@@ -47,8 +47,9 @@ public class ExpProgress
 		}
 		else if( data.ProgressTime != DateTime.MinValue && data.ProgressTime > CWebManager.Instance.CLIENT_T )
 		{
-			// Assigns the field directly, so end_time stays DateTime.MinValue for a resumed run.
+			// Assigns the fields directly: a resumed run keeps its saved end time.
 			status = eSTATUS.Progressing;
+			end_time = data.ProgressTime;
 		}
 		else
 		{

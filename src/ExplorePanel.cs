@@ -101,7 +101,7 @@ public class ExplorePanel : PanelCommon
         PlayBtnAni("Click");
         SoundManager.PlayEffect("adventure_start");
 
-        UpdatePoint.SetPointNone(MenuIndex.Artifact, g_ListIndex);
+        UpdatePoint.SetPointNone(MenuIndex.Explore, g_ListIndex);
 
         // A finished exploration is rewarded rather than restarted.
         if (CalcSystem.Instance.IsRewardAble(iProgress))

@@ -306,7 +306,7 @@ public class GameScene : Updater
 
 		//구입해서 소진하지 못한 아이템 검사
 		SettingPaymentItem();
-		SettingOneWaySDK();
+		if ( startLoad )	SettingOneWaySDK();	// once: the handlers stay subscribed across later StartGames
 		string url = CWebManager.SERVER_URL;
 		WWWForm form = new WWWForm();
 		form.AddField( "cmd", "payment_restore" );
@@ -590,8 +590,8 @@ public class GameScene : Updater
 			if ( ES2.Exists( "SaveDataB?tag=saveTime&savelocation=PlayerPrefs" ) )
 			{	CalcTimeToSec( ES2.Load<DateTime>( "SaveDataB?tag=saveTime&savelocation=PlayerPrefs" ) ); }
 
-			if ( ES2.Exists( "SaveDataB?tag=QuestSaveDataEX&savelocation=PlayerPrefs" ) )
-			{	m_QuestSave = ES2.LoadList<QuestSaveDataEx>( "SaveDataB?tag=QuestSaveDataEX&savelocation=PlayerPrefs" ).ToArray(); }
+			if ( ES2.Exists( "SaveData?tag=QuestSaveDataEX&savelocation=PlayerPrefs" ) )
+			{	m_QuestSave = ES2.LoadList<QuestSaveDataEx>( "SaveData?tag=QuestSaveDataEX&savelocation=PlayerPrefs" ).ToArray(); }
 			else if ( ES2.Exists( "SaveDataB?tag=QuestSaveData&savelocation=PlayerPrefs" ) )
 			{
 				DateTime now = CWebManager.Instance.CLIENT_T;
@@ -604,8 +604,8 @@ public class GameScene : Updater
 				}
 			}
 
-			if ( ES2.Exists( "SaveDataB?tag=ResetData&savelocation=PlayerPrefs" ) )
-			{	m_resetData = ES2.Load<ResetData>( "SaveDataB?tag=ResetData&savelocation=PlayerPrefs" ); }
+			if ( ES2.Exists( "SaveData?tag=ResetData&savelocation=PlayerPrefs" ) )
+			{	m_resetData = ES2.Load<ResetData>( "SaveData?tag=ResetData&savelocation=PlayerPrefs" ); }
 
 			ConvertSaveDataBackup();
 		}
@@ -1156,7 +1156,7 @@ public class GameScene : Updater
 			}
 		}
 		//첫 실행시 오아시스 튜토리얼 진행처리
-		if ( OASIS_LV == 1 && m_Achievement.ResetCount == 0 ) { ActTutoMgr.GET.TUTORIAL_ID = 0; }	//오아시스 튜토리얼 시작
+		if ( OASIS_LV == 1 && m_Achievement.ResetCount == 0 && !ES2.Exists( ES2EX.GetTag("Tutorial") ) ) { ActTutoMgr.GET.TUTORIAL_ID = 0; }	//오아시스 튜토리얼 시작
 		UIControlManager.Instance.SetActiveTutorial( ActTutoMgr.GET.TUTORIAL );
 
 		CheckResetCount();
@@ -1206,10 +1206,10 @@ public class GameScene : Updater
 	{
 		DateTime Now = CWebManager.Instance.CLIENT_T;
 		//Explore Data
-		if ( ES2.Exists( "SaveDataB?tag=ExploreData3&savelocation=PlayerPrefs" ) )
+		if ( ES2.Exists( "SaveData?tag=ExploreData3&savelocation=PlayerPrefs" ) )
 		{
 			List<ExploreDataEx> load_data = new List<ExploreDataEx>();
-			load_data = ES2.LoadList<ExploreDataEx>( "SaveDataB?tag=ExploreData3&savelocation=PlayerPrefs" );
+			load_data = ES2.LoadList<ExploreDataEx>( "SaveData?tag=ExploreData3&savelocation=PlayerPrefs" );
 			for ( int i=0; i<load_data.Count; i++ )
 			{
 				CalcSystem.Instance.m_ExploreSave[i].Goal = new BigInteger(load_data[i].Goal);
@@ -1225,10 +1225,10 @@ public class GameScene : Updater
 		}
 		
 		//Heart Data
-		if ( ES2.Exists( "SaveDataB?tag=HeartData&savelocation=PlayerPrefs" ) )
+		if ( ES2.Exists( "SaveData?tag=HeartData&savelocation=PlayerPrefs" ) )
 		{
 			HeartEx heart = new HeartEx();
-			heart = ES2.Load<HeartEx>( "SaveDataB?tag=HeartData&savelocation=PlayerPrefs" );
+			heart = ES2.Load<HeartEx>( "SaveData?tag=HeartData&savelocation=PlayerPrefs" );
 			CalcSystem.Instance.SAVE_GEM = new BigInteger(heart.saveGems );
 			CalcSystem.Instance.SAVE_HEART = new BigInteger(heart.saveHeart );
 			CalcSystem.Instance.SAVE_PIECE = new BigInteger( heart.savePiece );
@@ -1267,7 +1267,7 @@ public class GameScene : Updater
 		}else{
 			save_flag &= 1;
 			ES2.Save<int>( SELECT_LAND, ES2EX.GetTag("sel_land", "&savelocation=PlayerPrefs") );
-			ES2.Save<bool>( pkgBooster, "SaveDataB?tag=pkgBooster&savelocation=PlayerPrefs" );
+			ES2.Save<bool>( pkgBooster, "SaveData?tag=pkgBooster&savelocation=PlayerPrefs" );
 		
 			SaveData.SaveBackup();
 		}
@@ -1905,6 +1905,7 @@ public class GameScene : Updater
 
 		//보물상자 활성/비활성
 		if ( !CheckReadyAd(5) ) StartCoroutine( DisableTreasureBox ( 0 ) ) ;
+		UIControlManager.Instance.CheckBtnInteractable();	// the ad rows go off for their cooldown
 		
 		//광고 재생 플래그 변경
 		isAdplaying = false;

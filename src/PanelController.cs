@@ -316,8 +316,8 @@ public class PanelController : PanelCommon
 			{
 				if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost) {
 					PlayBtnAni ("Click");
-					CalcSystem.Instance.SAVE_HEART -= g_BuyCost;
 					GameScene.Instance.OASIS_LV += GameScene.Instance.Scope;
+					CalcSystem.Instance.SAVE_HEART -= g_BuyCost;
 						
 					OptionSlider(g_ListIndex);
 					UIControlManager.Instance.UpdateActiveTutorial (false, ActTutoMgr.eTRIGGER.None, 0);

@@ -45,14 +45,14 @@ public class Public_Argument
 	public int REVIEW_LIMIT_LV = 30;
 
 	// Ads (seconds).
-	public int AD_HEART_RESET_S = 60;
-	public int AD_GEM_RESET_S = 60;
+	public int AD_HEART_RESET_S = 5;
+	public int AD_GEM_RESET_S = 5;
 	public int AD_DIALOG_TIME = 60;
 	public int MUSIC_HELPER_COOL_S = 60;
 
 	// Treasure chest: spawns every TREASURE_SPAWN_M minutes.
 	public int TREASURE_GEM = 10;
-	public float TREASURE_SPAWN_M = 1f;
+	public float TREASURE_SPAWN_M = 0.1f;
 	public int TREASURE_TAP_RATE = 100;
 	public int TREASURE_AUTO_RATE = 60;
 

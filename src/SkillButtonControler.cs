@@ -348,12 +348,12 @@ public class SkillButtonControler : MonoBehaviour
 	public void LoadRemainTime() {
 		g_isLoaded = true;
 
-		// Clamps a loaded cooldown end into 0..COOLTIME seconds from now, so clock changes cannot
-		// lengthen it.
+		// Clamps a loaded cooldown end into 0..RUNTIME+COOLTIME seconds from now (the most SetCoolTime
+		// stores), so clock changes cannot lengthen it.
 		if( ES2EX.CheckNLoad<string>(TAG_COOL, (date) => {
 			skill_end = new DateTimeEX(date);
-			if (SKILL_COOL_REMAIN_S > COOLTIME) {
-				SKILL_COOL_REMAIN_S = COOLTIME;
+			if (SKILL_COOL_REMAIN_S > RUNTIME + COOLTIME) {
+				SKILL_COOL_REMAIN_S = RUNTIME + COOLTIME;
 			} else if(SKILL_COOL_REMAIN_S < 0 ) {
 				SKILL_COOL_REMAIN_S = 0;
 			}

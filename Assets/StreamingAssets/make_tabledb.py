@@ -48,7 +48,7 @@ TEXTS = {
     100061: '{0} hearts/s', 100062: 'Instant!', 100063: '+{0} hearts', 100065: 'Seed hearts x{0}!',
     100066: '+{0} hearts/s', 100067: 'Hearts x{0}!', 100068: '+{0} per tap', 100069: 'Upgrade',
     100070: 'Lv.{0} {1}', 100071: '{0} s', 100072: 'Requires Lv. {0}', 100073: 'Time left {0}',
-    100074: 'Goal: {0}', 100075: 'Counts: {0}', 100076: 'Explore', 100077: 'Exploring elsewhere',
+    100074: 'Goal: {0}', 100075: 'Counts: {0}', 100076: 'Explore', 100077: 'Exploring',
     100078: 'Reward ready', 100079: 'OK', 100087: 'Quest bonus up!', 100088: 'Auto quest', 100090: 'Buy land',
     100099: 'OK', 100118: 'Rebirth here', 100120: 'While you were away...', 100121: 'Hearts saved',
     100122: 'Watch ad x2', 100124: 'Welcome back!', 100126: 'Daily login reward', 100128: 'Daily reward',
@@ -97,8 +97,8 @@ OASIS_MORE = ['Tap the oasis to gather hearts.', 'Seeds fall while you tap; use 
               'Rain makes every tap worth more.', 'Wind makes seeds worth more.']
 #            TapPerH SecPerH Init Incr MaxLv CostH CostG CostInc Oasis_Level RunTime CoolTime
 OASIS_VAL = [(1, 0, 1, 1, 9999, 5, 0, 20, 1, 0, 0), (0, 1, 1, 1, 9999, 10, 0, 25, 1, 0, 0),
-             (0, 0, 3, 1, 10, 0, 5, 0, 2, 10, 20), (0, 0, 30, 10, 10, 0, 5, 0, 3, 1, 20),
-             (0, 0, 50, 10, 10, 0, 10, 0, 4, 10, 30), (0, 0, 50, 10, 10, 0, 10, 0, 5, 10, 30)]
+             (0, 0, 3, 1, 10, 0, 5, 0, 2, 4, 10), (0, 0, 30, 10, 10, 0, 5, 0, 3, 1, 20),
+             (0, 0, 50, 10, 10, 0, 10, 0, 4, 10, 30), (0, 0, 100, 20, 10, 0, 10, 0, 5, 10, 30)]
 oasis_tab = []
 for i, (tap, sec, init, inc, maxlv, ch, cg, ci, olv, run, cool) in enumerate(OASIS_VAL):
     oasis_tab.append((100 + i, 'ui/icon_' + OASIS[i].lower(), T(OASIS_INFO[i]), 0, tap, sec, init, inc, maxlv, ch,
@@ -111,7 +111,7 @@ oasis_up = [(1000 + i, 5 * (i + 1), 2 if 5 * (i + 1) in LAND_STAGES else 1, 200,
 seed_up = [(1100 + i, 5 * (i + 1), 1, 200) for i in range(200)]
 # Quest_Tab 200..209: seconds per run, cost, hearts per run
 Q_COST = [10, 50, 200, 800, 3000, 10000, 40000, 150000, 600000, 2500000]
-Q_GAIN = [3, 12, 40, 150, 500, 1600, 6000, 20000, 80000, 300000]
+Q_GAIN = [5, 12, 40, 150, 500, 1600, 6000, 20000, 80000, 300000]
 Q_TIME = [5, 8, 10, 12, 15, 18, 20, 24, 27, 30]
 quest_tab = [(200 + i, 'ui/quest_%02d' % (i + 1), T('Finish the %s quest for hearts.' % q), str(Q_GAIN[i]),
               str(max(1, Q_GAIN[i] // 2)), float(Q_TIME[i]), str(Q_COST[i]), 15, str(Q_COST[i] * 5), 5 * (i + 1),
@@ -124,7 +124,7 @@ OPTION_TEXT = {1: 'Skill hearts', 2: 'All hearts', 3: 'All hearts but skills', 4
 EXP_SUB = ['Cross the dunes before time runs out.', 'Climb down the canyon.', 'Search the old ruins.',
            'Chase the mirage.']
 #          goal incr% pieces run cool resetGem unlockLv option
-EXP_VAL = [('30', 20, 2, 60, 30, 5, 1, 4), ('100', 20, 3, 60, 60, 5, 3, 3), ('300', 20, 4, 90, 60, 10, 5, 2),
+EXP_VAL = [('30', 20, 2, 15, 20, 5, 1, 4), ('100', 20, 3, 60, 60, 5, 3, 3), ('300', 20, 4, 90, 60, 10, 5, 2),
            ('200', 20, 5, 60, 90, 10, 8, 1)]
 explore = [(300 + i, 'ui/explore_%02d' % (i + 1), g, inc, 0, pc, run, cool, rg, 1, ulv, op, T(OPTION_TEXT[op]),
             T(EXP_SUB[i])) for i, (g, inc, pc, run, cool, rg, ulv, op) in enumerate(EXP_VAL)]
@@ -137,7 +137,9 @@ UNLOCK = {1: 'Reach oasis Lv. {0} ({1}/{2})', 2: 'Tap {0} times ({1}/{2})', 3: '
           14: 'Rebirth {0} times ({1}/{2})', 15: 'Coming soon ({1}/{2})'}
 ART_UNLOCK = [(1, 3), (2, 10), (3, 3), (4, 1), (5, 3), (6, 5), (7, 10), (8, 4), (9, 1), (10, 1), (11, 1), (12, 1),
               (13, 3), (14, 1), (14, 2)] + [(15, 999)] * 5
-artifact = [(400 + i, 'ui/artifact_%02d' % (i + 1), T('%s power: +{0}' % ARTIFACTS[i]), 0, 5.0, 1.0, 20, 2, 50, 2,
+# the tap artifact (401) doubles a tap at once and tops out soon, so its whole course is seen in a short play
+artifact = [(400 + i, 'ui/artifact_%02d' % (i + 1), T('%s power: +{0}' % ARTIFACTS[i]), 0,
+             *((100.0, 50.0, 3) if i == 1 else (5.0, 1.0, 20)), 2, 50, 2,
              thr, T(UNLOCK[typ]), 0, typ) for i, (typ, thr) in enumerate(ART_UNLOCK)]
 artifact_bonus = [(4000 + i, i + 1, str(2 * (i + 1))) for i in range(300)]
 # ShopHeart 500..506: Type 0 = ad, 1 = gems; Option = seconds of auto-quest hearts given
@@ -166,12 +168,12 @@ music_lv = [(7000 + i, lv, top) for i, (lv, top) in enumerate([(1, 8005), (3, 80
 BGM_VAL = [('y', 0, 0, ''), ('y', 1, 1, ''), ('y', 2, 0, ''), ('y', 3, 0, ''), ('y', 0, 2, ''), ('n', 0, 3, ''),
            ('n', 1, 4, ''), ('n', 2, 5, 'Korean'), ('n', 0, 0, '!Korean')]
 bgm = [(800 + i, 'bgm/bgm_%02d' % (i + 1), t, d, w, l) for i, (t, d, w, l) in enumerate(BGM_VAL)]
-# MusicCode 8000..8176: tunes on the note buttons (c d e f g a b z, at most 8 notes); 8177..8184: codes that change
-# the day (types 7-9) and the weather (10-14), see GameScene.CheckNote. No code contains another.
-TUNES = ['ccggaag', 'edcdeee', 'ccdcfe', 'eefggfed', 'cdefedc', 'gfedcdef', 'cegzgec', 'zbagfedc', 'abzbag',
+# MusicCode 8000..8176: tunes on the note buttons (c d e f g a b z, at most 7 notes: GameScene.CheckNote keeps the
+# last 7 played); 8177..8184: codes that change the day (types 7-9) and the weather (10-14). No code contains another.
+TUNES = ['ccggaag', 'edcdeee', 'ccdcfe', 'eefggfe', 'cdefedc', 'gfedcde', 'cegzgec', 'zbagfed', 'abzbag',
          'fgazgfe', 'dfacza', 'egzbag']
 ENV = ['czcz', 'azaz', 'eaea', 'fcfc', 'dbdb', 'bgbg', 'gege', 'zfzf']
-assert not any(e in t for e in ENV for t in TUNES)
+assert not any(e in t for e in ENV for t in TUNES) and max(map(len, TUNES)) <= 7
 music_code = [(8000 + i, TUNES[i % len(TUNES)], 0) for i in range(177)] + \
              [(8177 + i, c, 7 + i) for i, c in enumerate(ENV)]
 CHATS = ['What a nice day!', 'I love this oasis.', 'Have you seen the rain?', 'Tap me again!',

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -18,8 +22,35 @@ public static class GameHost
 		Directory.CreateDirectory(SaveDir);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveDir);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.ServerStandIn.Start());
+		FreshStatics(typeof(GameScene).Assembly);
 		Engine.Boot(typeof(GameScene).Assembly);
 		Until(() => SuperManager.ins != null && SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 20);
+	}
+
+	static List<KeyValuePair<FieldInfo, Func<object>>> firstStatics;
+
+	/// <summary>Each boot starts as a new process would: the game's static fields back to their first values
+	/// (a collection that started empty comes back as a new empty one).</summary>
+	static void FreshStatics(Assembly game)
+	{
+		if (firstStatics == null)
+		{
+			firstStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
+			foreach (Type t in game.GetTypes())
+			{
+				if (t.IsGenericTypeDefinition) continue;
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral || f.IsInitOnly) continue;
+					object v = f.GetValue(null);
+					Type vt = v == null ? null : v.GetType();
+					Func<object> first = v is ICollection ? () => Activator.CreateInstance(vt) : () => v;
+					firstStatics.Add(new KeyValuePair<FieldInfo, Func<object>>(f, first));
+				}
+			}
+		}
+		foreach (var kv in firstStatics) kv.Key.SetValue(null, kv.Value());
 	}
 
 	/// <summary>Runs frames until the condition holds, failing after the given seconds of game time.</summary>

@@ -113,17 +113,21 @@ namespace UnityEngine
 			return false;
 		}
 
+		// A segment `Name[k]` takes the k-th (from 0) active object of that name among its siblings, as `show` prints it.
 		public static GameObject FindPath(string path)
 		{
 			var segs = path.Trim('/').Split('/');
-			GameObject Walk(Transform t, int i)
+			GameObject Walk(IEnumerable<Transform> level, int i)
 			{
-				if (t.name != segs[i] || !t.gameObject.activeSelf) return null;
-				if (i == segs.Length - 1) return t.gameObject;
-				foreach (var c in t.children) { var r = Walk(c, i + 1); if (r != null) return r; }
+				int b = segs[i].LastIndexOf('['), k = -1;
+				string n = segs[i];
+				if (b > 0 && n.EndsWith("]")) { k = int.Parse(n.Substring(b + 1, n.Length - b - 2)); n = n.Substring(0, b); }
+				var kids = level.Where(c => c.name == n && c.gameObject.activeSelf).ToList();
+				if (k >= 0) kids = k < kids.Count ? new List<Transform> { kids[k] } : new List<Transform>();
+				foreach (var c in kids) { var r = i == segs.Length - 1 ? c.gameObject : Walk(c.children, i + 1); if (r != null) return r; }
 				return null;
 			}
-			return GameObject.Roots.Select(g => Walk(g.transform, 0)).FirstOrDefault(g => g != null);
+			return Walk(GameObject.Roots.Select(g => g.transform).ToList(), 0);
 		}
 
 		// The screen as text: each active object with its path, its Text's text and its Button's state.
@@ -140,7 +144,12 @@ namespace UnityEngine
 					if (c is Button b) sb.Append(b.interactable && b.enabled ? "  [button]" : "  [button: off]");
 				}
 				sb.AppendLine();
-				foreach (var ch in g.transform.children) Walk(ch.gameObject, p + "/" + ch.name);
+				var active = g.transform.children.Where(ch => ch.gameObject.activeSelf).ToList();
+				foreach (var ch in active)
+				{
+					var same = active.Where(o => o.name == ch.name).ToList();
+					Walk(ch.gameObject, p + "/" + ch.name + (same.Count > 1 ? "[" + same.IndexOf(ch) + "]" : ""));
+				}
 			}
 			if (path == null) foreach (var r in GameObject.Roots.ToList()) Walk(r, r.name);
 			else Walk(FindPath(path) ?? throw new ArgumentException($"No active object at path '{path}'."), path.Trim('/'));

@@ -5,7 +5,8 @@
 //   Trailing `{ field=value; Component.field=value }` sets inspector values: ints, floats, bools, enums, strings
 //   ("quoted" keeps spaces, \n = newline), vectors `x,y[,z]`, `@Child/Path` = an object below this one.
 //   `onClick=Method` / `onClick=Method(arg)`: the Button's inspector target, the method on the nearest component
-//   at or above the button that has it, called with the optional string/int argument.
+//   at or above the button that has it, called with the optional string/int argument; `onClick=Type.Method`
+//   targets the live component of that type elsewhere in the scene.
 //   Then each null public or [SerializeField] GameObject/Component field (or empty array/List of them) of the
 //   layout's components is bound to the nearest descendant named like the field (exact case first, then any
 //   case); an array/List gets that descendant's children.

@@ -21,10 +21,15 @@ namespace UnityEngine.Events
 		protected void InvokePersistent()
 		{
 			if (method == null || !from) return;
-			for (var t = from.transform; t != null; t = t.parent)
-				foreach (var c in t.gameObject.comps.OfType<MonoBehaviour>())
+			// `Type.Method`: the target is an object elsewhere in the scene, the live component of that type.
+			int d = method.IndexOf('.');
+			string name = method.Substring(d + 1);
+			var levels = d > 0 ? new[] { Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(o => o.GetType().Name == method.Substring(0, d)).Take(1).Cast<MonoBehaviour>() }
+				: Levels(from.transform);
+			foreach (var level in levels)
+				foreach (var c in level)
 				{
-					var m = Messages.Find(c.GetType(), method, null);
+					var m = Messages.Find(c.GetType(), name, null);
 					if (m == null) continue;
 					var ps = m.GetParameters();
 					object a = ps.Length == 0 ? null : ps[0].ParameterType == typeof(int) ? int.Parse(arg, CultureInfo.InvariantCulture) : (object)arg;
@@ -32,6 +37,10 @@ namespace UnityEngine.Events
 					return;
 				}
 			Engine.LogError($"onClick target {method} not found above {from.name}");
+		}
+		static IEnumerable<IEnumerable<MonoBehaviour>> Levels(Transform t)
+		{
+			for (; t != null; t = t.parent) yield return t.gameObject.comps.OfType<MonoBehaviour>();
 		}
 		internal UnityEventBase CloneFor(Dictionary<object, object> map)
 		{

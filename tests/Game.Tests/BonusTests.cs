@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class BonusTests
+{
+	static string Hearts => CalcSystem.Instance.SAVE_HEART.ToString();
+	static string Gems => CalcSystem.Instance.SAVE_GEM.ToString();
+	static bool Shown(string path) => Engine.FindPath(path) != null;
+	const string LoginBtn = "Canvas/StaticPanel/Right/IconButton_Login";
+
+	[Fact]
+	public void ComingBackAfterTheBonusTimeCreditsTheAutoQuestHeartsAway()
+	{
+		GameHost.Boot();
+		// An auto quest (quest 1 at level 1, auto on), saved by the game; then the save is made 10 minutes old.
+		GameScene.Instance.m_LvSave.SetQuestLv(1, 1);
+		GameScene.Instance.SetQuestAuto(200);
+		GameScene.Instance.GameSave(true);
+		ES2.Save<DateTime>(CWebManager.Instance.CLIENT_T.AddSeconds(-600), ES2EX.GetTag("saveTime"));
+
+		GameHost.Boot(sameSave: true);
+		string before = Hearts;
+		GameHost.Wait(3.5);	// the popup opens 3 s after the start (Invoke "OpenBonusPopup")
+		Assert.True(Shown("Canvas/PopupPanel/Popup_Bonus"));
+		var bonus = GameScene.Instance.g_TotalBonus;
+		Assert.True(GameScene.Instance.g_ElapsedTime >= 599);
+		Assert.Equal((GameScene.Instance.GetQuestHeartPerSec(200) * GameScene.Instance.g_ElapsedTime).ToString(), bonus.ToString());
+		Assert.True(CalcSystem.Instance.SAVE_HEART >= new ScottGarland.BigInteger(before) + bonus);	// (the auto quest pays too)
+
+		// The ad doubles it: the bonus is credited again and the reward popup replaces the bonus popup.
+		before = Hearts;
+		GameHost.Click("Canvas/PopupPanel/Popup_Bonus/Info/Default/Btn_Bonus_Ads");
+		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_BonusReward"), 2);
+		Assert.False(Shown("Canvas/PopupPanel/Popup_Bonus"));
+		Assert.True(CalcSystem.Instance.SAVE_HEART >= new ScottGarland.BigInteger(before) + bonus);
+	}
+
+	[Fact]
+	public void TheLoginGiftComesOnceAServerDay()
+	{
+		GameHost.Boot();
+		GameHost.Until(() => Shown(LoginBtn), 5);
+		string gems = Gems;
+		GameHost.Click(LoginBtn);
+		Assert.True(Shown("Canvas/PopupPanel/Popup_Login"));
+		Assert.False(Shown(LoginBtn));
+		Assert.Equal((new ScottGarland.BigInteger(gems) + 20).ToString(), Gems);
+
+		// Back the same day: no button.
+		GameHost.Boot(sameSave: true);
+		GameHost.Wait(2);
+		Assert.False(Shown(LoginBtn));
+
+		// Back the next day (the last gift dated yesterday): the button again.
+		ES2.Save<int>(CWebManager.Instance.GetServerDateKey(-1), ES2EX.GetTag("loginDate"));
+		GameHost.Boot(sameSave: true);
+		GameHost.Until(() => Shown(LoginBtn), 5);
+	}
+
+	[Fact]
+	public void TheChestsAdPaysItsRewardAndTheChestGoes()
+	{
+		GameHost.Boot();
+		GameObject chest = null;
+		GameHost.Until(() => (chest = GameObject.Find("chest01")) != null && chest.activeInHierarchy, 10);
+		string gems = Gems, hearts = Hearts;
+		// Tapping the chest: the world raycast finds an object named "chest…" and opens this popup (GameScene.TouchScreen).
+		UIControlManager.Instance.ShowChild("Popup_Treasure", true, false);
+		GameHost.Click("Canvas/PopupPanel/Popup_Treasure/Info/Btn_Treasure_Ads");
+		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_TreasureReward"), 2);
+		GameHost.Wait(0.2);
+		Assert.False(Shown("Canvas/PopupPanel/Popup_Treasure"));
+		Assert.True(Gems != gems || Hearts != hearts, "no reward paid");
+		Assert.NotEmpty(Engine.FindPath("Canvas/PopupPanel/Popup_TreasureReward/Info/Txt_Reward").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.False(chest.activeSelf);
+	}
+}

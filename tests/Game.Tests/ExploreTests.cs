@@ -1,0 +1,98 @@
+using ScottGarland;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ExploreTests
+{
+	const string Menu = "Canvas/StaticPanel/Left/Panel_Menu";
+	const string Row = Menu + "/Panel_List/Scroll/Content/ExploerPanel[0]";
+	const string Slider = "Canvas/StaticPanel/Right/Panel_Explore_Slider";
+	const string Reward = "Canvas/PopupPanel/Popup_Explore_Reward";
+
+	static BigInteger Hearts => CalcSystem.Instance.SAVE_HEART;
+	static BigInteger Pieces => CalcSystem.Instance.SAVE_PIECE;
+	static bool Shown(string path) => Engine.FindPath(path) != null;
+	static string Text(string path) => Engine.FindPath(path).GetComponent<Text>().text;
+
+	static void OpenExploreTab()
+	{
+		GameHost.Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
+		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		GameHost.Click(Menu + "/Panel_Buttons/Button3");
+	}
+
+	// The first exploration (goal 30 tap hearts, 15 s): its row starts it, the briefing's button (live after 2 s) sets it going.
+	static void StartFirst()
+	{
+		Heart.saveHeart = new BigInteger(0);
+		GameHost.Boot();
+		OpenExploreTab();
+		GameHost.Click(Row + "/Btn");
+		Assert.True(Shown("Canvas/PopupPanel/Panel_Explore"));
+		GameHost.Wait(2.1);
+		GameHost.Click("Canvas/PopupPanel/Panel_Explore/Button");
+		Assert.False(Shown("Canvas/PopupPanel/Panel_Explore"));
+		Assert.True(ExpProgress.ON);
+		Assert.Equal("30", Text(Slider + "/Goal_End"));
+		Assert.False(Shown(Slider + "/Image/Button"));
+	}
+
+	static void Tap(int n) { for (int i = 0; i < n; i++) { Engine.Tap(300, 600); Engine.RunFrames(2); } }
+
+	[Fact]
+	public void EarningTheGoalCompletesTheRunAndItsRewardLevelsItUp()
+	{
+		StartFirst();
+		Tap(10);
+		Assert.Equal("10", Text(Slider + "/Goal_Start"));
+		Tap(20);
+		Assert.Equal(ExpProgress.eSTATUS.Complete, ExpProgress.STATUS);
+		BigInteger hearts = Hearts, pieces = Pieces;
+		GameHost.Click(Slider + "/Image/Button");
+
+		// Half the goal in hearts, the table's pieces; the popup tells it, at 100 % with the level-up mark.
+		Assert.False(Shown(Slider));
+		Assert.Equal("15", (Hearts - hearts).ToString());
+		Assert.Equal("2", (Pieces - pieces).ToString());
+		Assert.Equal("15", Text(Reward + "/T_Money"));
+		Assert.Equal("2", Text(Reward + "/T_Gem"));
+		Assert.True(Shown(Reward + "/obj_Levelup"));
+		Assert.Equal(2, GameScene.Instance.GetLevel(300));
+		Assert.False(ExpProgress.HAS_DATA);
+	}
+
+	[Fact]
+	public void ARunGoesOnAfterARestartAndFailsWhenItsTimeRunsOut()
+	{
+		StartFirst();
+		var t0 = ExpProgress.TIME; var n0 = System.DateTime.Now;
+		Tap(6);
+		Engine.Quit();
+		GameHost.Boot(sameSave: true);
+		GameHost.Until(() => Shown(Slider), 5);
+		// Resumed: still running, with its progress and time left.
+		Assert.True(false, $"DBG {t0:O} {n0:O} {ExpProgress.TIME:O} {System.DateTime.Now:O}");
+		Assert.True(ExpProgress.ON);
+		Assert.Equal("6", Text(Slider + "/Goal_Start"));
+		Assert.False(Shown(Slider + "/Image/Button"));
+
+		// Its time (15 s from the start) runs out: it fails, and the reward pays for the part done.
+		for (int i = 0; i < 150 && ExpProgress.STATUS != ExpProgress.eSTATUS.Fail; i++) GameHost.Wait(0.1);
+		Assert.True(ExpProgress.STATUS == ExpProgress.eSTATUS.Fail, $"DBG {ExpProgress.TIME:O} {CWebManager.Instance.CLIENT_T:O} {System.DateTime.Now:O} {Time.time} {GameScene.Instance.isLoading} {ExpProgress.REMAIN}");
+		BigInteger hearts = Hearts, pieces = Pieces;
+		GameHost.Click(Slider + "/Image/Button");
+		Assert.Contains("20%", Text(Reward + "/T_Goal"));
+		Assert.Equal("3", (Hearts - hearts).ToString());
+		Assert.Equal("2", (Pieces - pieces).ToString());
+		Assert.False(Shown(Reward + "/obj_Levelup"));
+		Assert.Equal(1, GameScene.Instance.GetLevel(300));
+
+		// Then its row waits out the cooldown (20 s), counting down.
+		GameHost.Click(Reward + "/B_btn");
+		OpenExploreTab();
+		GameHost.Wait(1.1);
+		Assert.False(Engine.FindPath(Row + "/Btn").GetComponent<Button>().interactable);
+		Assert.Matches("^00:(19|20|18)$", Text(Row + "/Btn/ExploerText"));
+	}
+}

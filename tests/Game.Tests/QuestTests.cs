@@ -1,0 +1,91 @@
+using ScottGarland;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class QuestTests
+{
+	const string Menu = "Canvas/StaticPanel/Left/Panel_Menu";
+	const string Row = Menu + "/Panel_List/Scroll/Content/QuestPanel[0]";
+	const string Auto = Menu + "/QuestAutoPanel";
+
+	static BigInteger Hearts => CalcSystem.Instance.SAVE_HEART;
+	static bool Shown(string path) => Engine.FindPath(path) != null;
+	static bool On(string path) => Engine.FindPath(path).GetComponent<Button>().interactable;
+
+	// A new player (the hearts are static, so they are zeroed before the boot), the Quest tab open.
+	static void OpenQuestTab(int gems = 0)
+	{
+		Heart.saveHeart = new BigInteger(0);
+		Heart.saveGems = new BigInteger(gems);
+		GameHost.Boot();
+		GameHost.Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
+		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		GameHost.Click(Menu + "/Panel_Buttons/Button2");
+	}
+
+	static void TapUntil(int hearts)
+	{
+		for (int i = 0; i < 200 && Hearts < hearts; i++) { Engine.Tap(300, 600); Engine.RunFrames(2); }
+	}
+
+	[Fact]
+	public void ALevelledQuestPaysItsHeartsWhenItsTimerEnds()
+	{
+		OpenQuestTab();
+		// Too few hearts: neither the level nor the auto-collect can be bought.
+		Assert.False(On(Row + "/Button"));
+		Assert.False(On(Auto + "/Btn_Heart"));
+		TapUntil(10);
+		Assert.True(On(Row + "/Button"));
+		BigInteger before = Hearts;
+		GameHost.Click(Row + "/Button");
+		Assert.Equal(1, GameScene.Instance.GetLevel(200));
+		Assert.Equal((before - 10).ToString(), Hearts.ToString());
+		Assert.False(Shown(Row + "/ButtonIcon"));
+
+		// The timer (5 s) runs out: the reward button shows; it pays the row's shown amount and starts the next round.
+		GameHost.Wait(5.3);
+		Assert.True(Shown(Row + "/ButtonIcon"));
+		string shown = Engine.FindPath(Row + "/Infotxt").GetComponent<Text>().text;
+		before = Hearts;
+		GameHost.Click(Row + "/ButtonIcon");
+		Assert.Contains("+" + (Hearts - before) + " ", shown);
+		Assert.Equal("5", (Hearts - before).ToString());
+		Assert.False(Shown(Row + "/ButtonIcon"));
+		GameHost.Wait(1.2);
+		Assert.False(Shown(Row + "/ButtonIcon"));
+		Assert.NotEqual("00:00:00", Engine.FindPath(Row + "/Timetxt").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void BoughtAutoCollectPaysEachRoundWithNoPress()
+	{
+		OpenQuestTab(gems: 20);
+		// Gems enough, but the quest is not levelled yet.
+		Assert.False(On(Auto + "/Btn_Gem"));
+		TapUntil(10);
+		GameHost.Click(Row + "/Button");
+		Assert.True(On(Auto + "/Btn_Gem"));
+		Assert.False(On(Auto + "/Btn_Heart"));
+
+		// For gems, through the confirm popup.
+		GameHost.Click(Auto + "/Btn_Gem");
+		Assert.Equal("5", Engine.FindPath("Canvas/PopupPanel/Popup_BuyAuto/Info/Button/Text").GetComponent<Text>().text);
+		GameHost.Click("Canvas/PopupPanel/Popup_BuyAuto/Info/Button");
+		Assert.False(Shown("Canvas/PopupPanel/Popup_BuyAuto"));
+		Assert.Equal("15", CalcSystem.Instance.SAVE_GEM.ToString());
+		Assert.True(GameScene.Instance.GetAuto(200));
+		// The panel moves on to the next quest, not levelled: nothing to buy.
+		Assert.False(On(Auto + "/Btn_Gem"));
+		Assert.Contains("1/s", Engine.FindPath(Menu + "/Panel_SubInfo/objQuest/Text_Heart").GetComponent<Text>().text);
+
+		// Two rounds (5 s each) pay by themselves; the reward button never shows.
+		BigInteger before = Hearts;
+		GameHost.Wait(5.2);
+		Assert.False(Shown(Row + "/ButtonIcon"));
+		Assert.Equal("5", (Hearts - before).ToString());
+		GameHost.Wait(5);
+		Assert.Equal("10", (Hearts - before).ToString());
+	}
+}

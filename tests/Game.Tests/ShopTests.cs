@@ -1,0 +1,125 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The Heart and Shop tabs: rewarded ads, heart-shop items bought for gems, store purchases and their restore.
+public class ShopTests
+{
+	const string Menu = "Canvas/StaticPanel/Left/Panel_Menu/";
+	const string List = Menu + "Panel_List/Scroll/Content/";
+
+	static void OpenTab(int button)
+	{
+		GameHost.Until(() => Find("Canvas/StaticPanel/Left/IconButton_Menu") != null, 5);
+		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		GameHost.Click(Menu + "Panel_Buttons/Button" + button);
+	}
+
+	static GameObject Find(string path) { return Engine.FindPath(path); }
+
+	// Waits real seconds: the server answers and the game's clocks follow the wall clock.
+	static void RealUntil(System.Func<bool> done, double seconds)
+	{
+		for (var sw = System.Diagnostics.Stopwatch.StartNew(); !done() && sw.Elapsed.TotalSeconds < seconds;) GameHost.Wait(0.1);
+		Assert.True(done(), "condition not reached; errors: " + string.Join("\n", Engine.Errors));
+	}
+	static long Hearts { get { return long.Parse(CalcSystem.Instance.SAVE_HEART.ToString()); } }
+	static int Gems { get { return int.Parse(CalcSystem.Instance.SAVE_GEM.ToString()); } }
+
+	[Fact]
+	public void FreeGemAdPaysOnceThenWaitsOutItsCooldown()
+	{
+		GameHost.Boot();
+		OpenTab(6);
+		string btn = List + "GemShopPanel[0]/Btn";
+		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
+		int gems = Gems; // Heart.saveGems is static: a new save in the same process keeps the last one's gems
+		GameHost.Click(btn);
+		RealUntil(() => Gems > gems, 2);
+		Engine.RunFrames(10);
+		Assert.Equal(gems + 10, Gems);
+		Assert.False(Find(btn).GetComponent<Button>().interactable);
+		Assert.Matches("^00:0[0-5]$", Find(btn + "/BtnTxt").GetComponent<Text>().text);
+		Assert.Equal("Popup_Notice", WindowPanel.list_modaless.Last().name);
+
+		// A new land (rebirth, stage change) starts the game again; its ad still pays once.
+		GameScene.Instance.ChangeScene("01");
+		GameHost.Until(() => SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 10);
+		GameHost.Wait(5.5);
+		OpenTab(6);
+		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
+		GameHost.Click(btn);
+		RealUntil(() => Gems > gems + 10, 2);
+		Engine.RunFrames(10);
+		Assert.Equal(gems + 20, Gems);
+	}
+
+	[Fact]
+	public void FreeHeartAdPaysOnceAndItsButtonWaitsOutTheCooldown()
+	{
+		GameHost.Boot();
+		GameScene.Instance.LevelUpQuest(200); // the ad pays 600 s of the auto quests' hearts
+		GameScene.Instance.SetQuestAuto(200);
+		GameScene.Instance.RefreshQuestHeart();
+		OpenTab(5);
+		string btn = List + "HeartShopPanel[0]/Btn";
+		System.Func<bool> pressable = () => Find(btn).GetComponent<Button>().interactable;
+		GameHost.Until(pressable, 5);
+		long pay = long.Parse(GameScene.Instance.CalcAdHeart().ToString()), hearts = Hearts;
+		Assert.True(pay > 0);
+		GameHost.Click(btn);
+		RealUntil(() => Hearts >= hearts + pay, 2);
+		Engine.RunFrames(10);
+		Assert.False(pressable());
+		GameHost.Click(btn);
+		GameHost.Wait(1);
+		Assert.True(Hearts < hearts + 2 * pay);
+		RealUntil(pressable, 6);
+	}
+
+	[Fact]
+	public void HeartBoostCostsItsGemsAndDoublesATap()
+	{
+		GameHost.Boot();
+		OpenTab(5);
+		string btn = List + "HeartShopPanel[3]/Btn";
+		Assert.False(Find(btn).GetComponent<Button>().interactable); // no gems yet: nothing to buy with
+
+		CalcSystem.Instance.SAVE_GEM = 15;
+		UIControlManager.Instance.CheckBtnInteractable();
+		GameHost.Click(btn);
+		Assert.Equal("10", Find("Canvas/PopupPanel/Popup_Shop/B_Ok/T_Payment").GetComponent<Text>().text);
+		var before = CalcSystem.Instance.TAP_HEART;
+		GameHost.Click("Canvas/PopupPanel/Popup_Shop/B_Ok");
+		Assert.Equal(5, Gems);
+		Assert.True(GameScene.Instance.IS_HEART_BOOST);
+		Assert.True(CalcSystem.Instance.TAP_HEART > before);
+		Assert.False(Find(btn).GetComponent<Button>().interactable); // a boost running is not bought again
+	}
+
+	[Fact]
+	public void AGemPackPressGrantsNothingUnpaid()
+	{
+		GameHost.Boot();
+		OpenTab(6);
+		BillingStandIn.Calls.Clear();
+		int gems = Gems;
+		GameHost.Click(List + "GemShopPanel[4]/Btn");
+		GameHost.Wait(1);
+		Assert.Contains(BillingStandIn.Calls, c => c.Contains("callStartPayment") && c.Contains("myoasis.100gem"));
+		Assert.Equal(gems, Gems);
+		Assert.Null(Find("Canvas/PopupPanel/Popup_Notice"));
+	}
+
+	[Fact]
+	public void ATestRecordedPurchaseIsRestoredAtTheStart()
+	{
+		GameHost.Boot();
+		BillingStandIn.RecordPaid(GameServer.ServerStandIn.Start(), SystemInfo.deviceUniqueIdentifier, "myoasis.600gem");
+		GameHost.Boot(sameSave: true); // the player comes back: the start asks the server for purchases to restore
+		RealUntil(() => OneWaySDK.Restored.Contains("myoasis.600gem"), 5);
+		RealUntil(() => Find("Canvas/PopupPanel/Popup_Notice") != null, 3);
+		Assert.Equal("cn: 600 Gems", Find("Canvas/PopupPanel/Popup_Notice/Txt_Name").GetComponent<Text>().text);
+	}
+}

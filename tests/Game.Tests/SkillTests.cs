@@ -1,0 +1,58 @@
+using System;
+using ScottGarland;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SkillTests
+{
+	const string Cloud = "Canvas/StaticPanel/Panel_Skill/Skill1/";
+	const string Money = "Canvas/StaticPanel/Panel_Money/Text_Money";
+	static BigInteger Hearts => new BigInteger(Engine.FindPath(Money).GetComponent<Text>().text);
+	static bool Pressable => Engine.FindPath(Cloud + "Button").GetComponent<Button>().interactable;
+	static int Shown() { var t = Engine.FindPath(Cloud + "Time").GetComponent<Text>(); return t.enabled ? (int)TimeSpan.ParseExact(t.text, @"mm\:ss", null).TotalSeconds : -1; }
+
+	static void Boot(bool sameSave = false)
+	{
+		Heart.saveHeart = new BigInteger(0);
+		Heart.saveSeedCnt = 0;
+		GameHost.Boot(sameSave);
+		GameHost.Until(() => Engine.FindPath(Money) != null);
+	}
+
+	[Fact]
+	public void CloudPaysDuringItsRunThenCoolsDownAcrossARestart()
+	{
+		Boot();
+		// The oasis level that opens the skills (the oasis row's buy sets it so).
+		GameScene.Instance.OASIS_LV = 5;
+		GameHost.Until(() => Engine.FindPath(Cloud + "Button") != null);
+		Assert.NotNull(Engine.FindPath("Canvas/StaticPanel/Panel_Skill/Skill4/Button"));
+		GameHost.Wait(0.2);
+		var before = Hearts;
+		var tap = CalcSystem.Instance.TAP_HEART;
+		GameHost.Click(Cloud + "Button");
+		Assert.NotNull(Engine.FindPath("SuperManager/Cloud"));
+		Assert.False(Pressable);
+		GameHost.Wait(1.1);
+		// Cloud: VALUE (3 at level 1) taps a second, for RunTime 4 s; then CoolTime 10 s.
+		Assert.InRange(int.Parse(((Hearts - before) / tap).ToString()), 3, 4);
+
+		Engine.Quit();
+		Boot(sameSave: true);
+		GameHost.Until(() => Engine.FindPath(Cloud + "Button") != null);
+		GameHost.Wait(0.1);
+		Assert.False(Pressable);
+		Assert.NotNull(Engine.FindPath("SuperManager/Cloud"));
+		for (int i = 0; i < 50 && Engine.FindPath("SuperManager/Cloud") != null; i++) GameHost.Wait(0.1);
+		// The run's hearts are all paid and the cooldown is shown in full (restarted mid-run).
+		Assert.Equal((before + tap * 12).ToString(), Hearts.ToString());
+		Assert.InRange(Shown(), 9, 10);
+		var paid = Hearts;
+		GameHost.Click(Cloud + "Button");
+		GameHost.Wait(0.5);
+		Assert.Equal(paid.ToString(), Hearts.ToString());
+		Assert.Null(Engine.FindPath("SuperManager/Cloud"));
+		Assert.Empty(Engine.Errors);
+	}
+}

@@ -1,0 +1,82 @@
+using ScottGarland;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TapTests
+{
+	const string Hud = "Canvas/StaticPanel/";
+	const string SeedBtn = Hud + "Right/Seed/gage_bg/Button";
+	static string Txt(string path) => Engine.FindPath(Hud + path).GetComponent<Text>().text;
+	static BigInteger Hearts => new BigInteger(Txt("Panel_Money/Text_Money"));
+	static float Gauge => Engine.FindPath(Hud + "Right/Seed/gage").GetComponent<Image>().fillAmount;
+	static void Tap() { Engine.Tap(300, 400); Engine.RunFrames(3); }
+
+	// The currencies are static: a new process starts them from zero.
+	static void Boot(bool sameSave = false)
+	{
+		Heart.saveHeart = new BigInteger(0);
+		Heart.saveSeedCnt = 0;
+		GameHost.Boot(sameSave);
+		GameHost.Until(() => Engine.FindPath(Hud + "Panel_Money/Text_Money") != null);
+	}
+
+	[Fact]
+	public void EachTapAddsTheTapValueAndSometimesASeed()
+	{
+		Boot();
+		var tap = CalcSystem.Instance.TAP_HEART;
+		int taps = GameScene.Instance.m_Achievement.TapCount;
+		for (int i = 1; i <= 3; i++)
+		{
+			var before = Hearts;
+			Tap();
+			Assert.Equal((before + tap).ToString(), Hearts.ToString());
+		}
+		Assert.Equal(taps + 3, GameScene.Instance.m_Achievement.TapCount);
+		Assert.Equal("+" + tap, Engine.FindPath(Hud + "Panel_Money/GetHearts/Text").GetComponent<Text>().text);
+
+		// Seeds come now and then, shown n/max, never past SEED_MAX.
+		for (int i = 0; i < 60 && CalcSystem.Instance.SAVE_SEED == 0; i++) Tap();
+		Assert.Equal(CalcSystem.Instance.SAVE_SEED + "/10", Txt("Right/Seed/Text"));
+		CalcSystem.Instance.SAVE_SEED = 10;
+		for (int i = 0; i < 20; i++) Tap();
+		Assert.Equal("10/10", Txt("Right/Seed/Text"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSeedButtonPaysHeartsOverTheRunAndGoesOnAfterARestart()
+	{
+		Boot();
+		GameHost.Wait(0.5);
+		// With no seeds the button is off and a press changes nothing.
+		Assert.False(Engine.FindPath(SeedBtn).GetComponent<Button>().interactable);
+		GameHost.Click(SeedBtn);
+		Assert.Equal(0f, Gauge);
+		Assert.Null(Engine.FindPath("SuperManager/Dandelion"));
+
+		for (int i = 0; i < 100 && CalcSystem.Instance.SAVE_SEED < 2; i++) Tap();
+		Assert.True(CalcSystem.Instance.SAVE_SEED >= 2);
+		GameHost.Click(SeedBtn);
+		Assert.Equal("0/10", Txt("Right/Seed/Text"));
+		Assert.NotNull(Engine.FindPath("SuperManager/Dandelion"));
+		Assert.InRange(Gauge, 0.9f, 1f);
+		var before = Hearts;
+		GameHost.Wait(2.2);
+		Assert.True(Hearts >= before + CalcSystem.Instance.SEED_HEART * 2, Hearts + " after " + before);
+		float gauge = Gauge;
+		Assert.InRange(gauge, 0.01f, 0.95f);
+		Assert.False(Engine.FindPath(SeedBtn).GetComponent<Button>().interactable);
+
+		// Quit mid-run and come back: the run goes on (the closed seconds are paid) until its end.
+		Engine.Quit();
+		Boot(sameSave: true);
+		GameHost.Wait(1.2);
+		before = Hearts;
+		GameHost.Wait(1.2);
+		Assert.True(Hearts > before, Hearts + " after " + before);
+		Assert.InRange(Gauge, 0.01f, gauge);
+		Assert.Empty(Engine.Errors);
+	}
+}
