@@ -197,7 +197,7 @@ public class CalcSystem : MonoBehaviour {
 		});
 		ES2EX.CheckNLoad(ES2EX.GetTag("SeedEnd"), (DateTime d)=>{
 			seed_end = d;
-			var _coolTm = (double)SAVE_SEED_COOL;
+			var _coolTm = (double)(seed_gain * Public_Argument.GET.SEED_P_COOL_S);
 			// A saved end time further ahead than the whole run of the saved seeds is cut back
 			// to that length, and the tick clock restarts from now.
 			if(seed_end > CWebManager.Instance.CLIENT_T.AddSeconds(_coolTm)){
@@ -223,6 +223,7 @@ public class CalcSystem : MonoBehaviour {
 		}
 
 		if(seed_end != DateTime.MinValue){
+			var end = seed_end;
 			var rate = SEED_RATE;
 			if(rate <= 0){
 				StopSeed();
@@ -232,9 +233,10 @@ public class CalcSystem : MonoBehaviour {
 			}
 			// Remainder past the last whole tick is kept by moving seed_pre back by it. Example:
 			// tick 5, 12 seconds elapsed gives cnt 2, pays two ticks, and seed_pre becomes now
-			// minus 2 seconds.
-			var tmpSec = (CWebManager.Instance.CLIENT_T -seed_pre).TotalSeconds; 
-			if((float)(CWebManager.Instance.CLIENT_T -seed_pre).TotalSeconds > Public_Argument.GET.SEED_GAIN_TICK){
+			// minus 2 seconds. Time past the run's end (one that ended while the game was closed) is
+			// not paid.
+			var tmpSec = ((end < CWebManager.Instance.CLIENT_T ? end : CWebManager.Instance.CLIENT_T) -seed_pre).TotalSeconds; 
+			if((float)tmpSec > Public_Argument.GET.SEED_GAIN_TICK){
 				var cnt = (int)(tmpSec/Public_Argument.GET.SEED_GAIN_TICK);
 				CheckCalcType((int)eCASH.TYPE_SEEDTIME_RECOVERY, SEED_HEART*cnt);
 				seed_pre = CWebManager.Instance.CLIENT_T.AddSeconds((cnt * Public_Argument.GET.SEED_GAIN_TICK) - tmpSec);

@@ -943,12 +943,7 @@ public class GameScene : Updater
 		if ( !isLoading )	return;
 		if ( pause )	{	GameSave(true);	}
 		else
-		{
-			if ( CWebManager.Instance.CompleteLoad() )
-				CWebManager.Instance.onSincAction = CheckResetReward;
-			else
-				CheckResetReward();
-		}
+		{	CheckResetReward();	}	// Pause(false) above has already re-synced the clock (Send2 answers before its first yield)
 	}
 
 	private void CheckResetReward()

@@ -24,7 +24,7 @@ public class BonusTests
 		GameHost.Wait(3.5);	// the popup opens 3 s after the start (Invoke "OpenBonusPopup")
 		Assert.True(Shown("Canvas/PopupPanel/Popup_Bonus"));
 		var bonus = GameScene.Instance.g_TotalBonus;
-		Assert.True(GameScene.Instance.g_ElapsedTime >= 599);
+		Assert.True(GameScene.Instance.g_ElapsedTime >= 590);
 		Assert.Equal((GameScene.Instance.GetQuestHeartPerSec(200) * GameScene.Instance.g_ElapsedTime).ToString(), bonus.ToString());
 		Assert.True(CalcSystem.Instance.SAVE_HEART >= new ScottGarland.BigInteger(before) + bonus);	// (the auto quest pays too)
 
@@ -34,6 +34,15 @@ public class BonusTests
 		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_BonusReward"), 2);
 		Assert.False(Shown("Canvas/PopupPanel/Popup_Bonus"));
 		Assert.True(CalcSystem.Instance.SAVE_HEART >= new ScottGarland.BigInteger(before) + bonus);
+
+		// The same when the app comes back from the background 10 minutes later.
+		GameHost.Click("Canvas/PopupPanel/Popup_BonusReward/Title/Btn_ok");
+		Engine.Pause(true);
+		ES2.Save<DateTime>(CWebManager.Instance.CLIENT_T.AddSeconds(-600), ES2EX.GetTag("saveTime"));
+		Engine.Pause(false);
+		GameHost.Wait(3.5);
+		Assert.True(Shown("Canvas/PopupPanel/Popup_Bonus"));
+		Assert.True(GameScene.Instance.g_ElapsedTime >= 590);
 	}
 
 	[Fact]

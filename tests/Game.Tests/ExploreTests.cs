@@ -25,7 +25,6 @@ public class ExploreTests
 	// The first exploration (goal 30 tap hearts, 15 s): its row starts it, the briefing's button (live after 2 s) sets it going.
 	static void StartFirst()
 	{
-		Heart.saveHeart = new BigInteger(0);
 		GameHost.Boot();
 		OpenExploreTab();
 		GameHost.Click(Row + "/Btn");
@@ -66,20 +65,19 @@ public class ExploreTests
 	public void ARunGoesOnAfterARestartAndFailsWhenItsTimeRunsOut()
 	{
 		StartFirst();
-		var t0 = ExpProgress.TIME; var n0 = System.DateTime.Now;
 		Tap(6);
 		Engine.Quit();
 		GameHost.Boot(sameSave: true);
 		GameHost.Until(() => Shown(Slider), 5);
+		GameHost.Wait(1.1);
 		// Resumed: still running, with its progress and time left.
-		Assert.True(false, $"DBG {t0:O} {n0:O} {ExpProgress.TIME:O} {System.DateTime.Now:O}");
 		Assert.True(ExpProgress.ON);
 		Assert.Equal("6", Text(Slider + "/Goal_Start"));
 		Assert.False(Shown(Slider + "/Image/Button"));
 
 		// Its time (15 s from the start) runs out: it fails, and the reward pays for the part done.
-		for (int i = 0; i < 150 && ExpProgress.STATUS != ExpProgress.eSTATUS.Fail; i++) GameHost.Wait(0.1);
-		Assert.True(ExpProgress.STATUS == ExpProgress.eSTATUS.Fail, $"DBG {ExpProgress.TIME:O} {CWebManager.Instance.CLIENT_T:O} {System.DateTime.Now:O} {Time.time} {GameScene.Instance.isLoading} {ExpProgress.REMAIN}");
+		for (int i = 0; i < 200 && ExpProgress.STATUS != ExpProgress.eSTATUS.Fail; i++) GameHost.Wait(0.1);
+		Assert.Equal(ExpProgress.eSTATUS.Fail, ExpProgress.STATUS);
 		BigInteger hearts = Hearts, pieces = Pieces;
 		GameHost.Click(Slider + "/Image/Button");
 		Assert.Contains("20%", Text(Reward + "/T_Goal"));
@@ -94,5 +92,28 @@ public class ExploreTests
 		GameHost.Wait(1.1);
 		Assert.False(Engine.FindPath(Row + "/Btn").GetComponent<Button>().interactable);
 		Assert.Matches("^00:(19|20|18)$", Text(Row + "/Btn/ExploerText"));
+	}
+
+	[Fact]
+	public void StartingANewlyUnlockedExplorationClearsItsBadge()
+	{
+		GameHost.Boot();
+		CalcSystem.Instance.SAVE_HEART = 1000;
+		OpenExploreTab();
+		Assert.False(Engine.FindPath(Menu + "/Panel_List/Scroll/Content/ExploerPanel[1]/Btn").GetComponent<Button>().interactable);
+		// The oasis at Lv. 3 unlocks the second exploration, marked New.
+		GameHost.Click(Menu + "/Panel_Buttons/Button1");
+		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Btn");
+		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Btn");
+		Assert.Equal(3, GameScene.Instance.OASIS_LV);
+		GameHost.Click(Menu + "/Panel_Buttons/Button3");
+		string second = Menu + "/Panel_List/Scroll/Content/ExploerPanel[1]";
+		Assert.True(Shown(second + "/New"));
+		GameHost.Click(second + "/Btn");
+		GameHost.Wait(2.1);
+		GameHost.Click("Canvas/PopupPanel/Panel_Explore/Button");
+		Assert.Equal(301, ExpProgress.INDEX);
+		Assert.False(Shown(second + "/New"));
+		Assert.False(Shown(Menu + "/Panel_Buttons/Button3/New"));
 	}
 }

@@ -21,7 +21,6 @@ public class MenuTests
 	[Fact]
 	public void HeartsBuyTapLevelsAndATapThenPaysMore()
 	{
-		Heart.saveHeart = new BigInteger(0);
 		GameHost.Boot();
 		OpenMenu();
 
@@ -68,7 +67,6 @@ public class MenuTests
 	[Fact]
 	public void GemsBuyASkillLevelThroughItsPopup()
 	{
-		Heart.saveHeart = new BigInteger(0);
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_GEM = 7;
 		for (int i = 0; i < 5; i++) Tap();

@@ -40,25 +40,20 @@ public class OptionTests
 	[Fact]
 	public void ChoosingALanguageRewritesTheShownTextsAndIsKept()
 	{
-		try
-		{
-			GameHost.Boot();
-			const string skip = "Canvas/StaticPanel/Right/SkipTutorial/text";
-			GameHost.Until(() => Shown(skip), 5);
-			Assert.Equal("cn: Skip tutorial", TextAt(skip));
-			OpenOptions();
-			GameHost.Click(Option + "/Btn_Lang");
-			Assert.False(Shown(Option));
-			GameHost.Click("Canvas/PopupPanel/Panel_Lang/5");
-			Assert.Equal("de: Skip tutorial", TextAt(skip));
-			Assert.Equal(5, PlayerPrefs.GetInt("Lang", -1));
+		GameHost.Boot();
+		const string skip = "Canvas/StaticPanel/Right/SkipTutorial/text";
+		GameHost.Until(() => Shown(skip), 5);
+		Assert.Equal("cn: Skip tutorial", TextAt(skip));
+		OpenOptions();
+		GameHost.Click(Option + "/Btn_Lang");
+		Assert.False(Shown(Option));
+		GameHost.Click("Canvas/PopupPanel/Panel_Lang/5");
+		Assert.Equal("de: Skip tutorial", TextAt(skip));
+		Assert.Equal(5, PlayerPrefs.GetInt("Lang", -1));
 
-			LanguageSetting.lang = -1;	// a new process reads the kept choice
-			GameHost.Boot(sameSave: true);
-			GameHost.Until(() => Shown(skip), 5);
-			Assert.Equal("de: Skip tutorial", TextAt(skip));
-		}
-		finally { LanguageSetting.lang = -1; LanguageSetting.font = null; }
+		GameHost.Boot(sameSave: true);
+		GameHost.Until(() => Shown(skip), 5);
+		Assert.Equal("de: Skip tutorial", TextAt(skip));
 	}
 
 	[Fact]

@@ -13,12 +13,11 @@ public class QuestTests
 	static bool Shown(string path) => Engine.FindPath(path) != null;
 	static bool On(string path) => Engine.FindPath(path).GetComponent<Button>().interactable;
 
-	// A new player (the hearts are static, so they are zeroed before the boot), the Quest tab open.
+	// A new player (with some gems), the Quest tab open.
 	static void OpenQuestTab(int gems = 0)
 	{
-		Heart.saveHeart = new BigInteger(0);
-		Heart.saveGems = new BigInteger(gems);
 		GameHost.Boot();
+		CalcSystem.Instance.SAVE_GEM = gems;
 		GameHost.Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
 		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
 		GameHost.Click(Menu + "/Panel_Buttons/Button2");
@@ -87,5 +86,25 @@ public class QuestTests
 		Assert.Equal("5", (Hearts - before).ToString());
 		GameHost.Wait(5);
 		Assert.Equal("10", (Hearts - before).ToString());
+	}
+
+	[Fact]
+	public void WhenEveryQuestReachesTheBonusLevelAllQuestHeartsDouble()
+	{
+		OpenQuestTab();
+		// Quests 201–209 at Lv. 10, quest 200 one level short of it, hearts enough for that level.
+		for (int slot = 2; slot <= 10; slot++) GameScene.Instance.m_LvSave.SetQuestLv(slot, 10);
+		GameScene.Instance.m_LvSave.SetQuestLv(1, 9);
+		GameScene.Instance.RefreshQuestHeart();
+		CalcSystem.Instance.SAVE_HEART = 1000;
+		GameHost.Click(Menu + "/Panel_Buttons/Button1");
+		GameHost.Click(Menu + "/Panel_Buttons/Button2");
+		BigInteger heart = GameScene.Instance.GetQuestHeart(205);
+
+		GameHost.Click(Row + "/Button");
+		Assert.Equal(1, GameScene.Instance.m_LvSave.QuestBonus);
+		Assert.Equal((heart * 2).ToString(), GameScene.Instance.GetQuestHeart(205).ToString());
+		Assert.True(Shown("Canvas/PopupPanel/Panel_NoticeBonus"));
+		GameHost.Until(() => !Shown("Canvas/PopupPanel/Panel_NoticeBonus"), 4);
 	}
 }

@@ -24,7 +24,6 @@ public class RebirthTests
 	[Fact]
 	public void StartingOverOnALandPaysPiecesAndStartsTheCooldown()
 	{
-		Heart.savePiece = new BigInteger(0);
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_HEART = 50;
 		GameScene.Instance.OASIS_LV = 4;

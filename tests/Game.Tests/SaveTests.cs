@@ -9,11 +9,8 @@ public class SaveTests
 
 	static string Hearts() { return Engine.FindPath(Money).GetComponent<Text>().text; }
 
-	// The currencies are static: a new process starts them from zero.
 	static void Restart()
 	{
-		Heart.saveHeart = new ScottGarland.BigInteger(0);
-		Heart.saveSeedCnt = 0;
 		GameHost.Boot(sameSave: true);
 		GameHost.Until(() => Engine.FindPath(Money) != null);
 	}
@@ -21,7 +18,6 @@ public class SaveTests
 	// Taps for hearts and buys the oasis level 2 on the menu's first row.
 	static void EarnAndLevelUp()
 	{
-		Heart.saveHeart = new ScottGarland.BigInteger(0);
 		GameHost.Boot();
 		GameHost.Until(() => Engine.FindPath(Money) != null);
 		for (int i = 0; i < 9; i++) { Engine.Tap(300, 600); Engine.RunFrames(2); }

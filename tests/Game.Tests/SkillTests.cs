@@ -14,8 +14,6 @@ public class SkillTests
 
 	static void Boot(bool sameSave = false)
 	{
-		Heart.saveHeart = new BigInteger(0);
-		Heart.saveSeedCnt = 0;
 		GameHost.Boot(sameSave);
 		GameHost.Until(() => Engine.FindPath(Money) != null);
 	}

@@ -11,8 +11,6 @@ public class StartTests
 	[Fact]
 	public void TheStartReachesTheGameWithTheHud()
 	{
-		// The currencies are static: a new process starts them from zero.
-		Heart.saveHeart = new ScottGarland.BigInteger(0);
 		GameHost.Boot();
 		// The HUD comes on (and the title goes) when the land is shown.
 		GameHost.Until(() => Engine.FindPath("Canvas/StaticPanel") != null && Engine.FindPath("Canvas/Title") == null);

@@ -1,3 +1,4 @@
+using System;
 using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,11 +13,8 @@ public class TapTests
 	static float Gauge => Engine.FindPath(Hud + "Right/Seed/gage").GetComponent<Image>().fillAmount;
 	static void Tap() { Engine.Tap(300, 400); Engine.RunFrames(3); }
 
-	// The currencies are static: a new process starts them from zero.
 	static void Boot(bool sameSave = false)
 	{
-		Heart.saveHeart = new BigInteger(0);
-		Heart.saveSeedCnt = 0;
 		GameHost.Boot(sameSave);
 		GameHost.Until(() => Engine.FindPath(Hud + "Panel_Money/Text_Money") != null);
 	}
@@ -77,6 +75,19 @@ public class TapTests
 		GameHost.Wait(1.2);
 		Assert.True(Hearts > before, Hearts + " after " + before);
 		Assert.InRange(Gauge, 0.01f, gauge);
+
+		// Closed for a minute (the saved times moved back): the run ended meanwhile, and only the
+		// time up to its end is paid.
+		Engine.Quit();
+		before = Hearts;
+		string pre = ES2EX.GetTag("SeedUpdate"), end = ES2EX.GetTag("SeedEnd");
+		int ticks = (int)((ES2.Load<DateTime>(end) - ES2.Load<DateTime>(pre)).TotalSeconds / Public_Argument.GET.SEED_GAIN_TICK);
+		ES2.Save(ES2.Load<DateTime>(pre).AddSeconds(-60), pre);
+		ES2.Save(ES2.Load<DateTime>(end).AddSeconds(-60), end);
+		Boot(sameSave: true);
+		GameHost.Wait(0.5);
+		Assert.Equal((before + CalcSystem.Instance.SEED_HEART * ticks).ToString(), Hearts.ToString());
+		Assert.Equal(0f, Gauge);
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -11,7 +11,6 @@ public class TutorialTests
 	[Fact]
 	public void AStepCompletesOnItsTriggerAndResumesAfterARestart()
 	{
-		Heart.saveHeart = new ScottGarland.BigInteger(0); // static: a new process starts from zero
 		GameHost.Boot();
 		// The welcome step ends on its timer; the next asks for 5 hearts.
 		GameHost.Until(() => Step() != null && Step().Contains("Tap to gather 5 hearts"));

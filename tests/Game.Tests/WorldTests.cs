@@ -10,7 +10,6 @@ public class WorldTests
 
 	static void Boot(bool sameSave = false)
 	{
-		Heart.saveHeart = new BigInteger(0);
 		GameHost.Boot(sameSave);
 		GameHost.Until(() => Engine.FindPath(Notes + "Note_C") != null && (On("DayLight") || On("NightLight")));
 	}
