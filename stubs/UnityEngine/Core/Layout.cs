@@ -3,7 +3,8 @@
 //   `!name` starts it inactive; `name #Tag: ...` tags it. Components: simple or full type name in the game,
 //   UnityEngine or Libraries assembly. An object with a UI component or Canvas (or under one) gets a RectTransform.
 //   Trailing `{ field=value; Component.field=value }` sets inspector values: ints, floats, bools, enums, strings
-//   ("quoted" keeps spaces, \n = newline), vectors `x,y[,z]`, `@Child/Path` = an object below this one.
+//   ("quoted" keeps spaces, \n = newline), vectors `x,y[,z]`, `@Child/Path` = an object below this one,
+//   `%Resource/Path` = an asset loaded from Resources; `list[i].field=value` sets a field of a list's i-th entry.
 //   `onClick=Method` / `onClick=Method(arg)`: the Button's inspector target, the method on the nearest component
 //   at or above the button that has it, called with the optional string/int argument; `onClick=Type.Method`
 //   targets the live component of that type elsewhere in the scene.
@@ -87,9 +88,10 @@ namespace UnityEngine
 		{
 			int eq = kv.IndexOf('=');
 			string key = kv.Substring(0, eq).Trim(), val = kv.Substring(eq + 1).Trim();
-			string comp = null;
-			int dot = key.LastIndexOf('.');
-			if (dot >= 0) { comp = key.Substring(0, dot); key = key.Substring(dot + 1); }
+			string comp = null, sub = null;
+			int dot = key.LastIndexOf('.'), at = -1, br = key.IndexOf('[');
+			if (br >= 0) { at = int.Parse(key.Substring(br + 1, key.IndexOf(']') - br - 1)); sub = key.Substring(dot + 1); key = key.Substring(0, br); }
+			else if (dot >= 0) { comp = key.Substring(0, dot); key = key.Substring(dot + 1); }
 			if (key == "onClick")
 			{
 				var ev = (go.GetComponent<Button>() ?? throw new Exception("no Button")).onClick;
@@ -105,6 +107,15 @@ namespace UnityEngine
 				for (var t = c.GetType(); t != null; t = t.BaseType)
 				{
 					var f = t.GetField(key, Inst | BindingFlags.DeclaredOnly);
+					if (f != null && sub != null)
+					{
+						var list = (IList)f.GetValue(c);
+						Type et = f.FieldType.GetGenericArguments()[0];
+						while (list.Count <= at) list.Add(Activator.CreateInstance(et));
+						var sf = et.GetField(sub);
+						sf.SetValue(list[at], Convert(go, val, sf.FieldType));
+						return;
+					}
 					if (f != null) { f.SetValue(c, Convert(go, val, f.FieldType)); return; }
 					var p = t.GetProperty(key, Inst | BindingFlags.DeclaredOnly);
 					if (p != null && p.CanWrite) { p.SetValue(c, Convert(go, val, p.PropertyType)); return; }
@@ -120,6 +131,7 @@ namespace UnityEngine
 				var g = (go.transform.Find(v.Substring(1)) ?? throw new Exception("no object " + v)).gameObject;
 				return t == typeof(GameObject) ? g : (object)g.GetComponent(t);
 			}
+			if (v.StartsWith("%")) return Resources.Load(v.Substring(1), t);
 			if (t == typeof(string)) return (v.Length > 1 && v[0] == '"' && v[v.Length - 1] == '"' ? v.Substring(1, v.Length - 2) : v).Replace("\\n", "\n");
 			if (t.IsEnum) return Enum.Parse(t, v, true);
 			var f = v.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
