@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 // The Artifact tab: an artifact unlocks by play, is bought and raised with pieces, and its effect is in force.
 public class ArtifactTests
@@ -12,13 +13,6 @@ public class ArtifactTests
 	static GameObject Find(string path) { return Engine.FindPath(path); }
 	static bool Pressable { get { return Find(Row + "/Btn").GetComponent<Button>().interactable; } }
 	static int Level { get { return GameScene.Instance.GetArtifactLevel(ArtifactTabIndex2.Artifact02); } }
-
-	static void OpenArtifacts()
-	{
-		GameHost.Until(() => Find(MenuButton) != null, 5);
-		GameHost.Click(MenuButton);
-		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_Buttons/Button4");
-	}
 
 	// Hearts gained by five taps on the oasis.
 	static long FiveTaps()
@@ -42,7 +36,7 @@ public class ArtifactTests
 		Assert.Equal(0, Level);
 
 		CalcSystem.Instance.SAVE_PIECE = 5; // pieces come from rebirths and explorations
-		OpenArtifacts();
+		OpenMenu(4);
 		Assert.True(Pressable);
 		GameHost.Click(Row + "/Btn");
 		Assert.Equal(1, Level);
@@ -56,7 +50,7 @@ public class ArtifactTests
 	{
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_PIECE = 100;
-		OpenArtifacts();
+		OpenMenu(4);
 		Assert.False(Pressable);
 		GameHost.Click(Row + "/Btn");
 		Assert.Equal(-1, Level);

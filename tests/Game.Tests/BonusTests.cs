@@ -1,12 +1,12 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 public class BonusTests
 {
 	static string Hearts => CalcSystem.Instance.SAVE_HEART.ToString();
 	static string Gems => CalcSystem.Instance.SAVE_GEM.ToString();
-	static bool Shown(string path) => Engine.FindPath(path) != null;
 	const string LoginBtn = "Canvas/StaticPanel/Right/IconButton_Login";
 
 	[Fact]

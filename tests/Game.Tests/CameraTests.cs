@@ -2,11 +2,11 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class CameraTests
 {
 	const string Popups = "Canvas/PopupPanel/";
-	static bool Shown(string path) => Engine.FindPath(path) != null;
 
 	[Fact]
 	public void CameraModeCapturesSavesAndGoesBackToTheGame()

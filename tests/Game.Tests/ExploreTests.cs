@@ -2,6 +2,7 @@ using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class ExploreTests
 {
@@ -12,28 +13,19 @@ public class ExploreTests
 
 	static BigInteger Hearts => CalcSystem.Instance.SAVE_HEART;
 	static BigInteger Pieces => CalcSystem.Instance.SAVE_PIECE;
-	static bool Shown(string path) => Engine.FindPath(path) != null;
-	static string Text(string path) => Engine.FindPath(path).GetComponent<Text>().text;
-
-	static void OpenExploreTab()
-	{
-		GameHost.Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
-		GameHost.Click(Menu + "/Panel_Buttons/Button3");
-	}
 
 	// The first exploration (goal 30 tap hearts, 15 s): its row starts it, the briefing's button (live after 2 s) sets it going.
 	static void StartFirst()
 	{
 		GameHost.Boot();
-		OpenExploreTab();
+		OpenMenu(3);
 		GameHost.Click(Row + "/Btn");
 		Assert.True(Shown("Canvas/PopupPanel/Panel_Explore"));
 		GameHost.Wait(2.1);
 		GameHost.Click("Canvas/PopupPanel/Panel_Explore/Button");
 		Assert.False(Shown("Canvas/PopupPanel/Panel_Explore"));
 		Assert.True(ExpProgress.ON);
-		Assert.Equal("30", Text(Slider + "/Goal_End"));
+		Assert.Equal("30", Txt(Slider + "/Goal_End"));
 		Assert.False(Shown(Slider + "/Image/Button"));
 	}
 
@@ -44,7 +36,7 @@ public class ExploreTests
 	{
 		StartFirst();
 		Tap(10);
-		Assert.Equal("10", Text(Slider + "/Goal_Start"));
+		Assert.Equal("10", Txt(Slider + "/Goal_Start"));
 		Tap(20);
 		Assert.Equal(ExpProgress.eSTATUS.Complete, ExpProgress.STATUS);
 		BigInteger hearts = Hearts, pieces = Pieces;
@@ -54,8 +46,8 @@ public class ExploreTests
 		Assert.False(Shown(Slider));
 		Assert.Equal("15", (Hearts - hearts).ToString());
 		Assert.Equal("2", (Pieces - pieces).ToString());
-		Assert.Equal("15", Text(Reward + "/T_Money"));
-		Assert.Equal("2", Text(Reward + "/T_Gem"));
+		Assert.Equal("15", Txt(Reward + "/T_Money"));
+		Assert.Equal("2", Txt(Reward + "/T_Gem"));
 		Assert.True(Shown(Reward + "/obj_Levelup"));
 		Assert.Equal(2, GameScene.Instance.GetLevel(300));
 		Assert.False(ExpProgress.HAS_DATA);
@@ -72,7 +64,7 @@ public class ExploreTests
 		GameHost.Wait(1.1);
 		// Resumed: still running, with its progress and time left.
 		Assert.True(ExpProgress.ON);
-		Assert.Equal("6", Text(Slider + "/Goal_Start"));
+		Assert.Equal("6", Txt(Slider + "/Goal_Start"));
 		Assert.False(Shown(Slider + "/Image/Button"));
 
 		// Its time (15 s from the start) runs out: it fails, and the reward pays for the part done.
@@ -80,7 +72,7 @@ public class ExploreTests
 		Assert.Equal(ExpProgress.eSTATUS.Fail, ExpProgress.STATUS);
 		BigInteger hearts = Hearts, pieces = Pieces;
 		GameHost.Click(Slider + "/Image/Button");
-		Assert.Contains("20%", Text(Reward + "/T_Goal"));
+		Assert.Contains("20%", Txt(Reward + "/T_Goal"));
 		Assert.Equal("3", (Hearts - hearts).ToString());
 		Assert.Equal("2", (Pieces - pieces).ToString());
 		Assert.False(Shown(Reward + "/obj_Levelup"));
@@ -88,10 +80,10 @@ public class ExploreTests
 
 		// Then its row waits out the cooldown (20 s), counting down.
 		GameHost.Click(Reward + "/B_btn");
-		OpenExploreTab();
+		OpenMenu(3);
 		GameHost.Wait(1.1);
 		Assert.False(Engine.FindPath(Row + "/Btn").GetComponent<Button>().interactable);
-		Assert.Matches("^00:(19|20|18)$", Text(Row + "/Btn/ExploerText"));
+		Assert.Matches("^00:(19|20|18)$", Txt(Row + "/Btn/ExploerText"));
 	}
 
 	[Fact]
@@ -99,7 +91,7 @@ public class ExploreTests
 	{
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_HEART = 1000;
-		OpenExploreTab();
+		OpenMenu(3);
 		Assert.False(Engine.FindPath(Menu + "/Panel_List/Scroll/Content/ExploerPanel[1]/Btn").GetComponent<Button>().interactable);
 		// The oasis at Lv. 3 unlocks the second exploration, marked New.
 		GameHost.Click(Menu + "/Panel_Buttons/Button1");

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -66,6 +67,18 @@ public static class GameHost
 
 	/// <summary>Runs frames for the given seconds of real time (the game's clocks read the wall clock).</summary>
 	public static void Wait(double seconds) { Engine.RunSeconds(seconds, true); }
+
+	public static bool Shown(string path) { return Engine.FindPath(path) != null; }
+	public static string Txt(string path) { return Engine.FindPath(path).GetComponent<Text>().text; }
+	public static bool Pressable(string path) { return Engine.FindPath(path).GetComponent<Button>().interactable; }
+
+	/// <summary>Opens the HUD menu once the HUD is up, then the tab of that Panel_Buttons number (0: none).</summary>
+	public static void OpenMenu(int tab = 0)
+	{
+		Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
+		Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		if (tab > 0) Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_Buttons/Button" + tab);
+	}
 
 	public static void Click(string path) { Assert.True(Engine.Click(path), "nothing handled " + path); Engine.RunFrames(2); }
 }

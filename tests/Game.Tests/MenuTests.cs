@@ -2,20 +2,14 @@ using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class MenuTests
 {
 	const string Menu = "Canvas/StaticPanel/Left/Panel_Menu";
 	const string Row = Menu + "/Panel_List/Scroll/Content/Panel";
 	static BigInteger Hearts => CalcSystem.Instance.SAVE_HEART;
-	static string Txt(string path) => Engine.FindPath(path).GetComponent<Text>().text;
-	static bool Pressable(string path) => Engine.FindPath(path).GetComponent<Button>().interactable;
 	static void Tap() { Engine.Tap(400, 300); Engine.RunFrames(3); }
-	static void OpenMenu()
-	{
-		GameHost.Until(() => Engine.FindPath("Canvas/StaticPanel/Left/IconButton_Menu") != null, 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
-	}
 	static string SceneName() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
 	[Fact]

@@ -1,11 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class OptionTests
 {
 	const string Option = "Canvas/PopupPanel/Panel_Option";
-	static bool Shown(string path) => Engine.FindPath(path) != null;
 	static string TextAt(string path) => Engine.FindPath(path).GetComponent<Text>().text;
 	// The HUD turns on 2 s (real time) after the start (GameScene.OnUI).
 	static void OpenOptions()

@@ -2,6 +2,7 @@ using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class QuestTests
 {
@@ -10,17 +11,13 @@ public class QuestTests
 	const string Auto = Menu + "/QuestAutoPanel";
 
 	static BigInteger Hearts => CalcSystem.Instance.SAVE_HEART;
-	static bool Shown(string path) => Engine.FindPath(path) != null;
-	static bool On(string path) => Engine.FindPath(path).GetComponent<Button>().interactable;
 
 	// A new player (with some gems), the Quest tab open.
 	static void OpenQuestTab(int gems = 0)
 	{
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_GEM = gems;
-		GameHost.Until(() => Shown("Canvas/StaticPanel/Left/IconButton_Menu"), 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
-		GameHost.Click(Menu + "/Panel_Buttons/Button2");
+		OpenMenu(2);
 	}
 
 	static void TapUntil(int hearts)
@@ -33,10 +30,10 @@ public class QuestTests
 	{
 		OpenQuestTab();
 		// Too few hearts: neither the level nor the auto-collect can be bought.
-		Assert.False(On(Row + "/Button"));
-		Assert.False(On(Auto + "/Btn_Heart"));
+		Assert.False(Pressable(Row + "/Button"));
+		Assert.False(Pressable(Auto + "/Btn_Heart"));
 		TapUntil(10);
-		Assert.True(On(Row + "/Button"));
+		Assert.True(Pressable(Row + "/Button"));
 		BigInteger before = Hearts;
 		GameHost.Click(Row + "/Button");
 		Assert.Equal(1, GameScene.Instance.GetLevel(200));
@@ -62,11 +59,11 @@ public class QuestTests
 	{
 		OpenQuestTab(gems: 20);
 		// Gems enough, but the quest is not levelled yet.
-		Assert.False(On(Auto + "/Btn_Gem"));
+		Assert.False(Pressable(Auto + "/Btn_Gem"));
 		TapUntil(10);
 		GameHost.Click(Row + "/Button");
-		Assert.True(On(Auto + "/Btn_Gem"));
-		Assert.False(On(Auto + "/Btn_Heart"));
+		Assert.True(Pressable(Auto + "/Btn_Gem"));
+		Assert.False(Pressable(Auto + "/Btn_Heart"));
 
 		// For gems, through the confirm popup.
 		GameHost.Click(Auto + "/Btn_Gem");
@@ -76,7 +73,7 @@ public class QuestTests
 		Assert.Equal("15", CalcSystem.Instance.SAVE_GEM.ToString());
 		Assert.True(GameScene.Instance.GetAuto(200));
 		// The panel moves on to the next quest, not levelled: nothing to buy.
-		Assert.False(On(Auto + "/Btn_Gem"));
+		Assert.False(Pressable(Auto + "/Btn_Gem"));
 		Assert.Contains("1/s", Engine.FindPath(Menu + "/Panel_SubInfo/objQuest/Text_Heart").GetComponent<Text>().text);
 
 		// Two rounds (5 s each) pay by themselves; the reward button never shows.

@@ -2,6 +2,7 @@ using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class RebirthTests
 {
@@ -9,14 +10,11 @@ public class RebirthTests
 	const string Rebirth = Menu + "/RebirthPanel/Btn_Reset";
 	const string Picker = "Canvas/PopupPanel/Popup_OasisSelect";
 	const string Slots = Picker + "/Scroll/Viewport/Content/";
-	static string Txt(string path) => Engine.FindPath(path).GetComponent<Text>().text;
-	static bool Pressable(string path) => Engine.FindPath(path).GetComponent<Button>().interactable;
 	static string SceneName() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
 	static void OpenPicker()
 	{
-		GameHost.Until(() => Engine.FindPath("Canvas/StaticPanel/Left/IconButton_Menu") != null, 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		OpenMenu();
 		Assert.True(Pressable(Rebirth));
 		GameHost.Click(Rebirth);
 	}
@@ -49,8 +47,7 @@ public class RebirthTests
 		Assert.InRange(GameScene.Instance.RESET_REMAIN_SEC, 1, Public_Argument.GET.OASIS_RESET_S);
 
 		// During the cooldown the rebirth button is off and shows the time left.
-		GameHost.Until(() => Engine.FindPath("Canvas/StaticPanel/Left/IconButton_Menu") != null, 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
+		OpenMenu();
 		Assert.False(Pressable(Rebirth));
 		Assert.Contains(":", Txt(Rebirth + "/Txt_Button"));
 		Assert.Contains("Lv.1", Txt(Menu + "/Panel_List/Scroll/Content/Panel[0]/Nametxt"));

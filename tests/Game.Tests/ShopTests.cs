@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 // The Heart and Shop tabs: rewarded ads, heart-shop items bought for gems, store purchases and their restore.
 public class ShopTests
@@ -9,12 +10,6 @@ public class ShopTests
 	const string Menu = "Canvas/StaticPanel/Left/Panel_Menu/";
 	const string List = Menu + "Panel_List/Scroll/Content/";
 
-	static void OpenTab(int button)
-	{
-		GameHost.Until(() => Find("Canvas/StaticPanel/Left/IconButton_Menu") != null, 5);
-		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
-		GameHost.Click(Menu + "Panel_Buttons/Button" + button);
-	}
 
 	static GameObject Find(string path) { return Engine.FindPath(path); }
 
@@ -31,7 +26,7 @@ public class ShopTests
 	public void FreeGemAdPaysOnceThenWaitsOutItsCooldown()
 	{
 		GameHost.Boot();
-		OpenTab(6);
+		OpenMenu(6);
 		string btn = List + "GemShopPanel[0]/Btn";
 		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
 		int gems = Gems; // Heart.saveGems is static: a new save in the same process keeps the last one's gems
@@ -47,7 +42,7 @@ public class ShopTests
 		GameScene.Instance.ChangeScene("01");
 		GameHost.Until(() => SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 10);
 		GameHost.Wait(5.5);
-		OpenTab(6);
+		OpenMenu(6);
 		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
 		GameHost.Click(btn);
 		RealUntil(() => Gems > gems + 10, 2);
@@ -62,7 +57,7 @@ public class ShopTests
 		GameScene.Instance.LevelUpQuest(200); // the ad pays 600 s of the auto quests' hearts
 		GameScene.Instance.SetQuestAuto(200);
 		GameScene.Instance.RefreshQuestHeart();
-		OpenTab(5);
+		OpenMenu(5);
 		string btn = List + "HeartShopPanel[0]/Btn";
 		System.Func<bool> pressable = () => Find(btn).GetComponent<Button>().interactable;
 		GameHost.Until(pressable, 5);
@@ -82,7 +77,7 @@ public class ShopTests
 	public void HeartBoostCostsItsGemsAndDoublesATap()
 	{
 		GameHost.Boot();
-		OpenTab(5);
+		OpenMenu(5);
 		string btn = List + "HeartShopPanel[3]/Btn";
 		Assert.False(Find(btn).GetComponent<Button>().interactable); // no gems yet: nothing to buy with
 
@@ -106,7 +101,7 @@ public class ShopTests
 	public void AGemPackPressGrantsNothingUnpaid()
 	{
 		GameHost.Boot();
-		OpenTab(6);
+		OpenMenu(6);
 		BillingStandIn.Calls.Clear();
 		int gems = Gems;
 		GameHost.Click(List + "GemShopPanel[4]/Btn");
