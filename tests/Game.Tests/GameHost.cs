@@ -23,34 +23,36 @@ public static class GameHost
 		Directory.CreateDirectory(SaveDir);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveDir);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.ServerStandIn.Start());
-		FreshStatics(typeof(GameScene).Assembly);
+		FreshStatics();
 		Engine.Boot(typeof(GameScene).Assembly);
 		Until(() => SuperManager.ins != null && SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 20);
 	}
 
-	static List<KeyValuePair<FieldInfo, Func<object>>> firstStatics;
+	static readonly List<KeyValuePair<FieldInfo, Func<object>>> firstStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
 
-	/// <summary>Each boot starts as a new process would: the game's static fields back to their first values
-	/// (a collection that started empty comes back as a new empty one).</summary>
-	static void FreshStatics(Assembly game)
+	/// <summary>Notes the game's static fields as the test assembly loads, before any test runs game code
+	/// (a collection that starts empty comes back as a new empty one).</summary>
+	[ModuleInitializer]
+	internal static void NoteFirstStatics()
 	{
-		if (firstStatics == null)
+		foreach (Type t in typeof(GameScene).Assembly.GetTypes())
 		{
-			firstStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
-			foreach (Type t in game.GetTypes())
+			if (t.IsGenericTypeDefinition) continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (t.IsGenericTypeDefinition) continue;
-				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsLiteral || f.IsInitOnly) continue;
-					object v = f.GetValue(null);
-					Type vt = v == null ? null : v.GetType();
-					Func<object> first = v is ICollection ? () => Activator.CreateInstance(vt) : () => v;
-					firstStatics.Add(new KeyValuePair<FieldInfo, Func<object>>(f, first));
-				}
+				if (f.IsLiteral || f.IsInitOnly) continue;
+				object v = f.GetValue(null);
+				Type vt = v == null ? null : v.GetType();
+				Func<object> first = v is ICollection ? () => Activator.CreateInstance(vt) : () => v;
+				firstStatics.Add(new KeyValuePair<FieldInfo, Func<object>>(f, first));
 			}
 		}
+	}
+
+	/// <summary>Each boot starts as a new process would: the game's static fields back to their first values.</summary>
+	static void FreshStatics()
+	{
 		foreach (var kv in firstStatics) kv.Key.SetValue(null, kv.Value());
 	}
 
