@@ -1,6 +1,5 @@
 // Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaClass/AndroidJavaObject) with the game's payment plugin behind it: every payment stays unpaid.
 using System.Collections.Generic;
-using System.Net.Http;
 
 namespace UnityEngine
 {
@@ -24,16 +23,8 @@ namespace UnityEngine
 	}
 }
 
-// For tests only: the one way a purchase becomes paid. It tells the game server stand-in, so the game's
-// own payment_restore request picks it up.
+// The payment calls the game made (a test can check that a purchase was asked for). Nothing here marks one paid.
 public static class BillingStandIn
 {
 	public static readonly List<string> Calls = new List<string>();
-
-	public static void RecordPaid(string serverUrl, string userId, string productId)
-	{
-		using var http = new HttpClient();
-		var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["cmd"] = "payment_record", ["userid"] = userId, ["product_id"] = productId });
-		http.PostAsync(serverUrl, form).GetAwaiter().GetResult().EnsureSuccessStatusCode();
-	}
 }

@@ -11,7 +11,7 @@ public class OneWaySDK : MonoBehaviour
 	public static event Action<string, string> onOneWaySDKDidFinishEvent;
 	public static event Action<string, string> onOneWaySDKDidErrorEvent;
 
-	// Product ids handed back by the game after a purchase restore (the game grants them itself).
+	// Product ids the game hands on after a purchase restore; it shows a notice for each and grants nothing.
 	public static readonly List<string> Restored = new List<string>();
 
 	static readonly string[] placements = { "1", "2", "3", "4", "5", "6" };

@@ -99,10 +99,6 @@ namespace GameServer
 				{
 					case "public_argument_china":
 						return File.ReadAllText(ArgumentFile());
-					case "payment_record":
-						if (!unrestored.TryGetValue(user ?? "", out List<string> list)) unrestored[user ?? ""] = list = new List<string>();
-						list.Add(form.TryGetValue("product_id", out string product) ? product : "");
-						return "{\"result\":0}";
 					case "payment_restore":
 						var items = new List<Dictionary<string, string>>();
 						if (unrestored.Remove(user ?? "", out List<string> paid))
@@ -116,6 +112,17 @@ namespace GameServer
 				}
 			}
 			return "{}";
+		}
+
+		// For tests only (internal, visible to the test project alone): the one way a purchase becomes paid, picked up
+		// by the game's own payment_restore request.
+		internal static void RecordPaid(string userId, string productId)
+		{
+			lock (gate)
+			{
+				if (!unrestored.TryGetValue(userId, out List<string> list)) unrestored[userId] = list = new List<string>();
+				list.Add(productId);
+			}
 		}
 
 		static string ArgumentFile()

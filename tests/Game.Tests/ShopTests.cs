@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -115,10 +116,15 @@ public class ShopTests
 	public void ATestRecordedPurchaseIsRestoredAtTheStart()
 	{
 		GameHost.Boot();
-		BillingStandIn.RecordPaid(GameServer.ServerStandIn.Start(), SystemInfo.deviceUniqueIdentifier, "myoasis.600gem");
+		// A request from outside the test process records nothing; only the test's own call does.
+		using (var http = new System.Net.Http.HttpClient())
+			http.PostAsync(GameServer.ServerStandIn.Start(), new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string>
+				{ ["cmd"] = "payment_record", ["userid"] = SystemInfo.deviceUniqueIdentifier, ["product_id"] = "myoasis.100gem" })).Wait();
+		GameServer.ServerStandIn.RecordPaid(SystemInfo.deviceUniqueIdentifier, "myoasis.600gem");
 		GameHost.Boot(sameSave: true); // the player comes back: the start asks the server for purchases to restore
 		RealUntil(() => OneWaySDK.Restored.Contains("myoasis.600gem"), 5);
 		RealUntil(() => Find("Canvas/PopupPanel/Popup_Notice") != null, 3);
 		Assert.Equal("cn: 600 Gems", Find("Canvas/PopupPanel/Popup_Notice/Txt_Name").GetComponent<Text>().text);
+		Assert.DoesNotContain("myoasis.100gem", OneWaySDK.Restored);
 	}
 }
