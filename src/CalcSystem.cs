@@ -351,6 +351,8 @@ public class CalcSystem : MonoBehaviour {
 			if(clickSeedAch < i &&
 				(GameScene.Instance.m_Achievement.UsingSeedCount >= Table.Data_Achieve[i].Value))
 			{
+				GameServiceManager.Instance.UnlockAchievement(i);
+				clickSeedAch = i;
 			}
 		}
 
@@ -428,6 +430,7 @@ public class CalcSystem : MonoBehaviour {
 					&& Table.Data_Achieve.ContainsKey(i)
 					&& GameScene.Instance.m_Achievement.TapCount >= Table.Data_Achieve[i].Value)
 				{
+					GameServiceManager.Instance.UnlockAchievement(i);
 					tapAchievement = i;
 				}
 			}

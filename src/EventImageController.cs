@@ -360,14 +360,17 @@ public class EventImageController : MonoBehaviour
         BigInteger gainAmount = new BigInteger();
 
         GameScene.Instance.m_Achievement.PlayNoteCount++;
-        // The loop records the highest achievement id whose threshold the count has reached. Ids
-        // at or below the one already recorded are skipped.
+        // The loop reports each achievement id whose threshold the count has reached and records the
+        // highest. Ids at or below the one already recorded are skipped.
         for (int i = 730; i <= 734; i++)
         {
             if (playnoteAch >= i)
                 continue;
             if (GameScene.Instance.m_Achievement.PlayNoteCount >= Table.Data_Achieve[i].Value)
+            {
+                GameServiceManager.Instance.UnlockAchievement(i);
                 playnoteAch = i;
+            }
         }
 
         gainAmount = ((Heart.TapHeart + Heart.SeedValue + GameScene.Instance.GetTotalHeartPerSec())) * 30;
@@ -405,7 +408,10 @@ public class EventImageController : MonoBehaviour
             if (dialogAch >= i)
                 continue;
             if (GameScene.Instance.m_Achievement.TapDialogCount >= Table.Data_Achieve[i].Value)
+            {
+                GameServiceManager.Instance.UnlockAchievement(i);
                 dialogAch = i;
+            }
         }
 
         gainAmount = ((Heart.TapHeart + Heart.SeedValue + GameScene.Instance.GetTotalHeartPerSec())) * 10;

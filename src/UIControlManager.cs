@@ -602,8 +602,8 @@ public class UIControlManager : Updater {
     int unlockAch = 0;
     public void CheckArtifactAchievement()
     {
-        // Achievement ids 745 to 749 are artifact-count tiers. unlockAch keeps the highest tier
-        // already reached.
+        // Achievement ids 745 to 749 are artifact-count tiers, each reported once reached.
+        // unlockAch keeps the highest tier already reached.
         for (int i = 745; i <= 749; ++i )
         {
             if (unlockAch >= i)
@@ -611,6 +611,7 @@ public class UIControlManager : Updater {
 
             if (GameScene.Instance.m_Achievement.ArtifactCount >= Table.Data_Achieve[i].Value)
             {
+                GameServiceManager.Instance.UnlockAchievement(i);
                 unlockAch = i;
             }
         }
@@ -1372,8 +1373,8 @@ public class UIControlManager : Updater {
 
         GameScene.Instance.m_Achievement.ExploreCount++;
 
-        // Achievement ids 725 to 729 are exploration-count tiers. exploreAch keeps the highest
-        // tier already reached, and tiers at or below it are skipped.
+        // Achievement ids 725 to 729 are exploration-count tiers, each reported once reached.
+        // exploreAch keeps the highest tier already reached, and tiers at or below it are skipped.
         for (int i = 725; i <= 729; ++i )
         {
             if (exploreAch >= i)
@@ -1381,6 +1382,7 @@ public class UIControlManager : Updater {
 
             if (GameScene.Instance.m_Achievement.ExploreCount >= Table.Data_Achieve[i].Value)
             {
+                GameServiceManager.Instance.UnlockAchievement(i);
                 exploreAch = i;
             }
         }

@@ -56,8 +56,10 @@ public class TapTests
 
 		for (int i = 0; i < 100 && CalcSystem.Instance.SAVE_SEED < 2; i++) Tap();
 		Assert.True(CalcSystem.Instance.SAVE_SEED >= 2);
+		Social.Reported.Clear();
 		GameHost.Click(SeedBtn);
 		Assert.Equal("0/10", Txt("Right/Seed/Text"));
+		Assert.Contains(GPGSIds.achievement3_1, Social.Reported);
 		Assert.NotNull(Engine.FindPath("SuperManager/Dandelion"));
 		Assert.InRange(Gauge, 0.9f, 1f);
 		var before = Hearts;

@@ -111,7 +111,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void RaisingTheOasisReportsTheAchievementOfItsTableRow()
+	public void RaisingTheOasisAndTappingReportTheAchievementsOfTheirTableRows()
 	{
 		Boot();
 		Social.Reported.Clear();
@@ -122,6 +122,9 @@ public class WorldTests
 		Assert.Equal(2, GameScene.Instance.OASIS_LV);
 		// Row 700 (oasis Lv. 2) is the first of the first group.
 		Assert.Equal(new[] { GPGSIds.achievement1_1 }, Social.Reported);
+		// Ten taps reach row 705, the first of the tap group.
+		for (int i = 0; i < 10; i++) { Engine.Tap(300, 400); Engine.RunFrames(3); }
+		Assert.Equal(new[] { GPGSIds.achievement1_1, GPGSIds.achievement2_1 }, Social.Reported);
 		Assert.Empty(Engine.Errors);
 	}
 }
