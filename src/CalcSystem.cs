@@ -231,15 +231,15 @@ public class CalcSystem : MonoBehaviour {
 			else{
 				UIControlManager.Instance.SetSeedGauge(rate);
 			}
-			// Remainder past the last whole tick is kept by moving seed_pre back by it. Example:
-			// tick 5, 12 seconds elapsed gives cnt 2, pays two ticks, and seed_pre becomes now
-			// minus 2 seconds. Time past the run's end (one that ended while the game was closed) is
-			// not paid.
+			// Remainder past the last whole tick is kept by moving seed_pre on by the ticks paid only.
+			// Example: tick 5, 12 seconds elapsed gives cnt 2, pays two ticks, and seed_pre becomes now
+			// minus 2 seconds. Time past the run's end is not paid; a tick that ends exactly at the
+			// end is, in the frame that clears the run.
 			var tmpSec = ((end < CWebManager.Instance.CLIENT_T ? end : CWebManager.Instance.CLIENT_T) -seed_pre).TotalSeconds; 
-			if((float)tmpSec > Public_Argument.GET.SEED_GAIN_TICK){
+			if((float)tmpSec >= Public_Argument.GET.SEED_GAIN_TICK){
 				var cnt = (int)(tmpSec/Public_Argument.GET.SEED_GAIN_TICK);
 				CheckCalcType((int)eCASH.TYPE_SEEDTIME_RECOVERY, SEED_HEART*cnt);
-				seed_pre = CWebManager.Instance.CLIENT_T.AddSeconds((cnt * Public_Argument.GET.SEED_GAIN_TICK) - tmpSec);
+				seed_pre = seed_pre.AddSeconds(cnt * Public_Argument.GET.SEED_GAIN_TICK);
 
 				// Disk writes are limited to one per whole second of play time, except when the
 				// seed run has just been cleared, which is always written.

@@ -95,10 +95,11 @@ OASIS_INFO = ['+{0} hearts per tap', '+{0} hearts per second from seeds', 'Cloud
 OASIS_MORE = ['Tap the oasis to gather hearts.', 'Seeds fall while you tap; use them for hearts over time.',
               'The cloud taps for you for a while.', 'The waterhole gives a burst of hearts.',
               'Rain makes every tap worth more.', 'Wind makes seeds worth more.']
+# The skills' Oasis_Level is one that brings a new tree group (Oasis_Up type 1), where the game shows new skill buttons.
 #            TapPerH SecPerH Init Incr MaxLv CostH CostG CostInc Oasis_Level RunTime CoolTime
 OASIS_VAL = [(1, 0, 1, 1, 9999, 5, 0, 20, 1, 0, 0), (0, 1, 1, 1, 9999, 10, 0, 25, 1, 0, 0),
-             (0, 0, 3, 1, 10, 0, 5, 0, 2, 4, 10), (0, 0, 30, 10, 10, 0, 5, 0, 3, 1, 20),
-             (0, 0, 50, 10, 10, 0, 10, 0, 4, 10, 30), (0, 0, 100, 20, 10, 0, 10, 0, 5, 10, 30)]
+             (0, 0, 3, 1, 10, 0, 5, 0, 5, 4, 10), (0, 0, 30, 10, 10, 0, 5, 0, 15, 1, 20),
+             (0, 0, 50, 10, 10, 0, 10, 0, 20, 10, 30), (0, 0, 100, 20, 10, 0, 10, 0, 30, 10, 30)]
 oasis_tab = []
 for i, (tap, sec, init, inc, maxlv, ch, cg, ci, olv, run, cool) in enumerate(OASIS_VAL):
     oasis_tab.append((100 + i, 'ui/icon_' + OASIS[i].lower(), T(OASIS_INFO[i]), 0, tap, sec, init, inc, maxlv, ch,

@@ -63,12 +63,16 @@ public class MenuTests
 	{
 		GameHost.Boot();
 		CalcSystem.Instance.SAVE_GEM = 7;
-		for (int i = 0; i < 5; i++) Tap();
+		CalcSystem.Instance.SAVE_HEART = new BigInteger("1000");
 		OpenMenu();
+		for (int i = 0; i < 3; i++) GameHost.Click(Row + "[0]/Btn");
 		Assert.False(Pressable(Row + "[2]/Btn"));
+		Assert.False(Shown("Canvas/StaticPanel/Panel_Skill/Skill1/Button"));
 
-		// Oasis level 2 opens the cloud (102) at once; the waterhole (103) stays locked.
+		// Oasis level 5 opens the cloud (102) at once, its row and its skill button; the waterhole (103) stays locked.
 		GameHost.Click(Row + "[0]/Btn");
+		Assert.Equal(5, GameScene.Instance.OASIS_LV);
+		Assert.True(Shown("Canvas/StaticPanel/Panel_Skill/Skill1/Button"));
 		Assert.Null(Engine.FindPath(Row + "[2]/Disable"));
 		Assert.True(Pressable(Row + "[2]/Btn"));
 		Assert.False(Pressable(Row + "[3]/Btn"));
@@ -86,7 +90,7 @@ public class MenuTests
 
 		// The tap row's detail shows what a tap pays.
 		GameHost.Click(Row + "[0]/DetailBtn");
-		Assert.Contains("2", Txt("Canvas/PopupPanel/Popup_DetailInfo/Txt_CommInfo"));
+		Assert.Contains(Heart.TapHeart.ToString(), Txt("Canvas/PopupPanel/Popup_DetailInfo/Txt_CommInfo"));
 		Assert.NotNull(Engine.FindPath("Canvas/PopupPanel/Popup_DetailInfo/Obj_Quest/Txt_QuestUpLevel"));
 		Assert.Empty(Engine.Errors);
 	}

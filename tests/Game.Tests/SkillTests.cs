@@ -22,10 +22,9 @@ public class SkillTests
 	public void CloudPaysDuringItsRunThenCoolsDownAcrossARestart()
 	{
 		Boot();
-		// The oasis level that opens the skills (the oasis row's buy sets it so).
+		// The oasis level that opens the cloud (the oasis row's buy sets it so).
 		GameScene.Instance.OASIS_LV = 5;
 		GameHost.Until(() => Engine.FindPath(Cloud + "Button") != null);
-		Assert.NotNull(Engine.FindPath("Canvas/StaticPanel/Panel_Skill/Skill4/Button"));
 		GameHost.Wait(0.2);
 		var before = Hearts;
 		var tap = CalcSystem.Instance.TAP_HEART;

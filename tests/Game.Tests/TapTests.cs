@@ -90,6 +90,16 @@ public class TapTests
 		GameHost.Wait(0.5);
 		Assert.Equal((before + CalcSystem.Instance.SEED_HEART * ticks).ToString(), Hearts.ToString());
 		Assert.Equal(0f, Gauge);
+
+		// A run that ends while the game is open pays every tick of its length, the last one too
+		// (2 seeds at 1 s each, a tick a second: 2 ticks).
+		Public_Argument.GET.SEED_P_COOL_S = 1;
+		CalcSystem.Instance.SAVE_SEED = 2;
+		CalcSystem.Instance.ShowSeed();
+		before = Hearts;
+		GameHost.Click(SeedBtn);
+		GameHost.Wait(2.5);
+		Assert.Equal((before + CalcSystem.Instance.SEED_HEART * 2).ToString(), Hearts.ToString());
 		Assert.Empty(Engine.Errors);
 	}
 }
