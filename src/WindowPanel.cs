@@ -208,6 +208,7 @@ public class WindowPanel : Updater
 	{
 		if( stack == null )	return;
 
+		stack.Remove(this);	// a window opened again moves to the top: it stands on the stack once
 		stack.Add(this);
 	}
 

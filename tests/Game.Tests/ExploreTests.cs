@@ -95,8 +95,8 @@ public class ExploreTests
 		Assert.False(Engine.FindPath(Menu + "/Panel_List/Scroll/Content/ExploerPanel[1]/Btn").GetComponent<Button>().interactable);
 		// The oasis at Lv. 3 unlocks the second exploration, marked New.
 		GameHost.Click(Menu + "/Panel_Buttons/Button1");
-		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Btn");
-		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Btn");
+		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Button");
+		GameHost.Click(Menu + "/Panel_List/Scroll/Content/Panel[0]/Button");
 		Assert.Equal(3, GameScene.Instance.OASIS_LV);
 		GameHost.Click(Menu + "/Panel_Buttons/Button3");
 		string second = Menu + "/Panel_List/Scroll/Content/ExploerPanel[1]";

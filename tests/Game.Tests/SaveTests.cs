@@ -22,7 +22,7 @@ public class SaveTests
 		GameHost.Until(() => Engine.FindPath(Money) != null);
 		for (int i = 0; i < 9; i++) { Engine.Tap(300, 600); Engine.RunFrames(2); }
 		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
-		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_List/Scroll/Content/Panel[0]/Btn");
+		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_List/Scroll/Content/Panel[0]/Button");
 		Assert.Equal(2, GameScene.Instance.OASIS_LV);
 	}
 

@@ -72,6 +72,16 @@ public class ShopTests
 		GameHost.Wait(1);
 		Assert.True(Hearts < hearts + 2 * pay);
 		RealUntil(pressable, 6);
+
+		// The free-gem ad's notice opens over the heart ad's: one OK closes it and takes the dark cover away.
+		Assert.True(Shown("Canvas/PopupPanel/Popup_Notice"));
+		GameHost.Click(Menu + "Panel_Buttons/Button6");
+		int gems = Gems;
+		GameHost.Until(() => Find(List + "GemShopPanel[0]/Btn").GetComponent<Button>().interactable, 5);
+		GameHost.Click(List + "GemShopPanel[0]/Btn");
+		RealUntil(() => Gems > gems, 2);
+		GameHost.Click("Canvas/PopupPanel/Popup_Notice/Btn_OK");
+		Assert.False(Shown("Canvas/PopupPanel/Popup_Notice") || Shown("Canvas/PopupPanel/obj_Cover"));
 	}
 
 	[Fact]

@@ -32,7 +32,8 @@ public class TapTests
 			Assert.Equal((before + tap).ToString(), Hearts.ToString());
 		}
 		Assert.Equal(taps + 3, GameScene.Instance.m_Achievement.TapCount);
-		Assert.Equal("+" + tap, Engine.FindPath(Hud + "Panel_Money/GetHearts/Text").GetComponent<Text>().text);
+		var gain = Engine.FindPath(Hud + "Panel_Money/GetHearts");
+		Assert.Equal("+" + tap, gain.transform.Find("Text").GetComponent<Text>().text);
 
 		// Seeds come now and then, shown n/max, never past SEED_MAX.
 		for (int i = 0; i < 60 && CalcSystem.Instance.SAVE_SEED == 0; i++) Tap();
@@ -40,6 +41,8 @@ public class TapTests
 		CalcSystem.Instance.SAVE_SEED = 10;
 		for (int i = 0; i < 20; i++) Tap();
 		Assert.Equal("10/10", Txt("Right/Seed/Text"));
+		// The "+hearts" effect is pooled: used again, never destroyed.
+		Assert.False(gain == null);
 		Assert.Empty(Engine.Errors);
 	}
 

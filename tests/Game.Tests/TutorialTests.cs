@@ -16,6 +16,9 @@ public class TutorialTests
 		GameHost.Until(() => Step() != null && Step().Contains("Tap to gather 5 hearts"));
 		for (int i = 0; i < 5; i++) { Engine.Tap(300, 600); Engine.RunFrames(2); }
 		GameHost.Until(() => Step().Contains("Raise the oasis to Lv. 2"), 2);
+		// With the Oasis tab open the finger points at the first row's button.
+		GameHost.OpenMenu();
+		Assert.True(GameHost.Shown("Canvas/StaticPanel/Left/Panel_Menu/Panel_List/Scroll/Content/Panel[0]/Button/finger"));
 		Engine.Quit();
 		GameHost.Boot(sameSave: true);
 		GameHost.Until(() => Step() != null);

@@ -24,7 +24,10 @@ public class WorldTests
 	{
 		Boot();
 		Play("dbdb");
+		Assert.True(GameHost.Shown(Notes + "Note_D/Glow"));
 		GameHost.Until(() => On("Rain"));
+		// A key's glow goes after a while.
+		GameHost.Until(() => !GameHost.Shown(Notes + "Note_D/Glow") && !GameHost.Shown(Notes + "Note_B/Glow"), 3);
 		Play("azaz");
 		GameHost.Until(() => On("NightLight"));
 		Assert.False(On("DayLight"));
@@ -118,7 +121,7 @@ public class WorldTests
 		CalcSystem.Instance.SAVE_HEART = new BigInteger("1000000");
 		GameHost.Click("Canvas/StaticPanel/Left/IconButton_Menu");
 		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_Buttons/Button1");
-		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_List/Scroll/Content/Panel[0]/Btn");
+		GameHost.Click("Canvas/StaticPanel/Left/Panel_Menu/Panel_List/Scroll/Content/Panel[0]/Button");
 		Assert.Equal(2, GameScene.Instance.OASIS_LV);
 		// Row 700 (oasis Lv. 2) is the first of the first group.
 		Assert.Equal(new[] { GPGSIds.achievement1_1 }, Social.Reported);
