@@ -1,10 +1,5 @@
 using UnityEngine;
 
-/*
-ES2 Warning!
-Please do not modify this file since it is generated automatically by the system.
-*/
-
 public class ES2UserType_AchievementData : ES2Type
 {
 	public ES2UserType_AchievementData() : base(typeof(AchievementData)){}

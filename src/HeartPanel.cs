@@ -88,35 +88,11 @@ public class HeartPanel : PanelCommon
 				Btn.interactable = Btn.interactable && !game.bMusicHelper;
 				break;
 			default:
-				Btn.interactable = CalcSystem.Instance.SAVE_GEM >= data.BuyCost && IsUseful();
+				Btn.interactable = CalcSystem.Instance.SAVE_GEM >= data.BuyCost;
 				break;
 			}
 		}
 		UpdateNewPoint(MenuIndex.Heart);
-	}
-
-	// A gem item is offered only while it would change something.
-	bool IsUseful()
-	{
-		switch ((HeartShopTabIndex)g_ListIndex)
-		{
-		case HeartShopTabIndex.CoolTime:
-			for (int i = 0; i < 4; i++)
-			{
-				SkillButtonControler skill = SkillButtonManager.GetSkillButton(i);
-				if (skill != null && !skill.IS_ON && skill.SKILL_COOL_REMAIN_S > 0)
-					return true;
-			}
-			return false;
-		case HeartShopTabIndex.HeartBoost:
-			return !GameScene.Instance.IS_HEART_BOOST;
-		case HeartShopTabIndex.Ssandwatch:
-		case HeartShopTabIndex.Bsandwatch:
-			return GameScene.Instance.GetQuestAutoTotalHeart(g_ListIndex) > 0;
-		case HeartShopTabIndex.RewardReset:
-			return GameScene.Instance.RESET_REMAIN_SEC > 0;
-		}
-		return true;
 	}
 
 	public void ClickeventHeart()

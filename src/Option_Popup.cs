@@ -196,6 +196,7 @@ public class Option_Popup : WindowPanel
 	}
 
 	public void SaveCloud(){
+		GameScene.Instance.GameSave(true);
 		string data = EX2ServerData.GetStringSave();
 		string cmd = "data_save";
 		UIControlManager.Instance.ShowPurchaseCover();

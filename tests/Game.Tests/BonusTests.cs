@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static GameHost;
@@ -83,5 +84,63 @@ public class BonusTests
 		Assert.True(Gems != gems || Hearts != hearts, "no reward paid");
 		Assert.NotEmpty(Engine.FindPath("Canvas/PopupPanel/Popup_TreasureReward/Info/Txt_Reward").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.False(chest.activeSelf);
+	}
+	[Fact]
+	public void EscapeAsksBeforeQuittingAndYesQuitsWithTheGameSaved()
+	{
+		const string quit = "Canvas/PopupPanel/Popup_Quit";
+		GameHost.Boot();
+		Engine.Key("escape"); Engine.RunFrames(2);
+		GameHost.Click(quit + "/Info/Button_No");
+		Assert.False(Shown(quit));
+		Assert.False(Application.isQuitting);
+
+		CalcSystem.Instance.AddMoney(77);
+		string hearts = Hearts;
+		Engine.Key("escape"); Engine.RunFrames(2);
+		GameHost.Click(quit + "/Info/Button_Yes");
+		Assert.True(Application.isQuitting);
+		Application.isQuitting = false;
+		Engine.Quit();	// the player then ends the game: OnApplicationQuit
+		GameHost.Boot(sameSave: true);
+		Assert.Equal(hearts, Hearts);
+	}
+
+	[Fact]
+	public void TheReviewPopupOfALandChangeOpensTheMarketOrTheMail()
+	{
+		const string review = "Canvas/PopupPanel/Popup_Review/", menu = "Canvas/StaticPanel/Left/Panel_Menu/";
+		const string row = menu + "Panel_List/Scroll/Content/Panel[0]/Button";
+		GameHost.Boot();
+		CalcSystem.Instance.SAVE_HEART = new ScottGarland.BigInteger("1000000");
+		TextWriter console = Console.Out;
+		var opened = new StringWriter();
+		Console.SetOut(opened);
+		try
+		{
+			// Ten levels at once pass the land change at Lv. 10: glad, then rate.
+			OpenMenu();
+			GameHost.Click(menu + "Panel_SubInfo/Unit_btn");
+			GameHost.Click(row);
+			GameHost.Until(() => Shown(review + "Btn_Yes"), 10);
+			GameHost.Click(review + "Btn_Yes");
+			GameHost.Click(review + "Btn_Yes");
+			Assert.False(Shown(review + "Btn_Yes"));
+			Assert.Contains("OpenURL: market://details?id=", opened.ToString());
+
+			// The next land change (Lv. 25) asks again: not glad, then write.
+			OpenMenu();
+			GameHost.Click(row);
+			GameHost.Click(menu + "Panel_SubInfo/Unit_btn");
+			GameHost.Click(menu + "Panel_SubInfo/Unit_btn");
+			for (int i = 0; i < 4; i++) GameHost.Click(row);
+			GameHost.Until(() => Shown(review + "Btn_No"), 10);
+			GameHost.Click(review + "Btn_No");
+			Assert.DoesNotContain("mailto:", opened.ToString());
+			GameHost.Click(review + "Btn_Yes");
+			Assert.Contains("OpenURL: mailto:", opened.ToString());
+			Assert.False(Shown(review + "Btn_Yes"));
+		}
+		finally { Console.SetOut(console); }
 	}
 }

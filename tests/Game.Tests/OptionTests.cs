@@ -64,7 +64,6 @@ public class OptionTests
 		CalcSystem.Instance.AddMoney(1234);
 		game.m_LvSave.SetQuestLv(1, 2);
 		game.m_LvSave.QuestBonus = 1;
-		game.GameSave(true);
 		string hearts = CalcSystem.Instance.SAVE_HEART.ToString();
 		OpenOptions();
 		GameHost.Click(Option + "/Btn_CloudSave");

@@ -101,7 +101,7 @@ public class ShopTests
 		Assert.Equal(5, Gems);
 		Assert.True(GameScene.Instance.IS_HEART_BOOST);
 		Assert.True(CalcSystem.Instance.TAP_HEART > before);
-		Assert.False(Find(btn).GetComponent<Button>().interactable); // a boost running is not bought again
+		Assert.False(Find(btn).GetComponent<Button>().interactable); // 5 gems left: too few for another
 		// The boost's flight: the event object flies its path, its trail textured for the event.
 		GameObject flyer = Find("SuperManager/Event_Flight/Flight(Clone)");
 		Assert.NotNull(flyer.GetComponent<SWS.splineMove>().pathContainer);
