@@ -102,68 +102,76 @@ public class CWebManager : MonoBehaviour
                 wwwWait[iUrlCount] = new WWW(url[iUrlCount], data, m_dicHeader);
             }
 
-            bool bWaitComplet = false;
-            // This loop never yields, so it waits busily inside a single frame until one request
-            // is done.
-            while (!bWaitComplet)
+            try
             {
-                for (int iUrlCount = 0; iUrlCount < url.Count; ++iUrlCount)
+                bool bWaitComplet = false;
+                // Checks once a frame, yielding between checks, until one request is done.
+                while (!bWaitComplet)
                 {
-                    if (wwwWait[iUrlCount].isDone)
+                    for (int iUrlCount = 0; iUrlCount < url.Count; ++iUrlCount)
                     {
-                        www = wwwWait[iUrlCount];
-                        bWaitComplet = true;
+                        if (wwwWait[iUrlCount].isDone)
+                        {
+                            www = wwwWait[iUrlCount];
+                            bWaitComplet = true;
+                            break;
+                        }
+                    }
+
+                    if (bWaitComplet)
+                    {
                         break;
+                    }
+                    yield return null;
+                }
+
+                if (www == null)
+                {
+                    continue;
+                }
+
+                else if (!string.IsNullOrEmpty(www.error))
+                {
+                    continue;
+                }
+
+                else if (www.responseHeaders.ContainsKey("PDO-ERRORCODE") && www.responseHeaders["PDO-ERRORCODE"] != "00000")
+                {
+                    continue;
+                }
+
+                else if (www.responseHeaders.ContainsKey("PDO-DATAROWS") && www.responseHeaders["PDO-DATAROWS"] == "0")
+                {
+                    continue;
+                }
+
+                // An empty body ends the coroutine without calling back, even for a DATE request whose
+                // header alone would have been enough.
+                if (www == null || www.bytes == null || www.bytes.Length == 0)
+                {
+                    yield break;
+                }
+
+                if (callback != null)
+                {
+                    // For DATE requests the callback receives the Date header instead of the body.
+                    if (iProcessNum == DATE && www.responseHeaders.ContainsKey("DATE"))
+                    {
+                        callback(www.responseHeaders["DATE"]);
+                    }
+                    else
+                    {
+                        callback(www.text);
                     }
                 }
 
-                if (bWaitComplet)
-                {
-                    break;
-                }
-            }
-
-            if (www == null)
-            {
-                continue;
-            }
-
-            else if (!string.IsNullOrEmpty(www.error))
-            {
-                continue;
-            }
-
-            else if (www.responseHeaders.ContainsKey("PDO-ERRORCODE") && www.responseHeaders["PDO-ERRORCODE"] != "00000")
-            {
-                continue;
-            }
-
-            else if (www.responseHeaders.ContainsKey("PDO-DATAROWS") && www.responseHeaders["PDO-DATAROWS"] == "0")
-            {
-                continue;
-            }
-
-            // An empty body ends the coroutine without calling back, even for a DATE request whose
-            // header alone would have been enough.
-            if (www == null || www.bytes == null || www.bytes.Length == 0)
-            {
                 yield break;
             }
-
-            if (callback != null)
+            finally
             {
-                // For DATE requests the callback receives the Date header instead of the body.
-                if (iProcessNum == DATE && www.responseHeaders.ContainsKey("DATE"))
-                {
-                    callback(www.responseHeaders["DATE"]);
-                }
-                else
-                {
-                    callback(www.text);
-                }
+                // Every request of the round is released, the one used and those that lost the race.
+                foreach (WWW w in wwwWait) w.Dispose();
             }
-
-            yield break;
         }
     }
     #region 서버와 싱크

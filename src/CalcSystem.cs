@@ -390,9 +390,9 @@ public class CalcSystem : MonoBehaviour {
 		if( GameScene.Instance.m_ArtifactData.Artifact7Lv > 0 )
 			hastePer = (int)GameScene.Instance.m_ArtifactData.Artifact7Effect;
 
-		// Without artifact 7 all seeds are spent; with it, a roll under the effect percent spends
-		// all and otherwise half are kept.
-		if(hastePer == 0 || hastePer > UnityEngine.Random.Range(0, 100))
+		// Without artifact 7 all seeds are spent; with it, a roll under the effect percent keeps
+		// half and otherwise all are spent.
+		if(hastePer == 0 || hastePer <= UnityEngine.Random.Range(0, 100))
 			SAVE_SEED = 0;
 		else
 			SAVE_SEED = SAVE_SEED/2;

@@ -28,8 +28,8 @@ DateTimeEX
 	public override string
 	ToString()
 	{
-		// Formats with the current culture, while parsing uses the invariant culture.
-		return this._date.ToString( T_FORM );
+		// Formats with the invariant culture, as parsing does.
+		return this._date.ToString( T_FORM, CultureInfo.InvariantCulture );
 	}
 
 	public DateTime DATE 

@@ -343,6 +343,8 @@ public class EventImageController : MonoBehaviour
 
     public void CloseEvent()
     {
+        // A bubble closed before its timeout drops that timeout, so it cannot close a later event.
+        CancelInvoke("CloseEvent");
         GameScene.Instance.RemoveEvent(this);
         isMusic = false;
         isDialog = false;

@@ -756,9 +756,10 @@ public class GameScene : Updater
 	public void CheckEventMusic()
 	{
 		int rand = UnityEngine.Random.Range(1,100);
+		int chance = g_EventMusicChance;
 		if ( m_ArtifactData.Artifact17Lv > 0 )
-		{	g_EventMusicChance += (int)m_ArtifactData.Artifact17Effect;	}
-		if ( rand > g_EventMusicChance )								return;
+		{	chance += (int)m_ArtifactData.Artifact17Effect;	}
+		if ( rand > chance )											return;
 		if ( g_EventMusicMax <= EVENT_MUSIC_CNT )						return;
 		if ( !g_isGrow )	{	SetEventMusic();								}
 	}
@@ -803,10 +804,11 @@ public class GameScene : Updater
 	{
 		int rand = UnityEngine.Random.Range(1,100);
 
+		int chance = g_EventDialogChance;
 		if ( m_ArtifactData.Artifact19Lv > 0 )
-		{	g_EventDialogChance += (int)m_ArtifactData.Artifact19Effect;	}
+		{	chance += (int)m_ArtifactData.Artifact19Effect;	}
 
-		if ( rand > g_EventDialogChance )								return;
+		if ( rand > chance )											return;
 		if ( g_EventDialogMax <= EVENT_DIALOG_CNT )						return;
 		if ( !g_isGrow )	{	SetEventDialog();								}
 	}
@@ -943,7 +945,12 @@ public class GameScene : Updater
 		if ( !isLoading )	return;
 		if ( pause )	{	GameSave(true);	}
 		else
-		{	CheckResetReward();	}	// Pause(false) above has already re-synced the clock (Send2 answers before its first yield)
+		{
+			if ( CWebManager.Instance.CompleteLoad() )
+				CWebManager.Instance.onSincAction = CheckResetReward;
+			else
+				CheckResetReward();
+		}
 	}
 
 	private void CheckResetReward()
@@ -1362,11 +1369,10 @@ public class GameScene : Updater
 			if ( GetAuto(i) )
 			{	
 				_total += GetQuestHeartPerSec(i) * Table.Data_ShopHeart[heart_idx].Option; 
-
-				if ( m_ArtifactData.Artifact20Lv > 0 )//ARTIFACT 20번 효과.[20]
-				{	_total = _total + ( _total * (int)m_ArtifactData.Artifact20Effect / 100 );	}	
 			}
 		}
+		if ( m_ArtifactData.Artifact20Lv > 0 )//ARTIFACT 20번 효과.[20]
+		{	_total = _total + ( _total * (int)m_ArtifactData.Artifact20Effect / 100 );	}	
 		return _total;
 	}
 	/// < 특정퀘스트의 한틱 초단위 (Auto)
@@ -1740,10 +1746,10 @@ public class GameScene : Updater
 				if ( GetAuto( 200+i ) )		//구매 옵션에 켜져 있을 때만
 				{
 					g_TotalBonus += GetQuestHeartPerSec( 200+i ) * g_ElapsedTime;
-					if ( m_ArtifactData.Artifact20Lv > 0 )		//ARTIFACT 20번 효과.
-					{	g_TotalBonus = g_TotalBonus + ( g_TotalBonus * (int)m_ArtifactData.Artifact20Effect / 100 ); }
 				}
 			}
+			if ( m_ArtifactData.Artifact20Lv > 0 )		//ARTIFACT 20번 효과.
+			{	g_TotalBonus = g_TotalBonus + ( g_TotalBonus * (int)m_ArtifactData.Artifact20Effect / 100 ); }
 			if ( g_TotalBonus > 0 )
 				{
 					m_Achievement.GetBonusCount++;
@@ -1810,6 +1816,7 @@ public class GameScene : Updater
 						break;
 				}
 			}
+			else	{	isAdplaying = false;	}	// nothing plays, so a later call may show one
 		}
 	}
 
@@ -1964,8 +1971,8 @@ public class GameScene : Updater
 		bool RE = ( AD_HEART_END <= CWebManager.Instance.CLIENT_T );
 		if ( !RE )
 		{
+			if ( AdHeartCoroutine != null )	StopCoroutine( AdHeartCoroutine );
 			AdHeartCoroutine = ShopHeartAdTimer();
-			StopCoroutine( AdHeartCoroutine );
 			StartCoroutine( AdHeartCoroutine );
 		}
 		UpdateHeartNew();
@@ -2028,8 +2035,8 @@ public class GameScene : Updater
 		}
 		else
 		{
+			if ( AdGemCoroutine != null )	StopCoroutine( AdGemCoroutine );
 			AdGemCoroutine = ShopGemAdTimer();
-			StopCoroutine( AdGemCoroutine );
 			StartCoroutine( AdGemCoroutine );
 			UpdatePoint.SetPointNone(MenuIndex.Shop, 600);
 		}
@@ -2923,8 +2930,8 @@ public class GameScene : Updater
 		OneWaySDK.init ( "ONEWAY_PUBLISH_ID", "ONEWAY_TOKEN", false );
 		OneWaySDK.onOneWaySDKReadyEvent += (string placement) => { ReadyAdsSetting( int.Parse(placement), true ); };
 		OneWaySDK.onOneWaySDKDidStartEvent += (string placement) => { };
-		OneWaySDK.onOneWaySDKDidFinishEvent += (string placement, string state) => { if ( state == "COMPLETED" || state == "SKIPPED" ) { typeVideo = int.Parse(placement); VideoFinish(); } };
-		OneWaySDK.onOneWaySDKDidErrorEvent += (string err, string msg) => { };
+		OneWaySDK.onOneWaySDKDidFinishEvent += (string placement, string state) => { if ( state == "COMPLETED" || state == "SKIPPED" ) { typeVideo = int.Parse(placement); VideoFinish(); } else { isAdplaying = false; } };
+		OneWaySDK.onOneWaySDKDidErrorEvent += (string err, string msg) => { isAdplaying = false; };
 		
 		SettingNativePlugin();
 	}

@@ -47,6 +47,26 @@ public class BonusTests
 	}
 
 	[Fact]
+	public void Artifact20AddsItsPercentOnceToTheAutoQuestsOfflineAndAdHearts()
+	{
+		GameHost.Boot();
+		var game = GameScene.Instance;
+		foreach (int quest in new[] { 200, 201, 202 }) { game.LevelUpQuest(quest); game.SetQuestAuto(quest); }
+		game.RefreshQuestHeart();
+		game.m_ArtifactData.Artifact20Lv = 1;
+		game.m_ArtifactData.Artifact20Effect = 50;
+		var perSec = game.GetQuestHeartPerSec(200) + game.GetQuestHeartPerSec(201) + game.GetQuestHeartPerSec(202);
+
+		game.g_ElapsedTime = 600;
+		game.RewardRest();
+		var rest = perSec * 600;
+		Assert.Equal((rest + rest * 50 / 100).ToString(), game.g_TotalBonus.ToString());
+
+		var ad = perSec * Table.Data_ShopHeart[500].Option;
+		Assert.Equal(Public_Argument.GET.CalcEventValue(ad + ad * 50 / 100).ToString(), game.CalcAdHeart().ToString());
+	}
+
+	[Fact]
 	public void TheLoginGiftComesOnceAServerDay()
 	{
 		GameHost.Boot();

@@ -26,6 +26,8 @@ public static class GameHost
 		FreshStatics();
 		Engine.Boot(typeof(GameScene).Assembly);
 		Until(() => SuperManager.ins != null && SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 20);
+		// The served values and the clock come over HTTP in real time, as a few frames of the game's play.
+		Until(() => SuperManager.ins.dataManager.isArgument && CWebManager.Instance.CompleteLoad(), 5, true);
 	}
 
 	static readonly List<KeyValuePair<FieldInfo, Func<object>>> firstStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
@@ -56,13 +58,14 @@ public static class GameHost
 		foreach (var kv in firstStatics) kv.Key.SetValue(null, kv.Value());
 	}
 
-	/// <summary>Runs frames until the condition holds, failing after the given seconds of game time.</summary>
-	public static void Until(Func<bool> done, double seconds = 10)
+	/// <summary>Runs frames until the condition holds, failing after the given seconds of game time (paced to the wall
+	/// clock when <paramref name="realTime"/>, for what waits on the server).</summary>
+	public static void Until(Func<bool> done, double seconds = 10, bool realTime = false)
 	{
 		for (int i = 0; i < seconds * 30; i++)
 		{
 			if (done()) return;
-			Engine.Frame();
+			Engine.RunSeconds(Engine.Step, realTime);
 		}
 		Assert.True(done(), "condition not reached; errors: " + string.Join("\n", Engine.Errors));
 	}

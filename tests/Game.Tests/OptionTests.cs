@@ -67,7 +67,7 @@ public class OptionTests
 		string hearts = CalcSystem.Instance.SAVE_HEART.ToString();
 		OpenOptions();
 		GameHost.Click(Option + "/Btn_CloudSave");
-		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_CloudSave"), 5);
+		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_CloudSave"), 5, true);
 		GameHost.Click("Canvas/PopupPanel/Popup_CloudSave/Btn_ok");
 
 		// Changes after the cloud save.
@@ -77,7 +77,7 @@ public class OptionTests
 		game.GameSave(true);
 
 		GameHost.Click(Option + "/Btn_CloudLoad");
-		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_CloudLoad"), 5);
+		GameHost.Until(() => Shown("Canvas/PopupPanel/Popup_CloudLoad"), 5, true);
 		GameHost.Until(() => SuperManager.ins.EVENT_TYPE == EVENT_TYPE.INGAME, 10);
 		GameHost.Wait(1);
 		Assert.Equal(hearts, CalcSystem.Instance.SAVE_HEART.ToString());

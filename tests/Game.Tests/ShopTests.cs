@@ -31,6 +31,10 @@ public class ShopTests
 		string btn = List + "GemShopPanel[0]/Btn";
 		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
 		int gems = Gems; // Heart.saveGems is static: a new save in the same process keeps the last one's gems
+		// An ad asked for while it is not ready plays nothing and leaves the next one free to play.
+		GameScene.Instance.ReadyAdsSetting(2, false);
+		GameScene.Instance.ShowVideoAd(2);
+		GameScene.Instance.ReadyAdsSetting(2, true);
 		GameHost.Click(btn);
 		RealUntil(() => Gems > gems, 2);
 		Engine.RunFrames(10);

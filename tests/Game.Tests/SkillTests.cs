@@ -35,8 +35,15 @@ public class SkillTests
 		// Cloud: VALUE (3 at level 1) taps a second, for RunTime 4 s; then CoolTime 10 s.
 		Assert.InRange(int.Parse(((Hearts - before) / tap).ToString()), 3, 4);
 
-		Engine.Quit();
-		Boot(sameSave: true);
+		// Saved and read back on a device whose calendar is not the Gregorian one.
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+		try
+		{
+			Engine.Quit();
+			Boot(sameSave: true);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		GameHost.Until(() => Engine.FindPath(Cloud + "Button") != null);
 		GameHost.Wait(0.1);
 		Assert.False(Pressable);

@@ -103,6 +103,13 @@ public class TapTests
 		GameHost.Click(SeedBtn);
 		GameHost.Wait(2.5);
 		Assert.Equal((before + CalcSystem.Instance.SEED_HEART * 2).ToString(), Hearts.ToString());
+
+		// Artifact 7 at a 100% effect: a run keeps half the seeds.
+		GameScene.Instance.m_ArtifactData.Artifact7Lv = 1;
+		GameScene.Instance.m_ArtifactData.Artifact7Effect = 100;
+		CalcSystem.Instance.SAVE_SEED = 4;
+		GameHost.Click(SeedBtn);
+		Assert.Equal(2, CalcSystem.Instance.SAVE_SEED);
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -84,6 +84,13 @@ public class WorldTests
 		var game = GameScene.Instance;
 		// With no tagged object nothing spawns.
 		Assert.Null(game.SetEventMusic());
+		// Artifacts 17 and 19 add their effect to each try's chance, not to the chance kept for later tries.
+		game.m_ArtifactData.Artifact17Lv = game.m_ArtifactData.Artifact19Lv = 1;
+		game.m_ArtifactData.Artifact17Effect = game.m_ArtifactData.Artifact19Effect = 10;
+		game.CheckEventMusic();
+		game.CheckEventDialog();
+		Assert.Equal(50, game.g_EventMusicChance);
+		Assert.Equal(50, game.g_EventDialogChance);
 
 		var ctrl = SupplyEventObject();
 		Assert.Same(ctrl, game.SetEventMusic());
@@ -101,7 +108,11 @@ public class WorldTests
 		Assert.Equal(1, game.m_Achievement.PlayNoteCount);
 		Assert.False(ctrl.gameObject.activeSelf);
 
+		// The paid music bubble's timeout (20 s) does not close the chat bubble given to it next.
+		game.g_EventEndDialog = 30;
 		Assert.Same(ctrl, game.SetEventDialog());
+		Engine.RunSeconds(21);
+		Assert.True(ctrl.isDialog && ctrl.gameObject.activeSelf);
 		reward = (Heart.TapHeart + Heart.SeedValue + game.GetTotalHeartPerSec()) * 10;
 		before = CalcSystem.Instance.SAVE_HEART;
 		ctrl.Selected();
