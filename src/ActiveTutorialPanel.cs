@@ -285,8 +285,11 @@ public class ActiveTutorialPanel : MonoBehaviour
 				Util.SetText(main_text, string.Format(MSG_FORM, tutorial.progress_value, GameScene.Instance.OASIS_LV));
 				break;
 			case ActTutoMgr.eTRIGGER.HEART_TOTAL :
-			case ActTutoMgr.eTRIGGER.QUEST_LEVELUP :
 				Util.SetText(main_text, string.Format(MSG_FORM, CalcSystem.Instance.SAVE_HEART_STR, tutorial.progress_value));
+				break;
+			case ActTutoMgr.eTRIGGER.QUEST_LEVELUP :
+				// progress_value is the quest, progress_sub_value its goal level.
+				Util.SetText(main_text, string.Format(MSG_FORM, GameScene.Instance.GetLevel(tutorial.progress_value), tutorial.progress_sub_value));
 				break;
 			default :
 				// Other triggers have static text, so it is only written on init.

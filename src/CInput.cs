@@ -167,13 +167,12 @@ public class CInput
                     }
                     SetTouchMovingStart(pTouch.fingerId, false);
                     SetTouchMoving(pTouch.fingerId, false);
-                    // Clearing the finger ID releases the slot; the calls after it look up by the
-                    // old finger ID and so find no slot and have no effect, leaving that slot's
-                    // end time and delta unchanged.
-                    SetTouchFingerID(pTouch.fingerId, -1);
                     SetTouchStartTime(pTouch.fingerId, 0.0f);
                     SetTouchEndTime(pTouch.fingerId, Time.time);
                     SetTouchDeltaPosition(pTouch.fingerId, Vector2.zero);
+                    // Clearing the finger ID releases the slot, so it comes last: the calls above
+                    // look the slot up by this finger ID.
+                    SetTouchFingerID(pTouch.fingerId, -1);
 
                     break;
 
@@ -213,7 +212,7 @@ public class CInput
 
     /// <summary>
     /// GetTouch(0) and GetTouch(1) look up finger IDs 0 and 1, not slot indexes; if either finger
-    /// holds no slot the call yields null.
+    /// holds no slot the call yields null, and there is no zoom.
     /// </summary>
     public bool IsZoomTouch()
     {
@@ -222,7 +221,7 @@ public class CInput
         if (Input.touchCount == 2)
         {
             // Comparing with true changes nothing; this is true when both fingers are dragging.
-            return (GetTouch(0).bMoving && GetTouch(1).bMoving == bIsZoom);
+            return (GetTouch(0) != null && GetTouch(1) != null && GetTouch(0).bMoving && GetTouch(1).bMoving == bIsZoom);
         }
 
         return false;

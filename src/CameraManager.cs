@@ -191,7 +191,7 @@ public class CameraManager : MonoBehaviour
         if (_instance != null)
             return;
 
-        Resources.Load ("Prefabs/Base/BaseSet");
+        Instantiate (Resources.Load ("Prefabs/Base/BaseSet"));
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ public class ClickToMove : MonoBehaviour
 		{
 				agent	= GetComponent<UnityEngine.AI.NavMeshAgent>();
 				anim	= GetComponent<Animator>();
+				SetToIdle();
 		}
 
 		void Update ()

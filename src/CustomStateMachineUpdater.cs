@@ -52,6 +52,10 @@ public class CustomStateMachineUpdater : MonoBehaviour
         if (audio_src == null && transform.parent != null)
             audio_src = transform.parent.GetComponent<AudioSource>();
 
+        animator = gameObject.GetComponent<Animator>();
+        if (animator == null)
+            animator = gameObject.GetComponentInChildren<Animator>();
+
 
         //SWS取得
         SWS.splineMove[] movers = gameObject.GetComponents<SWS.splineMove>();
@@ -87,10 +91,6 @@ public class CustomStateMachineUpdater : MonoBehaviour
             if (movers[i] != mover)
                 Destroy(movers[i]);
         }
-
-        animator = gameObject.GetComponent<Animator>();
-        if (animator == null)
-            animator = gameObject.GetComponentInChildren<Animator>();
     }
 
     private void Start()

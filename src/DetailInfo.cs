@@ -238,12 +238,21 @@ public class DetailInfo : WindowPanel {
                 }
             }
 
-            // If the level is at or above every seed threshold, max stays 0 and the slider range
-            // goes negative.
-            Seed_Slider.maxValue = max - min;
-            Seed_Slider.value = value - min;
-            Txt_SeedSkill.text += max.ToString();
-            Util.SetText(Txt_SeedSkillLv, (value - min).ToString() + " / " + (max - min).ToString());
+            // At or above every seed threshold max stays 0, and the bar shows the maxed state.
+            if (max == 0)
+            {
+                Seed_Slider.maxValue = 1;
+                Seed_Slider.value = 1;
+                Txt_SeedSkill.text += EditText.Text(100224);
+                GameScene.Instance.SetText(Txt_SeedSkillLv, 100013);
+            }
+            else
+            {
+                Seed_Slider.maxValue = max - min;
+                Seed_Slider.value = value - min;
+                Txt_SeedSkill.text += max.ToString();
+                Util.SetText(Txt_SeedSkillLv, (value - min).ToString() + " / " + (max - min).ToString());
+            }
         }
         else
         {
@@ -265,10 +274,20 @@ public class DetailInfo : WindowPanel {
                 }
             }
             
-            Slider_Up.maxValue = max - min;
-            Slider_Up.value = value - min;
-            Txt_QuestUp.text += max.ToString();
-            Util.SetText(Txt_QuestUpLevel, (value - min).ToString() + " / " + (max - min).ToString());
+            if (max == 0)
+            {
+                Slider_Up.maxValue = 1;
+                Slider_Up.value = 1;
+                Txt_QuestUp.text += EditText.Text(100224);
+                GameScene.Instance.SetText(Txt_QuestUpLevel, 100013);
+            }
+            else
+            {
+                Slider_Up.maxValue = max - min;
+                Slider_Up.value = value - min;
+                Txt_QuestUp.text += max.ToString();
+                Util.SetText(Txt_QuestUpLevel, (value - min).ToString() + " / " + (max - min).ToString());
+            }
 
             // The second bar counts how many of the ten quests have reached the current QuestBonus
             // level requirement, out of 10.

@@ -94,8 +94,8 @@ public class ExplorePanel : PanelCommon
     public void ClickeventExplore()
     {
         int iProgress = g_ListIndex - 300;
-        // Bails out if the progress slot lies past the save array's length.
-        if (CalcSystem.Instance.m_ExploreSave.Length < iProgress)
+        // Bails out if the progress slot lies past the save array's end.
+        if (CalcSystem.Instance.m_ExploreSave.Length <= iProgress)
             return;
 
         PlayBtnAni("Click");

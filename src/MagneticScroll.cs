@@ -34,7 +34,6 @@ public class MagneticScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 			GameObject.Destroy(this);
 			return;
 		}
-		scroll.onValueChanged.AddListener(Event);
 
 		grid = gameObject.GetComponentInChildren<GridLayoutGroup>();
 		if( null == grid )
@@ -43,6 +42,7 @@ public class MagneticScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 			return;
 		}
 		rc = grid.GetComponent<RectTransform> ();
+		scroll.onValueChanged.AddListener(Event);
 	}
 
 	public void OnPointerDown(PointerEventData eventData)

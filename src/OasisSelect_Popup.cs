@@ -229,8 +229,8 @@ public class OasisSelect_Popup : WindowPanel
 
         if (start != -1)
         {
-            // Out of range starts, and also the last slot, fall back to the first page.
-            if (start >= list_slot.Count - 1 || start <= 0) start = 0;
+            // Out of range starts fall back to the first page.
+            if (start >= list_slot.Count || start <= 0) start = 0;
             // MagneticScroll moves by a relative step, so the offset from the current index is
             // passed.
             ToMove(start - index, 0, true);

@@ -113,7 +113,7 @@ public class PictureController : MonoBehaviour,IPointerDownHandler,IPointerUpHan
             return;
 
         posTemp = CameraManager.Instance.GetMainCamera().WorldToScreenPoint(objtarget.transform.position);
-        posTemp.z += 1;
+        posTemp.z -= 1;
         objtarget.transform.position = CameraManager.Instance.GetMainCamera().ScreenToWorldPoint(posTemp);
     }
 
@@ -123,7 +123,7 @@ public class PictureController : MonoBehaviour,IPointerDownHandler,IPointerUpHan
             return;
 
         posTemp = CameraManager.Instance.GetMainCamera().WorldToScreenPoint(objtarget.transform.position);
-        posTemp.z -= 1;
+        posTemp.z += 1;
         objtarget.transform.position = CameraManager.Instance.GetMainCamera().ScreenToWorldPoint(posTemp);
     }
 

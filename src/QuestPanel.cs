@@ -228,9 +228,9 @@ public class QuestPanel : PanelCommon
         {
             GameScene.Instance.SetText(Infotxt, 100063, Public_Argument.GET.GetBigIntStr(GameScene.Instance.GetQuestHeart(g_ListIndex), false));
             time_remain = System.TimeSpan.FromSeconds(timezero);
-            // TimeSpan.Hours wraps at 24, so a 25-hour cycle reads 01:00:00.
+            // Whole hours, so a 25-hour cycle reads 25:00:00.
             Util.SetText(Timetxt, string.Format("{0:00}:{1:00}:{2:00}",
-                     time_remain.Hours, time_remain.Minutes, time_remain.Seconds));
+                     (int)time_remain.TotalHours, time_remain.Minutes, time_remain.Seconds));
         }
 
         Icon.sprite = (Sprite)Resources.Load(Table.Data_Quest_Tab[num].IconName, typeof(Sprite));

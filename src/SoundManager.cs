@@ -13,7 +13,7 @@ public class SoundManager : MonoBehaviour {
 		get { return instance; }
 	}
 	/// <summary>
-	/// Static, so it still points to the last music source after PlayBGMusic replaces it.
+	/// Static; the one music source, which PlayBGMusic and PlayJukeBox reuse.
 	/// </summary>
 	static AudioSource audioBGSource;
 	
@@ -91,19 +91,18 @@ public class SoundManager : MonoBehaviour {
 		source.ignoreListenerVolume = true;
 		source.Stop();
 		source.clip = clip;
-		// A looping source here plays only once, since PlayOneShot does not loop, and is then
-		// removed.
+		// Played with Play, so a looping source keeps playing; others are removed once done.
 		source.loop = bLoop;
 		source.playOnAwake = false;
 
 		m_actionSoundList.Add(source);
-		source.PlayOneShot(source.clip);
+		source.Play();
 	}
 	//-----------------------------------------------------------
 	public void	PlayBGMusic(){
 		AudioClip clip = (AudioClip)Resources.Load("Sound/bgm0", typeof(AudioClip));
-		// Adds a new source each call; earlier ones are kept and not stopped.
-		audioBGSource = this.gameObject.AddComponent <AudioSource>();
+		// Reuses the one music source, so a second call replaces the music instead of adding to it.
+		if (audioBGSource == null) audioBGSource = this.gameObject.AddComponent <AudioSource>();
 		audioBGSource.volume = m_BgVolume;
 		audioBGSource.spatialBlend = 0;
 		

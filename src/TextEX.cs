@@ -53,7 +53,8 @@ public class TextEX : MonoBehaviour
 		if (0 >= arleadys.Count) return;
 		for(int i = 0; i < arleadys.Count; ++i)
 		{
-			arleadys[i].DoAction();
+			// One destroyed since it was queued (a scene change, say) is skipped.
+			if (arleadys[i] != null) arleadys[i].DoAction();
 		}
 		arleadys.Clear();
 	}

@@ -1006,9 +1006,9 @@ public class UIControlManager : Updater {
 
         prefab.name = child;
 
-        // Static panels are attached under the popup root but keep their prefab position. Popups
-        // are reset to anchored position zero.
-        AttachChild(prefab.transform, POPUP_ROOT, false);
+        // Static panels are attached under the static root, where ShowStaticPanel looks them up,
+        // and keep their prefab position. Popups are reset to anchored position zero.
+        AttachChild(prefab.transform, STATIC_ROOT, false);
         prefab.SetActive(show);
 
         return prefab;

@@ -187,9 +187,9 @@ dialog_ad = [(9100 + i, T(AD_CHATS[i % len(AD_CHATS)])) for i in range(12)]
 # 3 QUEST_LEVELUP, 4 QUEST_REWARD, 5 HEART_TOTAL, 6 MUSIC, 7 MUSIC_PLAY, 8 TIME, 9 SEED_USING
 LV_TXT, HEART_TXT = 'Raise the oasis to Lv. {0}. (Lv. {1})', 'Tap to gather {1} hearts. ({0}/{1})'
 TUTO = [(8, 3, 0, 'Welcome to your oasis!'), (5, 5, 0, HEART_TXT), (1, 2, 0, LV_TXT),
-        (9, 0, 0, 'Tap the seed button to use your seeds.'), (3, 200, 1, 'Start the first quest. (Hearts: {0})'),
+        (9, 0, 0, 'Tap the seed button to use your seeds.'), (3, 200, 1, 'Raise the first quest to Lv. {1}. (Lv. {0})'),
         (4, 200, 0, 'Collect the quest reward.'), (5, 30, 0, HEART_TXT), (1, 3, 0, LV_TXT),
-        (3, 201, 1, 'Start the second quest. (Hearts: {0})'), (1, 5, 0, LV_TXT),
+        (3, 201, 1, 'Raise the second quest to Lv. {1}. (Lv. {0})'), (1, 5, 0, LV_TXT),
         (8, 3, 0, 'Well done! Explore, collect artifacts and rebirth.')]
 tutorial = [(i + 1, (i + 2) % (len(TUTO) + 1), 0, 0, 0, 0, trg, val, sub, T(txt), '')
             for i, (trg, val, sub, txt) in enumerate(TUTO)]

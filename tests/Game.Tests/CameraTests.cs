@@ -20,6 +20,10 @@ public class CameraTests
 		GameHost.Click("Canvas/StaticPanel/Right/IconButton_Camera");
 		Assert.False(Shown("Canvas/StaticPanel"));
 		Assert.True(cam.bCameraMode);
+		// A tap on the scene: the screen touch notes when its finger lifted.
+		Engine.Tap(300, 400);
+		Engine.RunFrames(3);
+		Assert.True(CSingleton<CInput>.Instance.GetLastTouchTime() > 0);
 
 		GameHost.Click(Popups + "Panel_Camera/IconButton_Capture");
 		GameHost.Until(() => Shown(Popups + "Popup_Capture"));

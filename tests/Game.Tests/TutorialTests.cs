@@ -23,6 +23,11 @@ public class TutorialTests
 		GameHost.Boot(sameSave: true);
 		GameHost.Until(() => Step() != null);
 		Assert.Contains("Raise the oasis to Lv. 2", Step());
+
+		// The quest step shows the quest's level and its goal.
+		ActTutoMgr.GET.TUTORIAL_ID = 5;
+		UIControlManager.Instance.SetActiveTutorial(ActTutoMgr.GET.TUTORIAL);
+		Assert.EndsWith("Raise the first quest to Lv. 1. (Lv. 0)", Step());
 	}
 
 	[Fact]
