@@ -167,22 +167,7 @@ public class DetailInfo : WindowPanel {
                 }
             }
 
-            if (max == 0)    //double 최대
-            {
-                Slider_Up.maxValue = 1;
-                Slider_Up.value = 1;
-                // The label text is added to the string that the Set*DetailInfo caller wrote just
-                // before, so that caller must set it first.
-                Txt_QuestUp.text += EditText.Text(100224);
-                GameScene.Instance.SetText(Txt_QuestUpLevel, 100013);
-            }
-            else
-            {
-                Slider_Up.maxValue = max - min;
-                Slider_Up.value = value - min;
-                Txt_QuestUp.text += max.ToString();
-                Util.SetText(Txt_QuestUpLevel, (value - min).ToString() + " / " + (max - min).ToString());
-            }
+            SetBar(Slider_Up, Txt_QuestUp, Txt_QuestUpLevel, min, max, value);    //double 최대
             min = 0;
             max = 0;
             // Scans backward over Type 2 rows only; the highest reached threshold becomes min and
@@ -203,20 +188,7 @@ public class DetailInfo : WindowPanel {
                 }
             }
 
-            if (max == 0)    //time 최대
-            {
-                Slider_Down.maxValue = 1;
-                Slider_Down.value = 1;
-                Txt_QuestDown.text += EditText.Text(100224);
-                GameScene.Instance.SetText(Txt_QuestDownLevel, 100013);
-            }
-            else
-            {
-                Slider_Down.maxValue = max - min;
-                Slider_Down.value = value - min;
-                Txt_QuestDown.text += max.ToString();
-                Util.SetText(Txt_QuestDownLevel, (value - min).ToString() + " / " + (max - min).ToString());
-            }
+            SetBar(Slider_Down, Txt_QuestDown, Txt_QuestDownLevel, min, max, value);    //time 최대
         }
         else if (index == 101)
         {
@@ -239,20 +211,7 @@ public class DetailInfo : WindowPanel {
             }
 
             // At or above every seed threshold max stays 0, and the bar shows the maxed state.
-            if (max == 0)
-            {
-                Seed_Slider.maxValue = 1;
-                Seed_Slider.value = 1;
-                Txt_SeedSkill.text += EditText.Text(100224);
-                GameScene.Instance.SetText(Txt_SeedSkillLv, 100013);
-            }
-            else
-            {
-                Seed_Slider.maxValue = max - min;
-                Seed_Slider.value = value - min;
-                Txt_SeedSkill.text += max.ToString();
-                Util.SetText(Txt_SeedSkillLv, (value - min).ToString() + " / " + (max - min).ToString());
-            }
+            SetBar(Seed_Slider, Txt_SeedSkill, Txt_SeedSkillLv, min, max, value);
         }
         else
         {
@@ -274,20 +233,7 @@ public class DetailInfo : WindowPanel {
                 }
             }
             
-            if (max == 0)
-            {
-                Slider_Up.maxValue = 1;
-                Slider_Up.value = 1;
-                Txt_QuestUp.text += EditText.Text(100224);
-                GameScene.Instance.SetText(Txt_QuestUpLevel, 100013);
-            }
-            else
-            {
-                Slider_Up.maxValue = max - min;
-                Slider_Up.value = value - min;
-                Txt_QuestUp.text += max.ToString();
-                Util.SetText(Txt_QuestUpLevel, (value - min).ToString() + " / " + (max - min).ToString());
-            }
+            SetBar(Slider_Up, Txt_QuestUp, Txt_QuestUpLevel, min, max, value);
 
             // The second bar counts how many of the ten quests have reached the current QuestBonus
             // level requirement, out of 10.
@@ -297,6 +243,30 @@ public class DetailInfo : WindowPanel {
             Slider_Down.value = level;
             Util.SetText(Txt_QuestDownLevel, level.ToString() + " / 10");
             Txt_QuestDown.text += Table.Data_Quest_All[2100 + GameScene.Instance.m_LvSave.QuestBonus].QuestAllLv.ToString();
+        }
+    }
+
+    /// <summary>
+    /// Fills one bar from min to max; a max of 0 means no threshold is left, and the bar shows the
+    /// maxed state.
+    /// </summary>
+    private void SetBar(Slider slider, Text txt, Text txt_lv, int min, int max, int value)
+    {
+        if (max == 0)
+        {
+            slider.maxValue = 1;
+            slider.value = 1;
+            // The label text is added to the string that the Set*DetailInfo caller wrote just
+            // before, so that caller must set it first.
+            txt.text += EditText.Text(100224);
+            GameScene.Instance.SetText(txt_lv, 100013);
+        }
+        else
+        {
+            slider.maxValue = max - min;
+            slider.value = value - min;
+            txt.text += max.ToString();
+            Util.SetText(txt_lv, (value - min).ToString() + " / " + (max - min).ToString());
         }
     }
 

@@ -14,12 +14,6 @@ public class ShopTests
 
 	static GameObject Find(string path) { return Engine.FindPath(path); }
 
-	// Waits real seconds: the server answers and the game's clocks follow the wall clock.
-	static void RealUntil(System.Func<bool> done, double seconds)
-	{
-		for (var sw = System.Diagnostics.Stopwatch.StartNew(); !done() && sw.Elapsed.TotalSeconds < seconds;) GameHost.Wait(0.1);
-		Assert.True(done(), "condition not reached; errors: " + string.Join("\n", Engine.Errors));
-	}
 	static long Hearts { get { return long.Parse(CalcSystem.Instance.SAVE_HEART.ToString()); } }
 	static int Gems { get { return int.Parse(CalcSystem.Instance.SAVE_GEM.ToString()); } }
 
@@ -36,7 +30,7 @@ public class ShopTests
 		GameScene.Instance.ShowVideoAd(2);
 		GameScene.Instance.ReadyAdsSetting(2, true);
 		GameHost.Click(btn);
-		RealUntil(() => Gems > gems, 2);
+		GameHost.Until(() => Gems > gems, 2, true);
 		Engine.RunFrames(10);
 		Assert.Equal(gems + 10, Gems);
 		Assert.False(Find(btn).GetComponent<Button>().interactable);
@@ -50,7 +44,7 @@ public class ShopTests
 		OpenMenu(6);
 		GameHost.Until(() => Find(btn).GetComponent<Button>().interactable, 5);
 		GameHost.Click(btn);
-		RealUntil(() => Gems > gems + 10, 2);
+		GameHost.Until(() => Gems > gems + 10, 2, true);
 		Engine.RunFrames(10);
 		Assert.Equal(gems + 20, Gems);
 	}
@@ -69,13 +63,13 @@ public class ShopTests
 		long pay = long.Parse(GameScene.Instance.CalcAdHeart().ToString()), hearts = Hearts;
 		Assert.True(pay > 0);
 		GameHost.Click(btn);
-		RealUntil(() => Hearts >= hearts + pay, 2);
+		GameHost.Until(() => Hearts >= hearts + pay, 2, true);
 		Engine.RunFrames(10);
 		Assert.False(pressable());
 		GameHost.Click(btn);
 		GameHost.Wait(1);
 		Assert.True(Hearts < hearts + 2 * pay);
-		RealUntil(pressable, 6);
+		GameHost.Until(pressable, 6, true);
 
 		// The free-gem ad's notice opens over the heart ad's: one OK closes it and takes the dark cover away.
 		Assert.True(Shown("Canvas/PopupPanel/Popup_Notice"));
@@ -83,7 +77,7 @@ public class ShopTests
 		int gems = Gems;
 		GameHost.Until(() => Find(List + "GemShopPanel[0]/Btn").GetComponent<Button>().interactable, 5);
 		GameHost.Click(List + "GemShopPanel[0]/Btn");
-		RealUntil(() => Gems > gems, 2);
+		GameHost.Until(() => Gems > gems, 2, true);
 		GameHost.Click("Canvas/PopupPanel/Popup_Notice/Btn_OK");
 		Assert.False(Shown("Canvas/PopupPanel/Popup_Notice") || Shown("Canvas/PopupPanel/obj_Cover"));
 	}
@@ -136,8 +130,8 @@ public class ShopTests
 				{ ["cmd"] = "payment_record", ["userid"] = SystemInfo.deviceUniqueIdentifier, ["product_id"] = "myoasis.100gem" })).Wait();
 		GameServer.ServerStandIn.RecordPaid(SystemInfo.deviceUniqueIdentifier, "myoasis.600gem");
 		GameHost.Boot(sameSave: true); // the player comes back: the start asks the server for purchases to restore
-		RealUntil(() => OneWaySDK.Restored.Contains("myoasis.600gem"), 5);
-		RealUntil(() => Find("Canvas/PopupPanel/Popup_Notice") != null, 3);
+		GameHost.Until(() => OneWaySDK.Restored.Contains("myoasis.600gem"), 5, true);
+		GameHost.Until(() => Find("Canvas/PopupPanel/Popup_Notice") != null, 3, true);
 		Assert.Equal("cn: 600 Gems", Find("Canvas/PopupPanel/Popup_Notice/Txt_Name").GetComponent<Text>().text);
 		Assert.DoesNotContain("myoasis.100gem", OneWaySDK.Restored);
 	}
