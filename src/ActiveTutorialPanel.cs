@@ -50,12 +50,12 @@ public class ActiveTutorialPanel : MonoBehaviour
 
 	public void OnEnable()
 	{
-		Transform _tr = transform;
-		if (main_text == null) { main_text = Util.Find_N_Get<Text>(_tr, "main_text"); }
-		if (cover == null) { cover = _tr.Find("cover"); }
-		if (finger == null) { finger = Util.Find_N_Get<Image>(_tr, "finger"); }
+		Transform tr = transform;
+		if (main_text == null) { main_text = Util.Find_N_Get<Text>(tr, "main_text"); }
+		if (cover == null) { cover = tr.Find("cover"); }
+		if (finger == null) { finger = Util.Find_N_Get<Image>(tr, "finger"); }
 		if(skip == null) { 
-			skip = Util.Find_N_Get<Button>(_tr, "Exit");
+			skip = Util.Find_N_Get<Button>(tr, "Exit");
 			if(skip != null) {
 				skip.onClick.AddListener(SkipTutorial);
 			}
@@ -104,18 +104,18 @@ public class ActiveTutorialPanel : MonoBehaviour
 	/// </summary>
 	public int UpdateProgress(bool init = false, ActTutoMgr.eTRIGGER tri = ActTutoMgr.eTRIGGER.None, int value = 0) {
 		if(tutorial == null) { return -1; }
-		int end = -1;
+		int next = -1;
 		Tutorial cur = ActTutoMgr.GET.TUTORIAL;
 		Transform target = null;
 		ActTutoMgr.eTRIGGER cur_tri = (ActTutoMgr.eTRIGGER)(cur == null ? 0 : cur.progress_trigger);
 		// Resetting endtime stops Update from polling a TIME step left over from the previous
 		// tutorial.
 		if(init) { endtime = -1; }
-		if(tri != ActTutoMgr.eTRIGGER.None && cur_tri != tri) { return end; }
+		if(tri != ActTutoMgr.eTRIGGER.None && cur_tri != tri) { return next; }
 		switch(cur_tri) {
 			case ActTutoMgr.eTRIGGER.OASIS_LEVEL :
 				if(cur.progress_value <= GameScene.Instance.OASIS_LV) {
-					end = cur.next_num;
+					next = cur.next_num;
 				} else if(UIControlManager.Instance.IS_MENU) {
 					if(PanelMenu.CUR_TAB == MenuIndex.Oasis) {
 						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(0);
@@ -131,12 +131,12 @@ public class ActiveTutorialPanel : MonoBehaviour
 				break;
 			case ActTutoMgr.eTRIGGER.OASIS_RESET :
 				if(cur.progress_value <= GameScene.Instance.m_Achievement.ResetCount) {
-					end = cur.next_num;
+					next = cur.next_num;
 				}
 				break;
 			case ActTutoMgr.eTRIGGER.QUEST_LEVELUP:
 				if(cur.progress_sub_value <= GameScene.Instance.GetLevel(cur.progress_value)) {
-					end = cur.next_num;
+					next = cur.next_num;
 				} else if(UIControlManager.Instance.IS_MENU) {
 					if(PanelMenu.CUR_TAB == MenuIndex.Quest) {
 						// Quest panels seem to be indexed from 200, so a progress_value of 203
@@ -156,7 +156,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 				// Only an explicit reward event for this quest finishes the step; polling never
 				// does.
 				if(tri == cur_tri && value == cur.progress_value) {
-					end = cur.next_num;
+					next = cur.next_num;
 				} else if(UIControlManager.Instance.IS_MENU) {
 					if(PanelMenu.CUR_TAB == MenuIndex.Quest) {
 						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(cur.progress_value - 200);
@@ -173,7 +173,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 			case ActTutoMgr.eTRIGGER.HEART_TOTAL :
 				// The goal is widened to BigInteger because the saved heart total can exceed long.
 				if(new BigInteger((long)cur.progress_value) <= CalcSystem.Instance.SAVE_HEART) {
-					end = cur.next_num;
+					next = cur.next_num;
 				}
 				break;
 			case ActTutoMgr.eTRIGGER.MUSIC :
@@ -182,7 +182,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 					ShowEventMusic();
 					UIControlManager.Instance.ShowMenu(false, false);
 				} else if(tri == cur_tri) {
-					end = cur.next_num;
+					next = cur.next_num;
 				}
 				break;
 			case ActTutoMgr.eTRIGGER.MUSIC_PLAY:
@@ -190,7 +190,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 					ShowEventMusic();
 					UIControlManager.Instance.ShowMenu(false, false);
 				} else if(tri == cur_tri) {
-					end = cur.next_num;
+					next = cur.next_num;
 				}
 				break;
 			case ActTutoMgr.eTRIGGER.TIME:
@@ -201,7 +201,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 						target = UIControlManager.Instance.transform.Find(cur.focus_obj);
 					}
 				} else if(endtime <= Time.time) {
-					end = cur.next_num;
+					next = cur.next_num;
 				}
 				break;
 			case ActTutoMgr.eTRIGGER.SEED_USING :
@@ -213,7 +213,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 					}
 					target = UIControlManager.Instance.STATIC_ROOT.Find("Right/Seed");
 				} else if(tri == cur_tri) {
-					end = cur.next_num;
+					next = cur.next_num;
 				} else {
 					target = UIControlManager.Instance.STATIC_ROOT.Find("Right/Seed");
 				}
@@ -222,7 +222,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 
 		// Stops the music coroutine and finger before completing, because SetTutorial below
 		// recurses into UpdateProgress for the next step.
-		if(end != -1) {
+		if(next != -1) {
 			follow = null;
 			music_event = null;
 			if(music_cor != null) { StopCoroutine(music_cor); }
@@ -230,17 +230,17 @@ public class ActiveTutorialPanel : MonoBehaviour
 			DetachFinger();
 			ActTutoMgr.GET.CompleteTutorial(tutorial, true);
 			SaveData.saveTutorialData(string.Empty);
-			SetTutorial(Table.Data_Tutorial.ContainsKey(end) ? Table.Data_Tutorial[end] : null);
+			SetTutorial(Table.Data_Tutorial.ContainsKey(next) ? Table.Data_Tutorial[next] : null);
 			// Returns -1 rather than 0 here because the recursive SetTutorial call has already
 			// handled the end of the chain.
-			if(end == 0) {
+			if(next == 0) {
 				return -1;
 			}
 		} else {
 			AttachFinger(target);
 			UpdateProgressText(init, cur_tri);
 		}
-		return end;
+		return next;
 	}
 	void DetachFinger() {
 		if(finger == null) { return; }

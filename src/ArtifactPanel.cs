@@ -115,9 +115,8 @@ public class ArtifactPanel : PanelCommon
 
 		// Moves the currency icon 8 units left per character plus 8, so 5 characters put it at
 		// -48.
-		float x = -8 - BtnTxt.text.Length * 8;
 		Vector3 tmpv = MoneyIcon.rectTransform.localPosition;
-		tmpv.x = x;
+		tmpv.x = -8 - BtnTxt.text.Length * 8;
 		MoneyIcon.rectTransform.localPosition = tmpv;
 	}
 
@@ -197,9 +196,9 @@ public class ArtifactPanel : PanelCommon
 		SoundManager.PlayEffect ("levelup");
 		PlayBtnAni ("Click");
 
-		ArtifactTabIndex2 index2 = (ArtifactTabIndex2)g_ListIndex;
+		ArtifactTabIndex2 artifactIndex = (ArtifactTabIndex2)g_ListIndex;
 		// True only when the returned new level is 1, meaning the first purchase.
-		bool firstpurchased = (GameScene.Instance.SetArtifactLevel(index2, GameScene.Instance.m_ArtifactData.GetArtifactLv(index2) + 1) == 1);
+		bool firstpurchased = (GameScene.Instance.SetArtifactLevel(artifactIndex, GameScene.Instance.m_ArtifactData.GetArtifactLv(artifactIndex) + 1) == 1);
 
         // These artifacts need dependent game values refreshed right after the level changes.
         switch (g_ListIndex) {

@@ -40,11 +40,11 @@ public class BonusPopup : WindowPanel
 
         // Time.time times 0.3 changes every 3.33 s or so, so a disabled ad button is rechecked at
         // about that interval.
-        int Check = (int)(Time.time * 0.3f);
+        int checkStep = (int)(Time.time * 0.3f);
 
-        if (check != Check)
+        if (lastCheckStep != checkStep)
         {
-            check = Check;
+            lastCheckStep = checkStep;
             GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, 3);
         }
     }
@@ -63,5 +63,5 @@ public class BonusPopup : WindowPanel
         GameScene.Instance.ShowVideoAd(3);
     }
 
-    int check;
+    int lastCheckStep;
 }

@@ -8,12 +8,12 @@ public class BonusPopup_Reward : WindowPanel
 {
     private void OnEnable()
     {
-        SetDate();
+        SetData();
     }
     /// <summary>
     /// Runs on every enable, so the shown bonus always matches the current g_TotalBonus.
     /// </summary>
-    private void SetDate()
+    private void SetData()
     {
         GameScene.Instance.SetText(Util.Find_N_Get<Text>(transform, "Title/Txt_Title"
             ), 100124);

@@ -10,36 +10,36 @@ public class BuyLand_Popup : WindowPanel
     /// </summary>
     public void SetData(Land data)
     {
-        // The price is truncated to a whole number for the balance check and the charge.
-        BigInteger price = new BigInteger((long)data.Price);
+        // The price as a BigInteger, used for the balance check and the charge.
+        BigInteger price = new BigInteger(data.Price);
 
         Util.Find_N_SetText(TR, "Info/Button/Text", data.Price.ToString());
 
         Sprite sprite = null;
-        BigInteger priceSave;
+        BigInteger balance;
 
         if (data.PriceType.Equals(1))
         {
             sprite = UnityEngine.Resources.Load<Sprite>("ui/ico_piece");
-            priceSave = CalcSystem.Instance.SAVE_PIECE;
+            balance = CalcSystem.Instance.SAVE_PIECE;
         } else
         {
             sprite = UnityEngine.Resources.Load<Sprite>("ui/ico_gem");
-            priceSave = CalcSystem.Instance.SAVE_GEM;
+            balance = CalcSystem.Instance.SAVE_GEM;
         }
 
         Util.Find_N_SetText(TR, "Info/Name", EditText.Text(data.Num));
-        Util.Find_N_SetText(TR, "Info/Info_price", priceSave.ToString());
+        Util.Find_N_SetText(TR, "Info/Info_price", balance.ToString());
 
         Util.Find_N_SetSprite(TR, "Info/m_type", sprite);
         Util.Find_N_SetSprite(TR, "Info/Button/Image", sprite);
 
-        Button highLightsBtn = Util.Find_N_Get<Button>(TR, "Info/Button");
-        if (highLightsBtn != null)
+        Button buyBtn = Util.Find_N_Get<Button>(TR, "Info/Button");
+        if (buyBtn != null)
         {
-            highLightsBtn.onClick.RemoveAllListeners();
-            highLightsBtn.interactable = priceSave.CompareTo(price) >= 0;
-            highLightsBtn.onClick.AddListener(() =>
+            buyBtn.onClick.RemoveAllListeners();
+            buyBtn.interactable = balance.CompareTo(price) >= 0;
+            buyBtn.onClick.AddListener(() =>
             {
                 UIControlManager.Instance.TouchMenuSound();
 

@@ -23,18 +23,18 @@ public class BuyPopup : WindowPanel {
     public void SetData(int num)
     {
         gameObject.SetActive(true);
-        ScottGarland.BigInteger temp = new ScottGarland.BigInteger();
-        int temp_num = GameScene.Instance.GetLevel(num);
+        ScottGarland.BigInteger value = new ScottGarland.BigInteger();
+        int lv = GameScene.Instance.GetLevel(num);
         g_BtnIndex = num;
 
         GameScene.Instance.SetText(Txt_MainTitle, num);
         // Value at the current level: InitValue plus HeartIncrease per level above 1, e.g.
         // InitValue 10, HeartIncrease 5, level 3 gives 20.
-        temp = Table.Data_Oasis_Tab[num].InitValue + Table.Data_Oasis_Tab[num].HeartIncrease * (temp_num - 1);
-        GameScene.Instance.SetText(Txt_Current, Table.Data_Oasis_Tab[num].Info, temp);
+        value = Table.Data_Oasis_Tab[num].InitValue + Table.Data_Oasis_Tab[num].HeartIncrease * (lv - 1);
+        GameScene.Instance.SetText(Txt_Current, Table.Data_Oasis_Tab[num].Info, value);
         // Value after buying one more level, e.g. level 3 gives 10 + 5 * 3 = 25.
-        temp = Table.Data_Oasis_Tab[num].InitValue + Table.Data_Oasis_Tab[num].HeartIncrease * temp_num;
-        GameScene.Instance.SetText(Txt_After, Table.Data_Oasis_Tab[num].Info, temp);
+        value = Table.Data_Oasis_Tab[num].InitValue + Table.Data_Oasis_Tab[num].HeartIncrease * lv;
+        GameScene.Instance.SetText(Txt_After, Table.Data_Oasis_Tab[num].Info, value);
         // The cost is stored here, so BuySkill charges the amount that was shown, not a fresh
         // table read.
         g_BuyCost = Table.Data_Oasis_Tab[num].CostG;

@@ -66,14 +66,12 @@ public class BuyQuestAuto : MonoBehaviour
 
             // Moves the icon left by a fixed width per character so it stays beside the price
             // text; heart text uses 6 per character and gem text uses 10.
-            float x = -Txt_Heart.text.Length * 6;
             Vector2 heart_v2 = Img_Heart.rectTransform.anchoredPosition;
-            heart_v2.x = x;
+            heart_v2.x = -Txt_Heart.text.Length * 6;
             Img_Heart.rectTransform.anchoredPosition = heart_v2;
 
-            float x2 = -Txt_Gem.text.Length * 10;
             Vector2 gem_V2 = Img_Gem.rectTransform.anchoredPosition;
-            gem_V2.x = x2;
+            gem_V2.x = -Txt_Gem.text.Length * 10;
             Img_Gem.rectTransform.anchoredPosition = gem_V2;
 
             GameScene.Instance.SetText(Text_Buy1, 100000);

@@ -216,12 +216,10 @@ public class CInput
     /// </summary>
     public bool IsZoomTouch()
     {
-        bool bIsZoom = true;
-
         if (Input.touchCount == 2)
         {
-            // Comparing with true changes nothing; this is true when both fingers are dragging.
-            return (GetTouch(0) != null && GetTouch(1) != null && GetTouch(0).bMoving && GetTouch(1).bMoving == bIsZoom);
+            // True when both fingers are dragging.
+            return (GetTouch(0) != null && GetTouch(1) != null && GetTouch(0).bMoving && GetTouch(1).bMoving);
         }
 
         return false;

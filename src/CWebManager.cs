@@ -200,8 +200,8 @@ public class CWebManager : MonoBehaviour
             string[] datas = data.Split(',');
             if (datas.Length > 1)
             {
-                string _data = datas[0] + datas[1];
-                DateTime dt = DateTime.Parse(_data);
+                string strDate = datas[0] + datas[1];
+                DateTime dt = DateTime.Parse(strDate);
 
                 // 지연시간 곱하기 2 만큼을 보정해준다.
                 dtServerTime = dt.AddTicks((current.Ticks - m_dtBefore.Ticks));

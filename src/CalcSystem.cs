@@ -119,19 +119,19 @@ public class CalcSystem : MonoBehaviour {
 		return m_ExploreSave[idx].GetExplorePer();
 	}
 	public int DoExploreReward(int index, ref BigInteger heart, ref BigInteger piece){
-		var tx = GetExploreData(index);
-		if(tx == null) return 0;
+		var data = GetExploreData(index);
+		if(data == null) return 0;
 		// No progress since the last reward pays nothing from the base reward, though artifact 12
 		// can still add pieces below.
-		if(tx.Exvalue == tx.PreValue){
+		if(data.Exvalue == data.PreValue){
 			heart = 0;
 			piece = 0;
 		}
 		else{
-			BigInteger t = tx.Exvalue - tx.PreValue;
+			BigInteger gain = data.Exvalue - data.PreValue;
 			// Pays half the goal once the gain since the last reward exceeds the goal, otherwise
 			// half of the whole explore value.
-			heart = t > tx.Goal ? tx.Goal / 2 : tx.Exvalue / 2;
+			heart = gain > data.Goal ? data.Goal / 2 : data.Exvalue / 2;
 			piece = Table.Data_Explore[index + 300].RewardGem;
 		}
 
@@ -149,13 +149,13 @@ public class CalcSystem : MonoBehaviour {
 		CheckCalcType(0, heart);
 		AddPiece(piece);
 		// Percent and completion are read before SetRewarded, which may change them.
-		int result = tx.GetExplorePer();
+		int result = data.GetExplorePer();
 		bool complete = IsExploreComplete(index);
-		tx.SetRewarded();
+		data.SetRewarded();
 		if(complete){
 			GameScene.Instance.ExploerLevelup(index + 300);
 		} else {
-			tx.CoolTime = CWebManager.Instance.CLIENT_T.AddSeconds(Table.Data_Explore[index + 300].CoolTime);
+			data.CoolTime = CWebManager.Instance.CLIENT_T.AddSeconds(Table.Data_Explore[index + 300].CoolTime);
 		}
 
 		UpdatePoint.SetPointNone(MenuIndex.Explore, index + 300);
@@ -164,21 +164,18 @@ public class CalcSystem : MonoBehaviour {
 	}
 
 	public BigInteger GetExploreGoal(int index){
-		BigInteger result = 0;
 		int lev = GameScene.Instance.GetLevel(index);
-		BigInteger tmp = new BigInteger(Table.Data_Explore[index].InitValue);
+		BigInteger goal = new BigInteger(Table.Data_Explore[index].InitValue);
 		// Level 1 uses InitValue as is; each further level adds HeartIncrease percent, rounded
 		// down. Example: 100 with 10 percent at level 3 gives 121.
 		for(int i = 0; i<lev-1;++i)
-			tmp += tmp * Table.Data_Explore[index].HeartIncrease / 100;
-
-		result = tmp;
+			goal += goal * Table.Data_Explore[index].HeartIncrease / 100;
 
 		// Artifact 11 lowers the goal by its effect percent.
 		if( GameScene.Instance.m_ArtifactData.Artifact11Lv > 0 )
-			result = result - result * ((int)GameScene.Instance.m_ArtifactData.Artifact11Effect)/100;
+			goal = goal - goal * ((int)GameScene.Instance.m_ArtifactData.Artifact11Effect)/100;
 
-		return result;
+		return goal;
 	}
 	void SaveSeedPreTime () {
 		ES2.Save(seed_pre, ES2EX.GetTag("SeedUpdate"));
@@ -457,20 +454,20 @@ public class CalcSystem : MonoBehaviour {
 		if(ExpProgress.ON){
 			int exIdx = ExpProgress.INDEX_ZERO;
 			if(exIdx >= 0){
-				int _ops = ExpProgress.OPTION;
+				int option = ExpProgress.OPTION;
 				bool cal = false;
 				// Only the listed explore options accumulate hearts toward the running explore
 				// record.
-				if(_ops == (int)ExpProgress.TYPE_RECORD_TAPSKILL_15 && type == (int)eCASH.TYPE_SKILL){
+				if(option == ExpProgress.TYPE_RECORD_TAPSKILL_15 && type == (int)eCASH.TYPE_SKILL){
 					cal = true;
 				}
-				else if(_ops == (int)ExpProgress.TYPE_RECORD_SEED_HEART_15){
+				else if(option == ExpProgress.TYPE_RECORD_SEED_HEART_15){
 					cal = true;
 				}
-				else if(_ops == (int)ExpProgress.TYPE_RECORD_TIME_HEART_15 && type != (int)eCASH.TYPE_SKILL){
+				else if(option == ExpProgress.TYPE_RECORD_TIME_HEART_15 && type != (int)eCASH.TYPE_SKILL){
 					cal = true;
 				}
-				else if(_ops == (int)ExpProgress.TYPE_BUFF_HEART_15){
+				else if(option == ExpProgress.TYPE_BUFF_HEART_15){
 					if(type == (int)eCASH.TYPE_TAP || type == (int)eCASH.TYPE_BONUSHEART)
 					{
 						cal = true;

@@ -227,7 +227,7 @@ public class CameraManager : MonoBehaviour
         return fade;
     }
 
-    public void FadeIn(FADE_TYPE type, float init, System.Action act)
+    public void FadeIn(FADE_TYPE type, float time, System.Action act)
     {
         if (camera_fade == null)
             return;
@@ -241,7 +241,7 @@ public class CameraManager : MonoBehaviour
                 act();
             return;
         }
-        fade.transitionTime = init;
+        fade.transitionTime = time;
         fade.fadeIn(() => {
             // Only an INGAME fade-in hides the fade camera and brings the game UI back. INTRO
             // leaves the fade camera active.
@@ -258,7 +258,7 @@ public class CameraManager : MonoBehaviour
         });
     }
 
-    public void FadeOut(FADE_TYPE type, float init, System.Action act)
+    public void FadeOut(FADE_TYPE type, float time, System.Action act)
     {
         // The fly manager is switched off before every fade-out, whatever its type or length.
         if (PEGASUS_MGR != null)
@@ -277,7 +277,7 @@ public class CameraManager : MonoBehaviour
         }
         // A zero-length INGAME fade-out skips leaving camera mode, releasing touch, the sound and
         // hiding the UI.
-        if (type == FADE_TYPE.INGAME && init > 0)
+        if (type == FADE_TYPE.INGAME && time > 0)
         {
             SetCameraMode(false);
             bl_OrbitTouch comp = bl_cam.gameObject.GetComponent<bl_OrbitTouch>();
@@ -287,7 +287,7 @@ public class CameraManager : MonoBehaviour
             SoundManager.PlayEffect("land_change");
             GameScene.Instance.OffAllUI();
         }
-        fade.transitionTime = init;
+        fade.transitionTime = time;
         fade.fadeOut(() => {
             // The orbit pose is reset only after the fade has finished.
             if (type == FADE_TYPE.INGAME && CAM_MAIN != null) {

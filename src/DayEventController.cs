@@ -125,7 +125,7 @@ public class DayEventController : MonoBehaviour {
 			DayEventData data = GetEvent ();
          if (data != null && data.event_object != null)
 			{
-				event_Object = Instantiate( data.event_object ) as GameObject ;
+				event_Object = Instantiate( data.event_object ) ;
 				if (event_Object != null)
 				{
 					// Setting parent keeps the world transform, so the local values are reset

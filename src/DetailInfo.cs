@@ -67,10 +67,10 @@ public class DetailInfo : WindowPanel {
     public void SetExploreDetailInfo(int num)
     {
         int level = GameScene.Instance.GetLevel(num);
-        // Explore ids start at 300, so num2 is the explore's zero-based position used by
+        // Explore ids start at 300, so exploreIdx is the explore's zero-based position used by
         // GetExplorePer.
-        int num2 = num - 300;
-        int num3 = 0;
+        int exploreIdx = num - 300;
+        int explorePer = 0;
 
         Util.SetText(Txt_CommName, string.Empty);
         GameScene.Instance.SetText(Txt_CommInfo, 100070, level, new sConv(num));
@@ -80,12 +80,12 @@ public class DetailInfo : WindowPanel {
         GameScene.Instance.SetText(Txt_ExploreUp, 100007, Public_Argument.GET.GetBigIntStr(CalcSystem.Instance.GetExploreGoal(num)));
         GameScene.Instance.SetText(Txt_ExploreDown, 100008, new sConv(Table.Data_Explore[num].Info));
 
-        num3 = CalcSystem.Instance.GetExplorePer(num2);
+        explorePer = CalcSystem.Instance.GetExplorePer(exploreIdx);
         // One star for each full 20 percent, e.g. 65 gives 3 stars; this assumes obj_Star has at
         // least five entries.
         for (int i = 0; i < 5; i++)
         {
-            if(num3 / 20 > i)
+            if(explorePer / 20 > i)
             {
                 obj_Star[i].SetActive(true);
             }
@@ -237,11 +237,11 @@ public class DetailInfo : WindowPanel {
 
             // The second bar counts how many of the ten quests have reached the current QuestBonus
             // level requirement, out of 10.
-            int level = CalcBonusCount();
+            int bonusCount = CalcBonusCount();
 
             Slider_Down.maxValue = 10;
-            Slider_Down.value = level;
-            Util.SetText(Txt_QuestDownLevel, level.ToString() + " / 10");
+            Slider_Down.value = bonusCount;
+            Util.SetText(Txt_QuestDownLevel, bonusCount.ToString() + " / 10");
             Txt_QuestDown.text += Table.Data_Quest_All[2100 + GameScene.Instance.m_LvSave.QuestBonus].QuestAllLv.ToString();
         }
     }

@@ -34,22 +34,22 @@ public static class ES2EX
     /// Returns false and leaves state untouched when the path is empty, the tag is missing or the
     /// callback is null.
     /// </summary>
-    public static bool CheckNLoad<T>(string script, System.Action<T> act)
+    public static bool CheckNLoad<T>(string path, System.Action<T> act)
     {
-        if (string.IsNullOrEmpty(script) == false && ES2.Exists(script) == true && act != null)
+        if (string.IsNullOrEmpty(path) == false && ES2.Exists(path) == true && act != null)
         {
-            act(ES2.Load<T>(script));
+            act(ES2.Load<T>(path));
             return true;
         }
 
         return false;
     }
 
-    public static bool CheckNLoadList<T>(string script, System.Action<List<T>> act)
+    public static bool CheckNLoadList<T>(string path, System.Action<List<T>> act)
     {
-        if (string.IsNullOrEmpty(script) == false && ES2.Exists(script) == true && act != null)
+        if (string.IsNullOrEmpty(path) == false && ES2.Exists(path) == true && act != null)
         {
-            act(ES2.LoadList<T>(script));
+            act(ES2.LoadList<T>(path));
             return true;
         }
 

@@ -98,35 +98,35 @@ public static class EX2ServerData
         {
             AdTime adTime = ES2.Load<AdTime>(ES2EX.GetTag("AdTime"));
 
-            XmlElement adKeyElm = doc.CreateElement("AdTime");
-            SetAppend<int>(doc, adKeyElm, "Heart", adTime.Heart.ToString());
-            SetAppend<int>(doc, adKeyElm, "Gem", adTime.Gem.ToString());
-            root.AppendChild(adKeyElm);
+            XmlElement adTimeElm = doc.CreateElement("AdTime");
+            SetAppend<int>(doc, adTimeElm, "Heart", adTime.Heart.ToString());
+            SetAppend<int>(doc, adTimeElm, "Gem", adTime.Gem.ToString());
+            root.AppendChild(adTimeElm);
         }
 
         if (ES2.Exists(ES2EX.GetTag("AdTimeDate")))
         {
             AdTimeDate adTime = ES2.Load<AdTimeDate>(ES2EX.GetTag("AdTimeDate"));
 
-            XmlElement adKeyElm = doc.CreateElement("AdTimeDate");
+            XmlElement adTimeElm = doc.CreateElement("AdTimeDate");
             // DateTime.ToString() uses the current culture, and DateTime.Parse on load also uses
             // the current culture. Both devices therefore need matching culture settings for the
             // text to read back.
-            SetAppend<DateTime>(doc, adKeyElm, "Heart", adTime.Heart.ToString());
-            SetAppend<DateTime>(doc, adKeyElm, "Gem", adTime.Gem.ToString());
-            root.AppendChild(adKeyElm);
+            SetAppend<DateTime>(doc, adTimeElm, "Heart", adTime.Heart.ToString());
+            SetAppend<DateTime>(doc, adTimeElm, "Gem", adTime.Gem.ToString());
+            root.AppendChild(adTimeElm);
         }
 
         if (ES2.Exists(ES2EX.GetTag("OptionDataEx")))
         {
             OptionDataEX optionData = ES2.Load<OptionDataEX>(ES2EX.GetTag("OptionDataEx"));
 
-            XmlElement adKeyElm = doc.CreateElement("OptionDataEx");
-            SetAppend<bool>(doc, adKeyElm, "IsBgOn", optionData.IsBgOn.ToString());
-            SetAppend<bool>(doc, adKeyElm, "IsEffectOn", optionData.IsEffectOn.ToString());
-            SetAppend<bool>(doc, adKeyElm, "IsShadowOn", optionData.IsShadowOn.ToString());
-            SetAppend<bool>(doc, adKeyElm, "IsPushOn", optionData.IsPushOn.ToString());
-            root.AppendChild(adKeyElm);
+            XmlElement optionElm = doc.CreateElement("OptionDataEx");
+            SetAppend<bool>(doc, optionElm, "IsBgOn", optionData.IsBgOn.ToString());
+            SetAppend<bool>(doc, optionElm, "IsEffectOn", optionData.IsEffectOn.ToString());
+            SetAppend<bool>(doc, optionElm, "IsShadowOn", optionData.IsShadowOn.ToString());
+            SetAppend<bool>(doc, optionElm, "IsPushOn", optionData.IsPushOn.ToString());
+            root.AppendChild(optionElm);
         }
 
         if (ES2.Exists(ES2EX.GetTag("Achievement")))
@@ -202,11 +202,11 @@ public static class EX2ServerData
         {
             OptionData optionData = ES2.Load<OptionData>(ES2EX.GetTag("OptionData"));
 
-            XmlElement adKeyElm = doc.CreateElement("OptionData");
-            SetAppend<bool>(doc, adKeyElm, "IsBgOn", optionData.IsBgOn.ToString());
-            SetAppend<bool>(doc, adKeyElm, "IsEffectOn", optionData.IsEffectOn.ToString());
-            SetAppend<bool>(doc, adKeyElm, "IsShadowOn", optionData.IsShadowOn.ToString());
-            root.AppendChild(adKeyElm);
+            XmlElement optionElm = doc.CreateElement("OptionData");
+            SetAppend<bool>(doc, optionElm, "IsBgOn", optionData.IsBgOn.ToString());
+            SetAppend<bool>(doc, optionElm, "IsEffectOn", optionData.IsEffectOn.ToString());
+            SetAppend<bool>(doc, optionElm, "IsShadowOn", optionData.IsShadowOn.ToString());
+            root.AppendChild(optionElm);
         }
 
         if (ES2.Exists(ES2EX.GetTag("Lands")))
@@ -255,17 +255,16 @@ public static class EX2ServerData
 
         if (ES2.Exists(ES2EX.GetTag("QuestSaveDataEX")))
         {
-            // Despite the variable name, this holds quest entries. Each list item becomes its own
-            // "list" element with named children.
-            List<QuestSaveDataEx> exploreData = ES2.LoadList<QuestSaveDataEx>(ES2EX.GetTag("QuestSaveDataEX"));
+            // Each list item becomes its own "list" element with named children.
+            List<QuestSaveDataEx> questSaveData = ES2.LoadList<QuestSaveDataEx>(ES2EX.GetTag("QuestSaveDataEX"));
 
             XmlElement elmList = doc.CreateElement("QuestSaveDataEX");
-            for (int idx = 0; idx < exploreData.Count; ++idx)
+            for (int idx = 0; idx < questSaveData.Count; ++idx)
             {
                 XmlElement elm = doc.CreateElement("list");
-                SetAppend<System.DateTime>(doc, elm, "EndTime", exploreData[idx].EndTime.ToString());
-                SetAppend<bool>(doc, elm, "InComplete", exploreData[idx].InComplete.ToString());
-                SetAppend<float>(doc, elm, "Tick", exploreData[idx].Tick.ToString());
+                SetAppend<System.DateTime>(doc, elm, "EndTime", questSaveData[idx].EndTime.ToString());
+                SetAppend<bool>(doc, elm, "InComplete", questSaveData[idx].InComplete.ToString());
+                SetAppend<float>(doc, elm, "Tick", questSaveData[idx].Tick.ToString());
                 elmList.AppendChild(elm);
             }
             root.AppendChild(elmList);
@@ -273,15 +272,15 @@ public static class EX2ServerData
 
         if (ES2.Exists(ES2EX.GetTag("QuestSaveData")))
         {
-            List<QuestSaveData> exploreData = ES2.LoadList<QuestSaveData>(ES2EX.GetTag("QuestSaveData"));
+            List<QuestSaveData> questSaveData = ES2.LoadList<QuestSaveData>(ES2EX.GetTag("QuestSaveData"));
 
             XmlElement elmList = doc.CreateElement("QuestSaveData");
-            for (int idx = 0; idx < exploreData.Count; ++idx)
+            for (int idx = 0; idx < questSaveData.Count; ++idx)
             {
                 XmlElement elm = doc.CreateElement("list");
-                SetAppend<float>(doc, elm, "Timer", exploreData[idx].Timer.ToString());
-                SetAppend<bool>(doc, elm, "InComplete", exploreData[idx].InComplete.ToString());
-                SetAppend<float>(doc, elm, "Tick", exploreData[idx].Tick.ToString());
+                SetAppend<float>(doc, elm, "Timer", questSaveData[idx].Timer.ToString());
+                SetAppend<bool>(doc, elm, "InComplete", questSaveData[idx].InComplete.ToString());
+                SetAppend<float>(doc, elm, "Tick", questSaveData[idx].Tick.ToString());
                 elmList.AppendChild(elm);
             }
             root.AppendChild(elmList);
@@ -389,12 +388,12 @@ public static class EX2ServerData
                     ES2.Save<AdTimeDate>(adTimeDate, ES2EX.GetTag("AdTimeDate"));
                     break;
                 case ("OptionDataEx"):
-                    OptionDataEX optionData = new OptionDataEX();
-                    optionData.IsBgOn = bool.Parse(GetValue(elm, "IsBgOn"));
-                    optionData.IsEffectOn = bool.Parse(GetValue(elm, "IsEffectOn"));
-                    optionData.IsShadowOn = bool.Parse(GetValue(elm, "IsShadowOn"));
-                    optionData.IsPushOn = bool.Parse(GetValue(elm, "IsPushOn"));
-                    ES2.Save<OptionDataEX>(optionData, ES2EX.GetTag("OptionDataEx"));
+                    OptionDataEX optionDataEx = new OptionDataEX();
+                    optionDataEx.IsBgOn = bool.Parse(GetValue(elm, "IsBgOn"));
+                    optionDataEx.IsEffectOn = bool.Parse(GetValue(elm, "IsEffectOn"));
+                    optionDataEx.IsShadowOn = bool.Parse(GetValue(elm, "IsShadowOn"));
+                    optionDataEx.IsPushOn = bool.Parse(GetValue(elm, "IsPushOn"));
+                    ES2.Save<OptionDataEX>(optionDataEx, ES2EX.GetTag("OptionDataEx"));
                     break;
                 case ("Achievement"):
                     AchievementData achievementData = new AchievementData();
@@ -448,11 +447,11 @@ public static class EX2ServerData
                     ES2.Save<LvSaveData>(lvSaveData, ES2EX.GetTag("LvSaveData"));
                     break;
                 case ("OptionData"):
-                    OptionData optionData2 = new OptionData();
-                    optionData2.IsBgOn = bool.Parse(GetValue(elm, "IsBgOn"));
-                    optionData2.IsEffectOn = bool.Parse(GetValue(elm, "IsEffectOn"));
-                    optionData2.IsShadowOn = bool.Parse(GetValue(elm, "IsShadowOn"));
-                    ES2.Save<OptionData>(optionData2, ES2EX.GetTag("OptionData"));
+                    OptionData optionData = new OptionData();
+                    optionData.IsBgOn = bool.Parse(GetValue(elm, "IsBgOn"));
+                    optionData.IsEffectOn = bool.Parse(GetValue(elm, "IsEffectOn"));
+                    optionData.IsShadowOn = bool.Parse(GetValue(elm, "IsShadowOn"));
+                    ES2.Save<OptionData>(optionData, ES2EX.GetTag("OptionData"));
                     break;
                 case ("Lands"):
                     List<int> lands = new List<int>();
@@ -469,7 +468,7 @@ public static class EX2ServerData
                     var groupElms = elm.Elements();
                     foreach (var groupElm in groupElms)
                     {
-                        group.Add(groupElm.Attribute("value").Value.ToString());
+                        group.Add(groupElm.Attribute("value").Value);
                     }
                     ES2.Save<string>(group, ES2EX.GetTag("Group"));
                     break;
@@ -489,30 +488,30 @@ public static class EX2ServerData
                     ES2.Save<ExploreDataEx>(exploreData, ES2EX.GetTag("ExploreData3"));
                     break;
                 case ("QuestSaveDataEX"):
-                    List<QuestSaveDataEx> questSaveData = new List<QuestSaveDataEx>();
-                    var questSaveElms = elm.Elements();
-                    foreach (var questSaveElm in questSaveElms)
+                    List<QuestSaveDataEx> questSaveDataEx = new List<QuestSaveDataEx>();
+                    var questSaveExElms = elm.Elements();
+                    foreach (var questSaveElm in questSaveExElms)
                     {
                         QuestSaveDataEx tmpData = new QuestSaveDataEx();
                         tmpData.EndTime = DateTime.Parse(GetValue(questSaveElm, "EndTime"));
                         tmpData.InComplete = bool.Parse(GetValue(questSaveElm, "InComplete"));
                         tmpData.Tick = float.Parse(GetValue(questSaveElm, "Tick"));
-                        questSaveData.Add(tmpData);
+                        questSaveDataEx.Add(tmpData);
                     }
-                    ES2.Save<QuestSaveDataEx>(questSaveData, ES2EX.GetTag("QuestSaveDataEX"));
+                    ES2.Save<QuestSaveDataEx>(questSaveDataEx, ES2EX.GetTag("QuestSaveDataEX"));
                     break;
                 case ("QuestSaveData"):
-                    List<QuestSaveData> questSaveData2 = new List<QuestSaveData>();
-                    var questSaveElms2 = elm.Elements();
-                    foreach (var questSaveElm in questSaveElms2)
+                    List<QuestSaveData> questSaveData = new List<QuestSaveData>();
+                    var questSaveElms = elm.Elements();
+                    foreach (var questSaveElm in questSaveElms)
                     {
                         QuestSaveData tmpData = new QuestSaveData();
                         tmpData.Timer = float.Parse(GetValue(questSaveElm, "Timer"));
                         tmpData.InComplete = bool.Parse(GetValue(questSaveElm, "InComplete"));
                         tmpData.Tick = float.Parse(GetValue(questSaveElm, "Tick"));
-                        questSaveData2.Add(tmpData);
+                        questSaveData.Add(tmpData);
                     }
-                    ES2.Save<QuestSaveData>(questSaveData2, ES2EX.GetTag("QuestSaveData"));
+                    ES2.Save<QuestSaveData>(questSaveData, ES2EX.GetTag("QuestSaveData"));
                     break;
                 // Scalar entries from SetElem land here. An element with no "type" or "value"
                 // attribute throws a NullReferenceException.
@@ -530,8 +529,8 @@ public static class EX2ServerData
     /// </summary>
     static void SetValueSaved(XElement elm)
     {
-        string type = elm.Attribute("type").Value.ToString();
-        string value = elm.Attribute("value").Value.ToString();
+        string type = elm.Attribute("type").Value;
+        string value = elm.Attribute("value").Value;
         switch (type)
         {
             case ("System.Boolean"):
@@ -557,6 +556,6 @@ public static class EX2ServerData
     {
         var data = elm.Element(key);
 
-        return data.Attribute("value").Value.ToString();
+        return data.Attribute("value").Value;
     }
 }

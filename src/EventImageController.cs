@@ -149,9 +149,9 @@ public class EventImageController : MonoBehaviour
             p.flipX = true;
 
         // Music ids start at 8000. Level rows are looked up from key 7000 upward.
-        int randMusic = 8000;
-        int max_mcIndex = 7000;
-        int maxLvIndex = 0;
+        int firstMusicIndex = 8000;
+        int firstMusicLvKey = 7000;
+        int musicIndexEnd = 0;
 
         gameObject.layer = LAYER;
         gameObject.SetActive(true);
@@ -165,20 +165,20 @@ public class EventImageController : MonoBehaviour
         // within the current level. It stops at the first row that is still locked.
         for (int i = 0; i < Table.Data_Music_Lv.Count; i++)
         {
-            if (!Table.Data_Music_Lv.ContainsKey(max_mcIndex + i))
+            if (!Table.Data_Music_Lv.ContainsKey(firstMusicLvKey + i))
                 continue;
 
-            if (Table.Data_Music_Lv[max_mcIndex + i].OasisLv <= GameScene.Instance.OASIS_LV)
+            if (Table.Data_Music_Lv[firstMusicLvKey + i].OasisLv <= GameScene.Instance.OASIS_LV)
             {
-                maxLvIndex = Table.Data_Music_Lv[max_mcIndex + i].Type;
+                musicIndexEnd = Table.Data_Music_Lv[firstMusicLvKey + i].Type;
             }
             else
             {
                 break;
             }
         }
-        // Random.Range on ints excludes the upper bound. The index falls in [8000, maxLvIndex).
-        g_MusicIndex = Random.Range(randMusic, maxLvIndex);
+        // Random.Range on ints excludes the upper bound. The index falls in [8000, musicIndexEnd).
+        g_MusicIndex = Random.Range(firstMusicIndex, musicIndexEnd);
         isMusic = true;
         Invoke("CloseEvent", GameScene.Instance.g_EventEndMusic);
         return true;
@@ -258,7 +258,7 @@ public class EventImageController : MonoBehaviour
                 // cancelled.
                 CancelInvoke("CloseEvent");
                 GameObject dialog;
-                int _Index;
+                int dialogKey;
                 Camera UICam = GameObject.FindWithTag("Effect").GetComponent<Camera>();
                 int dialogNum = 0;
                 // The ad flag is consumed here, so only one chat draws from the ad dialog table.
@@ -268,14 +268,14 @@ public class EventImageController : MonoBehaviour
                     dialog = ResourceManager.Clone("ChatAd");
                     // Ad dialog keys are expected to run contiguously from 9100. Plain dialog keys
                     // run from 9000.
-                    _Index = Random.Range(0, Table.Data_Dialog_Ad.Count) + 9100;
-                    dialogNum = Table.Data_Dialog_Ad[_Index].Info;
+                    dialogKey = Random.Range(0, Table.Data_Dialog_Ad.Count) + 9100;
+                    dialogNum = Table.Data_Dialog_Ad[dialogKey].Info;
                 }
                 else
                 {
                     dialog = ResourceManager.Clone("Chat");
-                    _Index = Random.Range(0, Table.Data_Dialog.Count) + 9000;
-                    dialogNum = Table.Data_Dialog[_Index].Info;
+                    dialogKey = Random.Range(0, Table.Data_Dialog.Count) + 9000;
+                    dialogNum = Table.Data_Dialog[dialogKey].Info;
                 }
                 
                 if (dialog == null)

@@ -93,9 +93,9 @@ public class ExplorePanel : PanelCommon
 
     public void ClickeventExplore()
     {
-        int iProgress = g_ListIndex - 300;
-        // Bails out if the progress slot lies past the save array's end.
-        if (CalcSystem.Instance.m_ExploreSave.Length <= iProgress)
+        int zeroIndex = g_ListIndex - 300;
+        // Bails out if the save slot lies past the save array's end.
+        if (CalcSystem.Instance.m_ExploreSave.Length <= zeroIndex)
             return;
 
         PlayBtnAni("Click");
@@ -104,9 +104,9 @@ public class ExplorePanel : PanelCommon
         UpdatePoint.SetPointNone(MenuIndex.Explore, g_ListIndex);
 
         // A finished exploration is rewarded rather than restarted.
-        if (CalcSystem.Instance.IsRewardAble(iProgress))
+        if (CalcSystem.Instance.IsRewardAble(zeroIndex))
         {
-            UIControlManager.Instance.RewardExploer(iProgress);
+            UIControlManager.Instance.RewardExploer(zeroIndex);
             return;
         }
         UIControlManager.Instance.StartExploer(g_ListIndex);
@@ -191,9 +191,9 @@ public class ExplorePanel : PanelCommon
     {
         SoundManager.PlayEffect("button");
 
-        var DI = UIControlManager.Instance.ShowChild<DetailInfo>("Popup_DetailInfo");
-        if (DI != null)
-            DI.SetExploreDetailInfo(g_ListIndex);
+        var detailInfo = UIControlManager.Instance.ShowChild<DetailInfo>("Popup_DetailInfo");
+        if (detailInfo != null)
+            detailInfo.SetExploreDetailInfo(g_ListIndex);
     }
 
     public override void SetData(int idx)
@@ -217,8 +217,8 @@ public class ExplorePanel : PanelCommon
         // the time is reset to MinValue and the button state is rebuilt.
         if (data != null && data.CoolTime != DateTime.MinValue && ExploerText != null)
         {
-            DateTime T = CWebManager.Instance.CLIENT_T;
-            if (data.CoolTime <= T)
+            DateTime now = CWebManager.Instance.CLIENT_T;
+            if (data.CoolTime <= now)
             {
                 Util.SetText(ExploerText, "00:00");
                 data.CoolTime = DateTime.MinValue;
@@ -226,7 +226,7 @@ public class ExplorePanel : PanelCommon
             }
             else
             {
-                Util.SetText(ExploerText, Util.GetTimeString(data.CoolTime - T, "mmss"));
+                Util.SetText(ExploerText, Util.GetTimeString(data.CoolTime - now, "mmss"));
                 if (Btn != null)
                     Btn.interactable = false;
             }

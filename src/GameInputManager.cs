@@ -31,7 +31,7 @@ public class GameInputManager : MonoBehaviour
         Vector3 v;
         Vector3 colMin = Vector3.zero;
         Vector3 colMax = Vector3.zero;
-        Vector3 centerY = Vector3.zero;
+        Vector3 colCenter = Vector3.zero;
         int cnt = 0;
         // Random.Range with ints excludes its upper bound, so the +1 makes MaxObjNum reachable;
         // for example, Min 2 and Max 5 gives 2 to 5 searches.
@@ -42,7 +42,7 @@ public class GameInputManager : MonoBehaviour
         // 콜라이더의 바운딩 박스 최댓점
         colMax = col.bounds.max;
         // 콜라이더의 중앙값
-        centerY = col.bounds.center;
+        colCenter = col.bounds.center;
 
         Ray ray = new Ray();
         RaycastHit hit;
@@ -65,7 +65,7 @@ public class GameInputManager : MonoBehaviour
                     // objects further down are never found.
                     if (col.Raycast(ray, out hit, 10f))
                     {
-                        v.y = centerY.y;
+                        v.y = colCenter.y;
                         break;
                     }
                     cnt++;

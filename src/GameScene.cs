@@ -101,7 +101,7 @@ public class GameScene : Updater
 	[HideInInspector] public bool	g_InterstitialAD		= false;	/// < 액티브중
 
 	protected int save_flag = 0;
-	private int getbounusAch = -1;
+	private int bonusAch = -1;
 
 	private bool pop_able = true;
 	private Queue<string> rewarded_items = new Queue<string>();
@@ -310,7 +310,7 @@ public class GameScene : Updater
 		string url = CWebManager.SERVER_URL;
 		WWWForm form = new WWWForm();
 		form.AddField( "cmd", "payment_restore" );
-		form.AddField( "userid", SystemInfo.deviceUniqueIdentifier.ToString() );
+		form.AddField( "userid", SystemInfo.deviceUniqueIdentifier );
 		StartCoroutine( CWebManager.Instance.Send2(new List<string>{url}, form.data, Response_Restore, 90001, 3) );
 		startLoad=false;
 	}
@@ -534,12 +534,12 @@ public class GameScene : Updater
 			if ( !CWebManager.Instance.CompleteLoad() ) return;
 			m_bLoginChecker = true;
 
-			int time = CWebManager.Instance.GetServerDateKey(0);
+			int todayKey = CWebManager.Instance.GetServerDateKey(0);
 			bool showReward = false;
 			if ( ES2.Exists( ES2EX.GetTag("loginDate") ) )
 			{
 				int dailykey = ES2.Load<int>( ES2EX.GetTag("loginDate") );
-				showReward = ( time > dailykey );
+				showReward = ( todayKey > dailykey );
 			}
 			else
 			{
@@ -738,14 +738,14 @@ public class GameScene : Updater
 		if ( objLoader != null )	objLoader.loaded_action = CameraManager.Instance.FollowObject;
 	}
 
-	IEnumerator GrowObject( Transform tr, Vector3 pos )
+	IEnumerator GrowObject( Transform tr, Vector3 scaleGain )
 	{
 		float i= 0;
 		while ( i < 1 )
 		{
 			if ( tr == null )
 			{	g_isGrow = false; yield break; }
-			tr.localScale += new Vector3(pos.x/20,pos.y/20,pos.z/20);
+			tr.localScale += new Vector3(scaleGain.x/20,scaleGain.y/20,scaleGain.z/20);
 			yield return new WaitForSeconds(0.05f);
 			i+=0.05f;
 		}
@@ -1188,7 +1188,7 @@ public class GameScene : Updater
 				if ( CalcSystem.Instance.m_ExploreSave[i].ProgressTime > Now || CalcSystem.Instance.m_ExploreSave[i].IsRewardAble() )
 				{	ExpProgress.Set( (i) + 300 ); }
 			}
-			UIControlManager.Instance.g_IsExploerCoolTime = false;
+			UIControlManager.Instance.g_IsExploreCoolTimeOver = false;
 		}
 		
 		//Heart Data
@@ -1223,7 +1223,7 @@ public class GameScene : Updater
 				if ( CalcSystem.Instance.m_ExploreSave[i].ProgressTime > Now || CalcSystem.Instance.m_ExploreSave[i].IsRewardAble() )
 				{	ExpProgress.Set( (i) + 300 ); }
 			}
-			UIControlManager.Instance.g_IsExploerCoolTime = false;
+			UIControlManager.Instance.g_IsExploreCoolTimeOver = false;
 		}
 		
 		//Heart Data
@@ -1459,10 +1459,9 @@ public class GameScene : Updater
 			m_QuestSave[element].InComplete = true;
 		}
 
-		int k = index - 200;
-		DateTime serverTime = CWebManager.Instance.CLIENT_T.AddSeconds( GetQuestPerSec(k) );
-		if ( m_QuestSave[k].EndTime == DateTime.MinValue )
-		{		m_QuestSave[k].EndTime = serverTime;		}
+		DateTime endTime = CWebManager.Instance.CLIENT_T.AddSeconds( GetQuestPerSec(element) );
+		if ( m_QuestSave[element].EndTime == DateTime.MinValue )
+		{		m_QuestSave[element].EndTime = endTime;		}
 	}
 	#endregion QuestFunction
 
@@ -1715,11 +1714,11 @@ public class GameScene : Updater
 
 		// 시간 계산
 			int element = index - 200;
-			DateTime serverTime = CWebManager.Instance.CLIENT_T.AddSeconds( GetQuestPerSec(element) );
+			DateTime endTime = CWebManager.Instance.CLIENT_T.AddSeconds( GetQuestPerSec(element) );
 			if ( m_QuestSave[element].InComplete )
 			{
-				if ( preLevel == 0 || m_QuestSave[element].EndTime > serverTime )	
-					m_QuestSave[element].EndTime = serverTime;
+				if ( preLevel == 0 || m_QuestSave[element].EndTime > endTime )	
+					m_QuestSave[element].EndTime = endTime;
 			}
 		return check;
 	}
@@ -1756,10 +1755,10 @@ public class GameScene : Updater
 					//업적 체크
 					for ( int i=740; i<=744; ++i )
 					{
-						if ( getbounusAch >= i )	continue;
+						if ( bonusAch >= i )	continue;
 						if ( !Table.Data_Achieve.ContainsKey(i) )	continue;
 						if ( m_Achievement.GetBonusCount >= Table.Data_Achieve[i].Value ) 
-						{	 GameServiceManager.Instance.UnlockAchievement(i);	getbounusAch = i;	}
+						{	 GameServiceManager.Instance.UnlockAchievement(i);	bonusAch = i;	}
 					}
 
 					Invoke("OpenBonusPopup", 3f );
@@ -1790,8 +1789,7 @@ public class GameScene : Updater
 		{
 			isAdplaying = true ;
 			typeVideo = type;
-			bool rsa = CheckReadyAd ( type ) ;
-			if ( rsa )
+			if ( CheckReadyAd( type ) )
 			{
 				ReadyAdsSetting( type, false );
 				switch ( type )
@@ -2279,8 +2277,8 @@ public class GameScene : Updater
 		DailyLoginBtnActive(false);
 
 		// 보상 처리
-		int time = CWebManager.Instance.GetServerDateKey(0);
-		ES2.Save<int>( time, ES2EX.GetTag("loginDate") );
+		int todayKey = CWebManager.Instance.GetServerDateKey(0);
+		ES2.Save<int>( todayKey, ES2EX.GetTag("loginDate") );
 
 		CalcSystem.Instance.AddGem( new BigInteger( 20 ) );
 		
@@ -2733,7 +2731,7 @@ public class GameScene : Updater
 		BigInteger tapHeart = new BigInteger();
 		int Lv_Tab = GetLevel(key);
 		BigInteger Increase = Table.Data_Oasis_Tab[key].HeartIncrease;
-		float Decrease = 0.0f;
+		float artifactBonus = 0.0f;
 		tapHeart = Table.Data_Oasis_Tab[key].TapPerH;
 		for ( int i=0; i<Lv_Tab-1; i++ )
 		{
@@ -2747,8 +2745,8 @@ public class GameScene : Updater
 				}
 			}
 		}
-		if ( m_ArtifactData.Artifact1Lv > 0 )			{ Decrease = m_ArtifactData.Artifact1Effect; }
-		if ( Decrease != 0 )	{ tapHeart += tapHeart * (int)Decrease/100; }
+		if ( m_ArtifactData.Artifact1Lv > 0 )			{ artifactBonus = m_ArtifactData.Artifact1Effect; }
+		if ( artifactBonus != 0 )	{ tapHeart += tapHeart * (int)artifactBonus/100; }
 		//유물효과 적용
 		if ( m_ArtifactData.ArtifactTotalHeartEffect > 0)
 		{
@@ -3006,7 +3004,7 @@ public class GameScene : Updater
 		{
 			if ( obj == null ) return;
 			if ( number == 0 ) 	return;
-			string sText = string.Empty;
+			string text = string.Empty;
 			if ( args!= null && args.Length > 0 )
 			{
 				object[] _args = new object[args.Length];
@@ -3015,12 +3013,12 @@ public class GameScene : Updater
 					if ( args[j].GetType() == typeof(sConv) ) { _args[j] = ((sConv)args[j]).GetText(); }
 					else { _args[j] = args[j]; }
 				}
-				sText = string.Format( EditText.Text(number), _args );
+				text = string.Format( EditText.Text(number), _args );
 			}else{
-				sText = EditText.Text(number);
+				text = EditText.Text(number);
 			}
 			if ( obj.font != LanguageSetting.GetFont() ) { obj.font = LanguageSetting.GetFont(); }
-			if ( !string.IsNullOrEmpty(sText) )	{ obj.SetText(sText.Replace("\\n", "\n") );	}
+			if ( !string.IsNullOrEmpty(text) )	{ obj.SetText(text.Replace("\\n", "\n") );	}
 		}
 	}
 

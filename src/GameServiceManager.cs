@@ -10,9 +10,9 @@ public class GameServiceManager : Singleton<GameServiceManager>
 	public void UnlockAchievement(int num)
 	{
 		int n = num - 700;
-		FieldInfo id = n < 0 ? null : typeof(GPGSIds).GetField(string.Format("achievement{0}_{1}", n / 5 + 1, n % 5 + 1));
-		if (id == null)
+		FieldInfo field = n < 0 ? null : typeof(GPGSIds).GetField(string.Format("achievement{0}_{1}", n / 5 + 1, n % 5 + 1));
+		if (field == null)
 			return;
-		Social.ReportProgress((string)id.GetValue(null), 100.0, (bool success) => { });
+		Social.ReportProgress((string)field.GetValue(null), 100.0, (bool success) => { });
 	}
 }

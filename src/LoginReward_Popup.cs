@@ -9,10 +9,10 @@ public class LoginReward_Popup : WindowPanel
     // Use this for initialization
     void OnEnable()
     {
-        SetDate();
+        SetData();
     }
 
-    void SetDate()
+    void SetData()
     {
         GameScene.Instance.SetText(Util.Find_N_Get<Text>(transform, "Title/Txt_Title"), 100128);
         GameScene.Instance.SetText(Util.Find_N_Get<Text>(transform, "Info/Txt_Info"), 100132);

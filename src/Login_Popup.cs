@@ -7,7 +7,7 @@ public class Login_Popup : WindowPanel
 {
     public Button Btn_Ad = null;
 
-    int check = 0;
+    int lastCheckStep = 0;
 
 	// Use this for initialization
 	void OnEnable ()
@@ -38,9 +38,9 @@ public class Login_Popup : WindowPanel
         // tIndex rises about every 3.3 seconds (0.3 per second), so the ad check runs about once
         // per step instead of every frame.
         int tIndex = (int)(Time.time * 0.3f);
-        if (check != tIndex)
+        if (lastCheckStep != tIndex)
         {
-            check = tIndex;
+            lastCheckStep = tIndex;
             GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, 4);
         }
     }

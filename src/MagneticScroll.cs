@@ -42,7 +42,7 @@ public class MagneticScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 			return;
 		}
 		rc = grid.GetComponent<RectTransform> ();
-		scroll.onValueChanged.AddListener(Event);
+		scroll.onValueChanged.AddListener(OnScrollValueChanged);
 	}
 
 	public void OnPointerDown(PointerEventData eventData)
@@ -106,7 +106,7 @@ public class MagneticScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 		}
 	}
 
-	public void Event(Vector2 pos)
+	public void OnScrollValueChanged(Vector2 pos)
 	{
 		// A fling only counts once it has exceeded limit_velocity; when it falls back, the snap
 		// starts.

@@ -51,7 +51,7 @@ public class OasisSelectSlot : MonoBehaviour
                 lock_txt = EditText.Text(100223);
             }
 
-            var disable_t = disable.Find_N_SetText("Lock_Txt", lock_txt);
+            disable.Find_N_SetText("Lock_Txt", lock_txt);
             disable.Find_N_SetText("Price_Txt", land.Price.ToString());
             icon_img = disable.Find_N_Get<Image>("Price_Ico");
             if (icon_img != null)
@@ -86,9 +86,9 @@ public class OasisSelectSlot : MonoBehaviour
             {
                 // Reset is only allowed once OASIS_LV reaches OASIS_RESET_LV; below that the
                 // button is disabled and the limit label shows the level needed.
-                bool equal = GameScene.Instance.OASIS_LV >= Public_Argument.GET.OASIS_RESET_LV;
-                btn.interactable = equal;
-                tr.Find_N_Active("Limit", !equal);
+                bool can_reset = GameScene.Instance.OASIS_LV >= Public_Argument.GET.OASIS_RESET_LV;
+                btn.interactable = can_reset;
+                tr.Find_N_Active("Limit", !can_reset);
 
                 btn.onClick.AddListener(() =>
                 {
@@ -178,8 +178,8 @@ public class OasisSelect_Popup : WindowPanel
         var has_data = new List<Land>();
 
         // Service 1 lands are buyable, Service 2 are shown as upcoming and never bought here.
-        var wait = new List<Land>(Table.Data_Land.Values.Where(a => a.Service == 1));
-        var none = new List<Land>(Table.Data_Land.Values.Where(a => a.Service == 2));
+        var buyable = new List<Land>(Table.Data_Land.Values.Where(a => a.Service == 1));
+        var upcoming = new List<Land>(Table.Data_Land.Values.Where(a => a.Service == 2));
 
         for (int i = 0; i < GameScene.Instance.has_land.Count; ++i)
         {
@@ -188,31 +188,31 @@ public class OasisSelect_Popup : WindowPanel
             {
                 var land = Table.Data_Land[GameScene.Instance.has_land[i]];
                 has_data.Add(land);
-                wait.Remove(land);
+                buyable.Remove(land);
             }
         }
 
         // Walks backwards so RemoveAt does not shift entries not yet visited. Free lands (price 0)
         // count as owned.
-        for (int i = wait.Count - 1; i >= 0; --i)
+        for (int i = buyable.Count - 1; i >= 0; --i)
         {
-            if (wait[i].Price == 0)
+            if (buyable[i].Price == 0)
             {
-                has_data.Add(wait[i]);
-                wait.RemoveAt(i);
+                has_data.Add(buyable[i]);
+                buyable.RemoveAt(i);
             }
         }
 
         has_data.Sort((a, b) => a.Priority.CompareTo(b.Priority));
-        wait.Sort((a, b) => a.Priority.CompareTo(b.Priority));
-        none.Sort((a, b) => a.Priority.CompareTo(b.Priority));
+        buyable.Sort((a, b) => a.Priority.CompareTo(b.Priority));
+        upcoming.Sort((a, b) => a.Priority.CompareTo(b.Priority));
 
-        var rlist = new List<Land>();
-        rlist.AddRange(wait);
-        rlist.AddRange(none);
+        var not_owned = new List<Land>();
+        not_owned.AddRange(buyable);
+        not_owned.AddRange(upcoming);
 
         // Owned lands fill the first slots, then buyable, then upcoming, each sorted by Priority.
-        // rlist[idx] assumes slots never outnumber owned plus remaining lands, which holds while
+        // not_owned[idx] assumes slots never outnumber owned plus remaining lands, which holds while
         // the slot count matches the Service above 0 count.
         for (int i = 0; i < list_slot.Count; ++i)
         {
@@ -223,7 +223,7 @@ public class OasisSelect_Popup : WindowPanel
             else
             {
                 int idx = i - has_data.Count;
-                list_slot[i].SetData(rlist[idx], false);
+                list_slot[i].SetData(not_owned[idx], false);
             }
         }
 

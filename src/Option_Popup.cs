@@ -286,17 +286,15 @@ public class Option_Popup : WindowPanel
 
 	string ByteToString(byte[] strByte)
 	{
-		string str = Encoding.UTF8.GetString(strByte);
-		return str;
+		return Encoding.UTF8.GetString(strByte);
 	}
 	byte[] StringToByte(string str)
 	{
-		byte[] encodedBytes = Encoding.UTF8.GetBytes(str);
-		return encodedBytes;
+		return Encoding.UTF8.GetBytes(str);
 	}
     private void CheckTwitter()
     {
-	    Util.Find_N_Active( TR, "Twitter", (int)LanguageSetting.GetLang() == 2 );
+	    Util.Find_N_Active( TR, "Twitter", LanguageSetting.GetLang() == 2 );
     }
 
     private void CheckArchiev()

@@ -21,7 +21,6 @@ public class PanelCommon : MonoBehaviour
     {
         if (Btn == null || string.IsNullOrEmpty(name))
             return;
-        var ani = Btn.GetComponent<Animator>();
     }
     public virtual void SetData(int idx)
     {

@@ -370,10 +370,10 @@ public class PanelMenu : StaticPanel
 				{
 					rebirth.DisableRebirthPanle();
 				}
-				List<ShopHeart> lst2 = Table.Data_ShopHeart.Values.ToList();
+				List<ShopHeart> hearts = Table.Data_ShopHeart.Values.ToList();
 				// Heart shop entries are listed by Priority, not by table key.
-				lst2.Sort((a,b)=>(a.Priority.CompareTo(b.Priority)));
-				lst = lst2.Select(a=>a.Num).ToList();
+				hearts.Sort((a,b)=>(a.Priority.CompareTo(b.Priority)));
+				lst = hearts.Select(a=>a.Num).ToList();
 				ResetList<HeartPanel>(lst, "HeartShopPanel", -184, 168, false);
 				break;
 			case MenuIndex.Shop:
@@ -727,22 +727,22 @@ public class PanelMenu : StaticPanel
 
 	void OnDisable ()
 	{
-		var old = TR as RectTransform;
+		var rect = TR as RectTransform;
 
-		if(old == null)
+		if(rect == null)
 			return;
 
-		Vector2 vec = old.anchoredPosition;
+		Vector2 vec = rect.anchoredPosition;
 
 		// On disable the panel is parked at its open (367) or closed (-600) x, so it comes back in
 		// the matching place.
 		if(is_active)
 		{
-			old.anchoredPosition = new Vector2(367f,vec.y);
+			rect.anchoredPosition = new Vector2(367f,vec.y);
 		}
 		else
 		{
-			old.anchoredPosition = new Vector2(-600f,vec.y);
+			rect.anchoredPosition = new Vector2(-600f,vec.y);
 		}
 	}
 }

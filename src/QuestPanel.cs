@@ -66,7 +66,7 @@ public class QuestPanel : PanelCommon
             return;
 
         set_rewardable = false;
-        float slider_big = GameScene.Instance.GetQuestSliderSec(this.zero_index);
+        float slider_max = GameScene.Instance.GetQuestSliderSec(this.zero_index);
 
         TimeSpan time_remain = (data.EndTime - CWebManager.Instance.CLIENT_T);
         if (time_remain.TotalSeconds <= 0)
@@ -81,7 +81,7 @@ public class QuestPanel : PanelCommon
         {
             // The bar fills as time passes: max is the cycle length and value is elapsed seconds.
             // Example: a 60-second cycle with 15 seconds left gives 45.
-            Sliderbar.value = slider_big - (float)time_remain.TotalSeconds;         // 슬라이더 업데이트
+            Sliderbar.value = slider_max - (float)time_remain.TotalSeconds;         // 슬라이더 업데이트
             if (Timetxt != null && Timetxt.enabled)
             { Util.SetText(Timetxt, Util.GetTimeString(time_remain, "hhmmss")); }
         }
@@ -117,7 +117,6 @@ public class QuestPanel : PanelCommon
     /// </summary>
     public void SetQuestData(int num)
     {
-        bool bTrue = true;
         set_rewardable = false;
         this.g_ListIndex = num;
         // Quest slots are numbered from 200, so list index 203 maps to slot 3.
@@ -137,7 +136,7 @@ public class QuestPanel : PanelCommon
         int idxLv = GameScene.Instance.GetLevel(num);
         bool bAuto = GameScene.Instance.GetAuto(num);
 
-        int nSec = 1;      // 1초에
+        int nSpeedRate = 1;      // 1초에
         TimeSpan time_remain;
         BigInteger nHeart = new BigInteger(dt[num].HeartIncrease);
 
@@ -166,7 +165,7 @@ public class QuestPanel : PanelCommon
                         // Integer math: SpeedUp 200 turns 1 into 2, and fractional results
                         // truncate. questReduceAmount keeps only the last matching milestone's
                         // value.
-                        nSec = (nSec * Table.Data_Quest_Up[idx].SpeedUp / 100);
+                        nSpeedRate = (nSpeedRate * Table.Data_Quest_Up[idx].SpeedUp / 100);
                         questReduceAmount = Table.Data_Quest_Up[idx].SpeedUp / 100;
                     }
                     else // 획득량 증가
@@ -182,7 +181,7 @@ public class QuestPanel : PanelCommon
         // The -1 sentinel makes the first call after enabling only record a baseline, so the
         // banner appears only when a later level-up raises the value. A banner already showing
         // blocks a second one.
-        if (old_TimeReduce < nSec)
+        if (old_TimeReduce < nSpeedRate)
         {
             if (old_TimeReduce != -1 && Boost.activeSelf == false)
             {
@@ -191,7 +190,7 @@ public class QuestPanel : PanelCommon
                 // Hides the banner after three seconds.
                 Invoke("DeactivatePanel", 3f);
             }
-            old_TimeReduce = nSec;
+            old_TimeReduce = nSpeedRate;
         }
         // Same rule for the reward amount, compared as BigInteger.
         if (old_QuestIncrease < nHeart)
@@ -204,7 +203,7 @@ public class QuestPanel : PanelCommon
             }
             old_QuestIncrease = nHeart;
         }
-        float timezero = GameScene.Instance.GetQuestPerSec(zero_index);
+        float cycle_sec = GameScene.Instance.GetQuestPerSec(zero_index);
 
         if (Sliderbar != null)
         {
@@ -214,11 +213,11 @@ public class QuestPanel : PanelCommon
 
         // With auto on and a cycle of one second or less, the countdown is hidden and the
         // per-second amount is shown instead.
-        bool bZero = (timezero <= 1.0f && bAuto == bTrue);
+        bool bInstant = (cycle_sec <= 1.0f && bAuto);
         if (Timetxt != null)
-        { Timetxt.enabled = (bZero == false); }
+        { Timetxt.enabled = (bInstant == false); }
 
-        if (bZero)
+        if (bInstant)
         {
             GameScene.Instance.SetText(Infotxt, 100061, Public_Argument.GET.GetBigIntStr(GameScene.Instance.GetQuestHeartPerSec(this.g_ListIndex), false));
 
@@ -227,7 +226,7 @@ public class QuestPanel : PanelCommon
         else
         {
             GameScene.Instance.SetText(Infotxt, 100063, Public_Argument.GET.GetBigIntStr(GameScene.Instance.GetQuestHeart(g_ListIndex), false));
-            time_remain = System.TimeSpan.FromSeconds(timezero);
+            time_remain = System.TimeSpan.FromSeconds(cycle_sec);
             // Whole hours, so a 25-hour cycle reads 25:00:00.
             Util.SetText(Timetxt, string.Format("{0:00}:{1:00}:{2:00}",
                      (int)time_remain.TotalHours, time_remain.Minutes, time_remain.Seconds));
@@ -293,8 +292,7 @@ public class QuestPanel : PanelCommon
         // here as the first level's price; with Scope 1 the total is just Cost.
         if (nValue == 0)
         {
-            var dt = new BigInteger(Table.Data_Quest_Tab[num].Cost);
-            total += dt;
+            total += new BigInteger(Table.Data_Quest_Tab[num].Cost);
         }
 
         if (total != 0)

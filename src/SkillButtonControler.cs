@@ -185,7 +185,7 @@ public class SkillButtonControler : MonoBehaviour
 	void Update() {
 		// Skips frames while saved times are being loaded, so Update never reads half-restored end
 		// times.
-		if (g_isLoaded) return;
+		if (g_isLoading) return;
 
 		DateTime now = CWebManager.Instance.CLIENT_T;
 		if (now < using_end.DATE) {
@@ -197,19 +197,19 @@ public class SkillButtonControler : MonoBehaviour
 				if (tick_value == 0) {
 					tick_value = 1.0 / VALUE;
 				}
-				double tick = (now - pre_time.DATE).TotalSeconds;
-				if (tick >= tick_value) {
+				double elapsed = (now - pre_time.DATE).TotalSeconds;
+				if (elapsed >= tick_value) {
 					// Pays every whole tick elapsed since the last settle, e.g. 0.35 s at 0.1 s
 					// per tick pays 3, capped at what remains.
-					int calc = (int)(tick / tick_value);
-					if (total_value < calc) {
-						calc = total_value;
+					int ticks = (int)(elapsed / tick_value);
+					if (total_value < ticks) {
+						ticks = total_value;
 					}
 					// Keeps the unpaid fraction of a tick by moving the settle time back, e.g.
 					// 0.05 s left over, so payout rate does not drift.
-					pre_time.DATE = now.AddSeconds(calc * tick_value - tick);
-					total_value -= calc;
-					CalcSystem.Instance.CheckCalcType(1, CalcSystem.Instance.TAP_HEART * calc, true);
+					pre_time.DATE = now.AddSeconds(ticks * tick_value - elapsed);
+					total_value -= ticks;
+					CalcSystem.Instance.CheckCalcType(1, CalcSystem.Instance.TAP_HEART * ticks, true);
 					GameScene.Instance.GetHearts(CalcSystem.Instance.TAP_HEART);
 					SaveUpdateTime();
 				}
@@ -344,9 +344,9 @@ public class SkillButtonControler : MonoBehaviour
 		ES2.Save( using_end.ToString(), TAG_USE);
 	}
 
-	bool g_isLoaded = false;
+	bool g_isLoading = false;
 	public void LoadRemainTime() {
-		g_isLoaded = true;
+		g_isLoading = true;
 
 		// Clamps a loaded cooldown end into 0..RUNTIME+COOLTIME seconds from now (the most SetCoolTime
 		// stores), so clock changes cannot lengthen it.
@@ -389,7 +389,7 @@ public class SkillButtonControler : MonoBehaviour
 			}
 		}
 		// Only now may Update resume, after all three times and the owed payout are restored.
-		g_isLoaded = false;
+		g_isLoading = false;
 	}
 
 	public void StopSkill() {

@@ -20,7 +20,7 @@ public class TempSearch
 		return;
 	}
 
-	private string GetFileName(string filename)
+	private string GetFilePath(string filename)
 	{
 		// Builds a path to filename.txt in the folder that contains the data folder, by removing
 		// the last path segment.

@@ -44,7 +44,7 @@ public class UIControlManager : Updater {
     // ----------------------------------------------------
 
     [HideInInspector]
-    public bool g_IsExploerCoolTime = false;
+    public bool g_IsExploreCoolTimeOver = false;
     [HideInInspector]
     public int pre_time = 0;
     private int ExploreIndex = 0;
@@ -438,17 +438,17 @@ public class UIControlManager : Updater {
                     need_refresh = true;
                 }
                 // 탐험 안함.
-                else if (!g_IsExploerCoolTime) {
+                else if (!g_IsExploreCoolTimeOver) {
                     DateTime now = CWebManager.Instance.CLIENT_T;
-                    // After this loop g_IsExploerCoolTime is true only when no save entry has a
+                    // After this loop g_IsExploreCoolTimeOver is true only when no save entry has a
                     // cooldown still in the future. With an empty array the loop never runs and
                     // the flag stays false.
                     for (int n = 0; n < CalcSystem.Instance.m_ExploreSave.Length; ++n) {
                         if (CalcSystem.Instance.m_ExploreSave[n].CoolTime > now) {
-                            g_IsExploerCoolTime = false;
+                            g_IsExploreCoolTimeOver = false;
                             break;
                         }
-                        g_IsExploerCoolTime = true;
+                        g_IsExploreCoolTimeOver = true;
                     }
                     need_refresh = true;
                 }
@@ -486,11 +486,11 @@ public class UIControlManager : Updater {
     }
 
     /// <summary>
-    /// check 0 selects the "Event_Flight" object and any other value selects "Event_Ghost". The
+    /// flight_type 0 selects the "Event_Flight" object and any other value selects "Event_Ghost". The
     /// prefab is created under SuperManager on first use with an identity local transform.
     /// </summary>
-    public void SetEventFlight(bool show, int check = 0) {
-        string flight_key = check == 0 ? "Event_Flight" : "Event_Ghost";
+    public void SetEventFlight(bool show, int flight_type = 0) {
+        string flight_key = flight_type == 0 ? "Event_Flight" : "Event_Ghost";
         DayEventController flight = Util.Find_N_Get<DayEventController>(SuperManager.ins.transform, flight_key);
         if (flight == null) {
             GameObject obj = ResourceManager.Instance.LoadPathPrefab(flight_key, "Prefabs/EventOBJ/");
@@ -512,14 +512,14 @@ public class UIControlManager : Updater {
             if (show && obj != null) {
                 SWS.PathManager path_obj = Util.Find_N_Get<SWS.PathManager>(flight.transform, flight_key);
                 if (path_obj != null) {
-                    SWS.splineMove ee = obj.GetComponent<SWS.splineMove>();
-                    if (ee == null) {
-                        ee = obj.AddComponent<SWS.splineMove>();
+                    SWS.splineMove spline_move = obj.GetComponent<SWS.splineMove>();
+                    if (spline_move == null) {
+                        spline_move = obj.AddComponent<SWS.splineMove>();
                     }
-                    ee.loopType = SWS.splineMove.LoopType.loop;
-                    ee.moveToPath = true;
-                    ee.closeLoop = true;
-                    ee.SetPath(path_obj);
+                    spline_move.loopType = SWS.splineMove.LoopType.loop;
+                    spline_move.moveToPath = true;
+                    spline_move.closeLoop = true;
+                    spline_move.SetPath(path_obj);
                 }
             }
         }
@@ -1033,7 +1033,7 @@ public class UIControlManager : Updater {
             rt_child.anchoredPosition = Vector2.zero;
         }
         else {
-            (child as RectTransform).anchoredPosition = anchoredPos;
+            rt_child.anchoredPosition = anchoredPos;
         }
     }
 
@@ -1047,8 +1047,7 @@ public class UIControlManager : Updater {
     }
 
     public T GetPopup<T>(string child) where T : WindowPanel {
-        T a = Util.Find_N_Get<T>(TR, "PopupPanel/" + child);
-        return a;
+        return Util.Find_N_Get<T>(TR, "PopupPanel/" + child);
     }
 
     public GameObject ShowSkillChild(string child, bool show = true){
@@ -1139,10 +1138,10 @@ public class UIControlManager : Updater {
         {
             show = false;
         }
-        DialogManager da = ShowMusicDialog(show);
-        if(da != null)
+        DialogManager dialog = ShowMusicDialog(show);
+        if(dialog != null)
         {
-            da.SetDialogText(txtnum);
+            dialog.SetDialogText(txtnum);
         }
     }
     public DialogManager ShowMusicDialog(bool show)
@@ -1181,11 +1180,11 @@ public class UIControlManager : Updater {
     /// Records the finished state and arms the reward button. The reward itself is granted only
     /// when RewardExploer runs.
     /// </summary>
-    public void EndExploer(bool end) {
+    public void EndExploer(bool complete) {
         // The index values are copied into locals before the listener is built. The click handler
         // therefore rewards this exploration even after ExpProgress is cleared or reset.
-        int mm = ExpProgress.INDEX;
-        int z_idx = ExpProgress.INDEX_ZERO;
+        int explore_idx = ExpProgress.INDEX;
+        int zero_idx = ExpProgress.INDEX_ZERO;
 
         if (explore_Slider_Set != null) {
             GameObject image = explore_Slider_Set.FindChild("Image").gameObject;
@@ -1199,7 +1198,7 @@ public class UIControlManager : Updater {
                     btn.onClick.RemoveAllListeners();
                     btn.onClick.AddListener(() =>
                     {
-                        RewardExploer(z_idx);
+                        RewardExploer(zero_idx);
                     });
                 }
             }
@@ -1207,10 +1206,10 @@ public class UIControlManager : Updater {
 
         GameScene.Instance.SetText(explore_TimeInfo, 100073, "00:00");
 
-        ExpProgress.STATUS = (end ? ExpProgress.eSTATUS.Complete : ExpProgress.eSTATUS.Fail);
+        ExpProgress.STATUS = (complete ? ExpProgress.eSTATUS.Complete : ExpProgress.eSTATUS.Fail);
 
         // Flags the Explore menu entry so the "new" badge shows through UpdateUpdateNew.
-        UpdatePoint.SetPointReady(MenuIndex.Explore, mm);
+        UpdatePoint.SetPointReady(MenuIndex.Explore, explore_idx);
 
         CheckBtnInteractable();
     }
@@ -1286,7 +1285,7 @@ public class UIControlManager : Updater {
         {
             return;
         }
-        Text train = Util.Find_N_Get<Text>(windowPanel.TR, "Title");
+        Text title = Util.Find_N_Get<Text>(windowPanel.TR, "Title");
         Text subInfo = Util.Find_N_Get<Text>(windowPanel.TR, "Info");
         Text goal = Util.Find_N_Get<Text>(windowPanel.TR, "Goal");
         Text option = Util.Find_N_Get<Text>(windowPanel.TR, "Option");
@@ -1297,7 +1296,7 @@ public class UIControlManager : Updater {
             // HideExploerPanel attaches the close handler after that delay.
             btn.onClick.RemoveAllListeners();
         }
-        Util.SetText(train, EditText.Text(idx));
+        Util.SetText(title, EditText.Text(idx));
         Util.SetText(subInfo, EditText.Text(Table.Data_Explore[idx].SubInfo));
         // The goal text is read from explore_Goal_End, so SetExploreSliderText must run before
         // this line.
@@ -1400,18 +1399,18 @@ public class UIControlManager : Updater {
 
         BigInteger goalNum = 0;
         BigInteger sourceNum = 0;
-        int index_temp = CalcSystem.Instance.DoExploreReward(index, ref goalNum, ref sourceNum);
+        int per = CalcSystem.Instance.DoExploreReward(index, ref goalNum, ref sourceNum);
 
         Explore_Popup ep = this.ShowChild<Explore_Popup>("Popup_Explore_Reward");
         if (ep != null) {
-            ep.SetData(goalNum, sourceNum, index, index_temp);
+            ep.SetData(goalNum, sourceNum, index, per);
         }
 
         // Progress is cleared and the cooldown flag reset, so the next CustomUpdate tick scans the
         // cooldowns again.
         ExpProgress.Clear(false);
 
-        g_IsExploerCoolTime = false;
+        g_IsExploreCoolTimeOver = false;
         CheckBtnInteractable();
     }
 
