@@ -10,7 +10,7 @@ public class SkillTests
 	const string Money = "Canvas/StaticPanel/Panel_Money/Text_Money";
 	static BigInteger Hearts => new BigInteger(Engine.FindPath(Money).GetComponent<Text>().text);
 	static bool Pressable => Engine.FindPath(Cloud + "Button").GetComponent<Button>().interactable;
-	static int Shown() { var t = Engine.FindPath(Cloud + "Time").GetComponent<Text>(); return t.enabled ? (int)TimeSpan.ParseExact(t.text, @"mm\:ss", null).TotalSeconds : -1; }
+	static int ShownSeconds() { var t = Engine.FindPath(Cloud + "Time").GetComponent<Text>(); return t.enabled ? (int)TimeSpan.ParseExact(t.text, @"mm\:ss", null).TotalSeconds : -1; }
 
 	static void Boot(bool sameSave = false)
 	{
@@ -51,7 +51,7 @@ public class SkillTests
 		for (int i = 0; i < 50 && Engine.FindPath("SuperManager/Cloud") != null; i++) GameHost.Wait(0.1);
 		// The run's hearts are all paid and the cooldown is shown in full (restarted mid-run).
 		Assert.Equal((before + tap * 12).ToString(), Hearts.ToString());
-		Assert.InRange(Shown(), 9, 10);
+		Assert.InRange(ShownSeconds(), 9, 10);
 		var paid = Hearts;
 		GameHost.Click(Cloud + "Button");
 		GameHost.Wait(0.5);

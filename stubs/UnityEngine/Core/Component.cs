@@ -36,8 +36,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			var m = Messages.Find(GetType(), methodName, null);
-			var args = m?.GetParameters().Length == 1 ? new[] { value } : null;
-			return Engine.StartRoutine(this, m == null ? null : Engine.Call(this, m, args) as IEnumerator);
+			return Engine.StartRoutine(this, m == null ? null : Engine.Call(this, m, value) as IEnumerator);
 		}
 		public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.routines) if (c.owner == this && c.root == routine) c.done = true; }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }

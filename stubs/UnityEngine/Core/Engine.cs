@@ -177,10 +177,10 @@ namespace UnityEngine
 		}
 
 		// Brings every script below go in line with its activity: Awake, OnEnable / OnDisable, coroutines stop when inactive.
-		internal static void Activate(GameObject go)
+		internal static void SyncTree(GameObject go)
 		{
 			foreach (var b in go.comps.OfType<MonoBehaviour>().ToList()) Sync(b);
-			foreach (var ch in go.transform.children.ToList()) Activate(ch.gameObject);
+			foreach (var ch in go.transform.children.ToList()) SyncTree(ch.gameObject);
 		}
 		internal static void Sync(MonoBehaviour b)
 		{

@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			if (activeSelfRaw == value) return;
 			activeSelfRaw = value;
-			if (registered) Engine.Activate(this);
+			if (registered) Engine.SyncTree(this);
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

@@ -66,7 +66,7 @@ namespace UnityEngine
 			foreach (var kv in map.ToList())
 				if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)kv.Value, map);
 			Engine.Register(copy);
-			Engine.Activate(copy);
+			Engine.SyncTree(copy);
 			return original is GameObject ? copy : (Object)map[original];
 		}
 

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			SetParentRaw(p, worldPositionStays);
-			if (gameObject.registered) Engine.Activate(gameObject);
+			if (gameObject.registered) Engine.SyncTree(gameObject);
 		}
 		internal void SetParentRaw(Transform p, bool stays)
 		{
