@@ -94,7 +94,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 		}
 	}
 	public void RefreshMsg() {
-		ActTutoMgr.eTRIGGER tri = (ActTutoMgr.eTRIGGER)(tutorial == null ? 0 : tutorial.progress_trigger);
+		ActTutoMgr.eTRIGGER tri = tutorial == null ? ActTutoMgr.eTRIGGER.None : (ActTutoMgr.eTRIGGER)tutorial.progress_trigger;
 		UpdateProgress(false, tri);
 	}
 	/// <summary>
@@ -107,7 +107,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 		int next = -1;
 		Tutorial cur = ActTutoMgr.GET.TUTORIAL;
 		Transform target = null;
-		ActTutoMgr.eTRIGGER cur_tri = (ActTutoMgr.eTRIGGER)(cur == null ? 0 : cur.progress_trigger);
+		ActTutoMgr.eTRIGGER cur_tri = cur == null ? ActTutoMgr.eTRIGGER.None : (ActTutoMgr.eTRIGGER)cur.progress_trigger;
 		// Resetting endtime stops Update from polling a TIME step left over from the previous
 		// tutorial.
 		if(init) { endtime = -1; }
@@ -141,7 +141,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 					if(PanelMenu.CUR_TAB == MenuIndex.Quest) {
 						// Quest panels seem to be indexed from 200, so a progress_value of 203
 						// selects panel 3.
-						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(cur.progress_value - 200);
+						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(cur.progress_value - (int)QuestTabIndex.Quest1);
 						if(cmn != null) {
 							target = cmn.transform.Find("Button");
 						}
@@ -159,7 +159,7 @@ public class ActiveTutorialPanel : MonoBehaviour
 					next = cur.next_num;
 				} else if(UIControlManager.Instance.IS_MENU) {
 					if(PanelMenu.CUR_TAB == MenuIndex.Quest) {
-						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(cur.progress_value - 200);
+						PanelCommon cmn = UIControlManager.Instance.GetPanel<PanelCommon>(cur.progress_value - (int)QuestTabIndex.Quest1);
 						if(cmn != null) {
 							target = cmn.transform.Find("ButtonIcon");
 						}

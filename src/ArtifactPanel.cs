@@ -146,7 +146,7 @@ public class ArtifactPanel : PanelCommon
 			case 7:
 				// Counts quest tabs whose level is above 0.
 				for (int i = 0; i < Table.Data_Quest_Tab.Count; i++) {
-					int lv = GameScene.Instance.GetLevel (i + 200); //クエスト値の場合、データテーブルの最初のID値を足して下さい。
+					int lv = GameScene.Instance.GetLevel (i + (int)QuestTabIndex.Quest1); //クエスト値の場合、データテーブルの最初のID値を足して下さい。
 					if (lv > 0) {
 						nowvalue++;
 					}
@@ -202,13 +202,13 @@ public class ArtifactPanel : PanelCommon
 
         // These artifacts need dependent game values refreshed right after the level changes.
         switch (g_ListIndex) {
-		  case 401:
+		  case (int)ArtifactTabIndex2.Artifact02:
                 GameScene.Instance.RefreshTapHeart ();
 			    break;
-		case 403:
+		case (int)ArtifactTabIndex2.Artifact04:
                 GameScene.Instance.RefreshSeed ();
 			    break;
-		case 405:
+		case (int)ArtifactTabIndex2.Artifact06:
 			// 決定した効果
 			UIControlManager.Instance.RefreshQuestData();
                 break;

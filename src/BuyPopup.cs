@@ -48,7 +48,7 @@ public class BuyPopup : WindowPanel {
         // and advance by exactly one level.
         switch (g_BtnIndex)
         {
-            case 100:
+            case (int)OasisTapIndex.Oasis:
                 // If the balance is too low, nothing changes, but the panel still refreshes and
                 // the popup still closes.
                 if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost)
@@ -57,63 +57,63 @@ public class BuyPopup : WindowPanel {
                     CalcSystem.Instance.SAVE_HEART -= g_BuyCost;
                 }
                 break;
-            case 101:
+            case (int)OasisTapIndex.Seed:
                 if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.SeedLv += GameScene.Instance.Scope;
                     CalcSystem.Instance.SAVE_HEART -= g_BuyCost;
                 }
                 break;
-            case 102:
+            case (int)OasisTapIndex.Cloud:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.CloudLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 103:
+            case (int)OasisTapIndex.Waterhole:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.WaterholeLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 104:
+            case (int)OasisTapIndex.Rain:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.RainLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 105:
+            case (int)OasisTapIndex.Wind:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.WindLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 106:
+            case (int)OasisTapIndex.Goddess:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.GoddessLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 107:
+            case (int)OasisTapIndex.Spring:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.SpringLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 108:
+            case (int)OasisTapIndex.Flower:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.FlowerLv += 1;
                     CalcSystem.Instance.SAVE_GEM -= g_BuyCost;
                 }
                 break;
-            case 109:
+            case (int)OasisTapIndex.Mirage:
                 if (CalcSystem.Instance.SAVE_GEM >= g_BuyCost)
                 {
                     GameScene.Instance.m_LvSave.MirageLv += 1;

@@ -37,7 +37,7 @@ public class BuyQuestAuto : MonoBehaviour
 
             // If all ten are automated, g_isDone is set and index 209 stays selected, so both buy
             // buttons get disabled.
-            for (int i = 200; i < 210; i++)
+            for (int i = (int)QuestTabIndex.Quest1; i < (int)QuestTabIndex.Max; i++)
             {
                 if (GameScene.Instance.GetAuto(i) == false)
                 {
@@ -46,7 +46,7 @@ public class BuyQuestAuto : MonoBehaviour
                 }
                 else
                 {
-                    if (i == 209)
+                    if (i == (int)QuestTabIndex.Quest10)
                     {
                         g_isDone = true;
                         g_index = i;

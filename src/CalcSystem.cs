@@ -132,7 +132,7 @@ public class CalcSystem : MonoBehaviour {
 			// Pays half the goal once the gain since the last reward exceeds the goal, otherwise
 			// half of the whole explore value.
 			heart = gain > data.Goal ? data.Goal / 2 : data.Exvalue / 2;
-			piece = Table.Data_Explore[index + 300].RewardGem;
+			piece = Table.Data_Explore[index + (int)ExploreTabIndex.Explore1].RewardGem;
 		}
 
 		if( GameScene.Instance.m_ArtifactData.Artifact10Lv > 0 ){
@@ -146,19 +146,19 @@ public class CalcSystem : MonoBehaviour {
 			piece = piece + (int)GameScene.Instance.m_ArtifactData.Artifact12Effect;
 		}
 
-		CheckCalcType(0, heart);
+		CheckCalcType((int)eCASH.TYPE_BONUSHEART, heart);
 		AddPiece(piece);
 		// Percent and completion are read before SetRewarded, which may change them.
 		int result = data.GetExplorePer();
 		bool complete = IsExploreComplete(index);
 		data.SetRewarded();
 		if(complete){
-			GameScene.Instance.ExploerLevelup(index + 300);
+			GameScene.Instance.ExploerLevelup(index + (int)ExploreTabIndex.Explore1);
 		} else {
-			data.CoolTime = CWebManager.Instance.CLIENT_T.AddSeconds(Table.Data_Explore[index + 300].CoolTime);
+			data.CoolTime = CWebManager.Instance.CLIENT_T.AddSeconds(Table.Data_Explore[index + (int)ExploreTabIndex.Explore1].CoolTime);
 		}
 
-		UpdatePoint.SetPointNone(MenuIndex.Explore, index + 300);
+		UpdatePoint.SetPointNone(MenuIndex.Explore, index + (int)ExploreTabIndex.Explore1);
 
 		return result;
 	}

@@ -69,7 +69,7 @@ public class DetailInfo : WindowPanel {
         int level = GameScene.Instance.GetLevel(num);
         // Explore ids start at 300, so exploreIdx is the explore's zero-based position used by
         // GetExplorePer.
-        int exploreIdx = num - 300;
+        int exploreIdx = num - (int)ExploreTabIndex.Explore1;
         int explorePer = 0;
 
         Util.SetText(Txt_CommName, string.Empty);
@@ -140,7 +140,7 @@ public class DetailInfo : WindowPanel {
         int max = 0;
         int value = GameScene.Instance.GetLevel(index);
 
-        if (index == 100)
+        if (index == (int)OasisTapIndex.Oasis)
         {
             for (int i = 0; i < Table.Data_Oasis_Up.Count; i++)
             {
@@ -190,7 +190,7 @@ public class DetailInfo : WindowPanel {
 
             SetBar(Slider_Down, Txt_QuestDown, Txt_QuestDownLevel, min, max, value);    //time 최대
         }
-        else if (index == 101)
+        else if (index == (int)OasisTapIndex.Seed)
         {
             for (int i = 0; i < Table.Data_Seed_Up.Count; i++)
             {

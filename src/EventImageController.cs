@@ -379,7 +379,7 @@ public class EventImageController : MonoBehaviour
         if (GameScene.Instance.m_ArtifactData.Artifact16Lv > 0)
                 gainAmount += Heart.TapHeart * (int)GameScene.Instance.m_ArtifactData.Artifact16Effect;
 
-        CalcSystem.Instance.CheckCalcType(0, gainAmount);
+        CalcSystem.Instance.CheckCalcType((int)eCASH.TYPE_BONUSHEART, gainAmount);
 
         SoundManager.PlayEffect("get");
 
@@ -387,11 +387,11 @@ public class EventImageController : MonoBehaviour
         CloseEvent();
         // Clears the played notes so the same tune does not pay twice.
         GameScene.Instance.SoundNote = string.Empty;
-        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact10) && GameScene.Instance.m_Achievement.PlayNoteCount >= Table.Data_Artifact[409].UnlockType)
+        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact10) && GameScene.Instance.m_Achievement.PlayNoteCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact10].UnlockType)
         {
             Notice_Popup Raindrop = UIControlManager.Instance.ShowPopupNotice();
             if (Raindrop != null)
-                Raindrop.SetDataArtifact(409);
+                Raindrop.SetDataArtifact((int)ArtifactTabIndex2.Artifact10);
             GameScene.Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact10, 0);
         }
 
@@ -420,17 +420,17 @@ public class EventImageController : MonoBehaviour
         if (GameScene.Instance.m_ArtifactData.Artifact18Lv > 0)
                 gainAmount += Heart.TapHeart * (int)GameScene.Instance.m_ArtifactData.Artifact18Effect;
 
-        CalcSystem.Instance.CheckCalcType(0, gainAmount);
+        CalcSystem.Instance.CheckCalcType((int)eCASH.TYPE_BONUSHEART, gainAmount);
 
         SoundManager.PlayEffect("get");
 
         PlayReardEffect();
         CloseEvent();
-        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact11) && GameScene.Instance.m_Achievement.TapDialogCount >= Table.Data_Artifact[410].UnlockType)
+        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact11) && GameScene.Instance.m_Achievement.TapDialogCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact11].UnlockType)
         {
             Notice_Popup Coupon = UIControlManager.Instance.ShowPopupNotice();
             if (Coupon != null)
-                Coupon.SetDataArtifact(410);
+                Coupon.SetDataArtifact((int)ArtifactTabIndex2.Artifact11);
             GameScene.Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact11, 0);
         }
     }

@@ -37,7 +37,7 @@ public class ExpProgress
 		index = idx;
 		// Save slots are indexed from 0 while explore indices start at 300, e.g. index 302 maps to
 		// slot 2; INDEX_ZERO uses the same offset.
-		data = CalcSystem.Instance.m_ExploreSave[idx-300];
+		data = CalcSystem.Instance.m_ExploreSave[idx-(int)ExploreTabIndex.Explore1];
 		option = Table.Data_Explore[index].Option;
 
 		if( data.IsRewardAble() )
@@ -82,7 +82,7 @@ public class ExpProgress
 	public static bool ON			{ get { return _get != null && _get.IS_ON; } }
 	public static bool TIME_VIEW	{ get { return _get != null && _get.IS_VIEW_TIME; } }
 	public static int INDEX			{ get { return _get == null ? 0:_get.index; } }
-	public static int INDEX_ZERO	{ get { return _get == null ? -1:_get.index - 300; } }
+	public static int INDEX_ZERO	{ get { return _get == null ? -1:_get.index - (int)ExploreTabIndex.Explore1; } }
 	public static int OPTION		{ get { return _get == null ? 0:_get.option; } }
 	public static DateTime TIME		{ get { return _get == null ? DateTime.MinValue : _get.end_time; } }
 	/// <summary>

@@ -76,7 +76,7 @@ public class ExplorePanel : PanelCommon
             });
         }
 
-        data = CalcSystem.Instance.GetExploreData(g_ListIndex - 300);
+        data = CalcSystem.Instance.GetExploreData(g_ListIndex - (int)ExploreTabIndex.Explore1);
 
         CheckBtnInteractable();
     }
@@ -93,7 +93,7 @@ public class ExplorePanel : PanelCommon
 
     public void ClickeventExplore()
     {
-        int zeroIndex = g_ListIndex - 300;
+        int zeroIndex = g_ListIndex - (int)ExploreTabIndex.Explore1;
         // Bails out if the save slot lies past the save array's end.
         if (CalcSystem.Instance.m_ExploreSave.Length <= zeroIndex)
             return;
@@ -137,7 +137,7 @@ public class ExplorePanel : PanelCommon
         // running, and 100076 means none is. Only 100077 disables the button.
         if (ExpProgress.HAS_DATA)
         {
-            if (ExpProgress.INDEX == g_ListIndex && CalcSystem.Instance.IsRewardAble(g_ListIndex - 300))
+            if (ExpProgress.INDEX == g_ListIndex && CalcSystem.Instance.IsRewardAble(g_ListIndex - (int)ExploreTabIndex.Explore1))
             {
                 textInfoIndex = 100078;
             }
@@ -157,7 +157,7 @@ public class ExplorePanel : PanelCommon
             Btn.interactable = textInfoIndex != 100077;
 
         // The percentage becomes stars at 20 per star. For example, 60 gives 3.
-        SetStar(CalcSystem.Instance.GetExplorePer(g_ListIndex - 300) / 20);
+        SetStar(CalcSystem.Instance.GetExplorePer(g_ListIndex - (int)ExploreTabIndex.Explore1) / 20);
 
         OnUpdate();
 

@@ -495,7 +495,7 @@ public class GameScene : Updater
 
 			for ( int i=0; i<m_QuestSave.Length; i++ )
 			{
-				int questNum = i + 200;
+				int questNum = i + (int)QuestTabIndex.Quest1;
 				if ( GetLevel( questNum ) < 1 || m_QuestSave[i].EndTime == DateTime.MinValue )
 					continue;
 				
@@ -684,7 +684,7 @@ public class GameScene : Updater
 			}
 		}
 
-		CalcSystem.Instance.CheckCalcType( 1, basic + bonus, false );
+		CalcSystem.Instance.CheckCalcType( (int)eCASH.TYPE_TAP, basic + bonus, false );
 		CalcSystem.Instance.GetSeed();
 
 		SoundManager.PlayEffect( "tap" + UnityEngine.Random.Range(1, 4).ToString() );
@@ -1076,7 +1076,7 @@ public class GameScene : Updater
 
 	public void CheckSkillOn( bool bSkill = false )
 	{
-		for ( int i=102; i <=105; i++ )
+		for ( int i=(int)OasisTapIndex.Cloud; i <=(int)OasisTapIndex.Wind; i++ )
 		{
 			if ( !Table.Data_Oasis_Tab.ContainsKey(i) )		continue;
 			UIControlManager.Instance.ShowSkillButton( i, (Table.Data_Oasis_Tab[i].Oasis_Level <= OASIS_LV), bSkill );
@@ -1148,7 +1148,7 @@ public class GameScene : Updater
 
 		if (Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact01))
 		{
-			int key = 400;
+			int key = (int)ArtifactTabIndex2.Artifact01;
 			if ( Table.Data_Artifact.ContainsKey( key ) && OASIS_LV >= Table.Data_Artifact[key].UnlockType )
 			{	// 열린다.
 				Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
@@ -1186,7 +1186,7 @@ public class GameScene : Updater
 				CalcSystem.Instance.m_ExploreSave[i].ProgressTime = load_data[i].ProgressTime;
 
 				if ( CalcSystem.Instance.m_ExploreSave[i].ProgressTime > Now || CalcSystem.Instance.m_ExploreSave[i].IsRewardAble() )
-				{	ExpProgress.Set( (i) + 300 ); }
+				{	ExpProgress.Set( (i) + (int)ExploreTabIndex.Explore1 ); }
 			}
 			UIControlManager.Instance.g_IsExploreCoolTimeOver = false;
 		}
@@ -1221,7 +1221,7 @@ public class GameScene : Updater
 				CalcSystem.Instance.m_ExploreSave[i].ProgressTime = load_data[i].ProgressTime;
 
 				if ( CalcSystem.Instance.m_ExploreSave[i].ProgressTime > Now || CalcSystem.Instance.m_ExploreSave[i].IsRewardAble() )
-				{	ExpProgress.Set( (i) + 300 ); }
+				{	ExpProgress.Set( (i) + (int)ExploreTabIndex.Explore1 ); }
 			}
 			UIControlManager.Instance.g_IsExploreCoolTimeOver = false;
 		}
@@ -1352,7 +1352,7 @@ public class GameScene : Updater
 		if ( reset )
 		{
 			g_TotalHeartPerSec = 0;
-			for ( int i=200; i < 210; i++ )
+			for ( int i=(int)QuestTabIndex.Quest1; i < (int)QuestTabIndex.Max; i++ )
 			{
 				if ( GetLevel(i) > 0 )
 				{	g_TotalHeartPerSec += GetQuestHeartPerSec(i);	}
@@ -1364,7 +1364,7 @@ public class GameScene : Updater
 	public BigInteger GetQuestAutoTotalHeart( int heart_idx )
 	{
 		BigInteger _total = 0;
-		for ( int i=200; i < 210; i++ )
+		for ( int i=(int)QuestTabIndex.Quest1; i < (int)QuestTabIndex.Max; i++ )
 		{
 			if ( GetAuto(i) )
 			{	
@@ -1391,7 +1391,7 @@ public class GameScene : Updater
 	/// < 한틱에 얻는 하트값
 	public BigInteger GetQuestHeart( int index )
 	{
-		int element = index - 200;
+		int element = index - (int)QuestTabIndex.Quest1;
 		if ( element < 0 )										return new BigInteger(0);
 		if ( quest_tick_heart.Length <= element )				return new BigInteger(0);
 		if ( quest_tick_heart[element] == null )					{		return new BigInteger(0);		}
@@ -1401,7 +1401,7 @@ public class GameScene : Updater
 	 /// < 1초당 획득하는 하트값 이동식 등에 의해 1초당 한틱 보다 작을 수 있음
 	public BigInteger GetQuestHeartPerSec( int index)
 	{
-		int element = index - 200;
+		int element = index - (int)QuestTabIndex.Quest1;
 		if ( element < 0 )									return new BigInteger(0);
 		if ( quest_sec_heart.Length <= element )				return new BigInteger(0);
 		if ( quest_sec_heart[element] == null )				{		return new BigInteger(0);		}
@@ -1411,7 +1411,7 @@ public class GameScene : Updater
 	/// < 슬라이더 1 회전동안 획득량
 	public BigInteger GetQuestHeartPerSlider( int index)
 	{
-		float sec = GetQuestPerSec(index-200);
+		float sec = GetQuestPerSec(index-(int)QuestTabIndex.Quest1);
 		if ( sec < 1 )		return GetQuestHeartPerSec( index );
 		return GetQuestHeart( index );
 	}
@@ -1420,39 +1420,39 @@ public class GameScene : Updater
 	{
 		switch ( index )
 		{
-		case 200://earth
+		case (int)QuestTabIndex.Quest1://earth
 			m_LvSave.Quest1Auto = true;
 			break;
-		case 201://air
+		case (int)QuestTabIndex.Quest2://air
 			m_LvSave.Quest2Auto = true;
 			break;
-		case 202://fire
+		case (int)QuestTabIndex.Quest3://fire
 			m_LvSave.Quest3Auto = true;
 			break;
-		case 203://wind
+		case (int)QuestTabIndex.Quest4://wind
 			m_LvSave.Quest4Auto = true;
 			break;
-		case 204://sky
+		case (int)QuestTabIndex.Quest5://sky
 			m_LvSave.Quest5Auto = true;
 			break;
-		case 205://moon
+		case (int)QuestTabIndex.Quest6://moon
 			m_LvSave.Quest6Auto = true;
 			break;
-		case 206://sun
+		case (int)QuestTabIndex.Quest7://sun
 			m_LvSave.Quest7Auto = true;
 			break;
-		case 207://ocean
+		case (int)QuestTabIndex.Quest8://ocean
 			m_LvSave.Quest8Auto = true;
 			break;
-		case 208://aurora
+		case (int)QuestTabIndex.Quest9://aurora
 			m_LvSave.Quest9Auto = true;
 			break;
-		case 209://pole
+		case (int)QuestTabIndex.Quest10://pole
 			m_LvSave.Quest10Auto = true;
 			break;
 		}
 
-		int element = index - 200;
+		int element = index - (int)QuestTabIndex.Quest1;
 		if ( !m_QuestSave[element].InComplete ) 
 		{
 			CalcSystem.Instance.CheckCalcType(2, GetQuestHeart( index ), true );
@@ -1470,7 +1470,7 @@ public class GameScene : Updater
 		//오아시스
 		if ( open_check )
 		{
-			for ( OasisTapIndex idx=OasisTapIndex.Cloud; (int)idx < 106; idx++)
+			for ( OasisTapIndex idx=OasisTapIndex.Cloud; (int)idx < (int)OasisTapIndex.Goddess; idx++)
 			{
 				//개방 가능
 				if ( Table.Data_Oasis_Tab.ContainsKey((int)idx) && Table.Data_Oasis_Tab[(int)idx].Oasis_Level <= OASIS_LV )
@@ -1503,7 +1503,7 @@ public class GameScene : Updater
 			}
 			
 			//보상 획득 가능
-			if ( CalcSystem.Instance.IsRewardAble((int)idx - 300) )
+			if ( CalcSystem.Instance.IsRewardAble((int)idx - (int)ExploreTabIndex.Explore1) )
 			{
 				UpdatePoint.SetPointReady(MenuIndex.Explore, (int)idx);
 			}
@@ -1517,7 +1517,7 @@ public class GameScene : Updater
 		for ( int i=0; i<count; ++i )
 		{
 			if ( !m_QuestSave[i].InComplete )
-			{	UpdatePoint.SetPointReady(MenuIndex.Quest, 200 + i); }
+			{	UpdatePoint.SetPointReady(MenuIndex.Quest, (int)QuestTabIndex.Quest1 + i); }
 		}
 	}
 
@@ -1525,7 +1525,7 @@ public class GameScene : Updater
 	public void RefreshQuestHeart()
 	{
 		quest_loaded = false; //퀘스트 재계산 시작
-		for ( int i=0; i<10; i++ )	{	CalcQuestHeart( 200+i );}
+		for ( int i=0; i<10; i++ )	{	CalcQuestHeart( (int)QuestTabIndex.Quest1+i );}
 		GetTotalHeartPerSec();
 		quest_loaded = true; //퀘스트 재계산 완료
 	}
@@ -1533,7 +1533,7 @@ public class GameScene : Updater
 	/// < 퀘스트 초당 수득량
 	public void CalcQuestHeart( int index )
 	{
-		int element = index - 200;
+		int element = index - (int)QuestTabIndex.Quest1;
 		BigInteger heart = 0;
 		
 		if ( !Table.Data_Quest_Tab.ContainsKey( index ) )		return ;
@@ -1607,34 +1607,34 @@ public class GameScene : Updater
 	{
 		switch ( index )
 		{
-		case 200://earth
+		case (int)QuestTabIndex.Quest1://earth
 			m_LvSave.Quest1Lv = level;
 			break;
-		case 201://air
+		case (int)QuestTabIndex.Quest2://air
 			m_LvSave.Quest2Lv = level;
 			break;
-		case 202://fire
+		case (int)QuestTabIndex.Quest3://fire
 			m_LvSave.Quest3Lv = level;
 			break;
-		case 203://wind
+		case (int)QuestTabIndex.Quest4://wind
 			m_LvSave.Quest4Lv = level;
 			break;
-		case 204://sky
+		case (int)QuestTabIndex.Quest5://sky
 			m_LvSave.Quest5Lv = level;
 			break;
-		case 205://moon
+		case (int)QuestTabIndex.Quest6://moon
 			m_LvSave.Quest6Lv = level;
 			break;
-		case 206://sun
+		case (int)QuestTabIndex.Quest7://sun
 			m_LvSave.Quest7Lv = level;
 			break;
-		case 207://ocean
+		case (int)QuestTabIndex.Quest8://ocean
 			m_LvSave.Quest8Lv = level;
 			break;
-		case 208://aurora
+		case (int)QuestTabIndex.Quest9://aurora
 			m_LvSave.Quest9Lv = level;
 			break;
-		case 209://pole
+		case (int)QuestTabIndex.Quest10://pole
 			m_LvSave.Quest10Lv = level;
 			break;
 		default:
@@ -1713,7 +1713,7 @@ public class GameScene : Updater
 		GetTotalHeartPerSec();
 
 		// 시간 계산
-			int element = index - 200;
+			int element = index - (int)QuestTabIndex.Quest1;
 			DateTime endTime = CWebManager.Instance.CLIENT_T.AddSeconds( GetQuestPerSec(element) );
 			if ( m_QuestSave[element].InComplete )
 			{
@@ -1742,9 +1742,9 @@ public class GameScene : Updater
 
 			for ( int i=0; i < 10; i++ )
 			{
-				if ( GetAuto( 200+i ) )		//구매 옵션에 켜져 있을 때만
+				if ( GetAuto( (int)QuestTabIndex.Quest1+i ) )		//구매 옵션에 켜져 있을 때만
 				{
-					g_TotalBonus += GetQuestHeartPerSec( 200+i ) * g_ElapsedTime;
+					g_TotalBonus += GetQuestHeartPerSec( (int)QuestTabIndex.Quest1+i ) * g_ElapsedTime;
 				}
 			}
 			if ( m_ArtifactData.Artifact20Lv > 0 )		//ARTIFACT 20번 효과.
@@ -1765,7 +1765,7 @@ public class GameScene : Updater
 				}
 
 			//유물조건 충족 체크
-			int key = 411;
+			int key = (int)ArtifactTabIndex2.Artifact12;
 			if ( Table.Data_Artifact.ContainsKey( key ) && m_Achievement.GetBonusCount >= Table.Data_Artifact[key].UnlockType && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact12) )
 			{	// 열린다.
 				Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
@@ -1803,7 +1803,7 @@ public class GameScene : Updater
 					case 3:
 						OneWaySDK.showPlacementID("3");
 						break;
-					case 4:
+					case EA_ADMOB.DOUBLE:
 						OneWaySDK.showPlacementID("4");
 						break;
 					case 5:
@@ -1886,7 +1886,7 @@ public class GameScene : Updater
 			UIControlManager.Instance.ShowChild("Popup_BonusReward", true, false );			//광고보고 보상 받기 Show
 			break;
 			
-		case 4:	//Login 광고보고 받기
+		case EA_ADMOB.DOUBLE:	//Login 광고보고 받기
 			CalcSystem.Instance.AddGem( new BigInteger( 20 ) );
 			UIControlManager.Instance.ShowChild("Popup_Login", false, false );					//기존 보상 팝업 비활성화
 			UIControlManager.Instance.ShowChild("Popup_LoginReward", true, false );	//광고보고 보상 받기 Show
@@ -1919,7 +1919,7 @@ public class GameScene : Updater
 	/// < 광고시 쵤용되는 부분들 Heart 설정
 	public BigInteger CalcAdHeart()
 	{
-		g_AmountAdHeart = Public_Argument.GET.CalcEventValue( Instance.GetQuestAutoTotalHeart( 500 ) );
+		g_AmountAdHeart = Public_Argument.GET.CalcEventValue( Instance.GetQuestAutoTotalHeart( (int)HeartShopTabIndex.FreeHeart ) );
 		return g_AmountAdHeart;
 	}
 
@@ -1982,13 +1982,13 @@ public class GameScene : Updater
 
 	private void UpdateHeartNew()
 	{
-		if ( GetQuestAutoTotalHeart( 500 ) > 0 && AD_HEART_REMAIN_SEC <= 0 )
+		if ( GetQuestAutoTotalHeart( (int)HeartShopTabIndex.FreeHeart ) > 0 && AD_HEART_REMAIN_SEC <= 0 )
 		{
-			UpdatePoint.SetPointReady(MenuIndex.Heart, 500);
+			UpdatePoint.SetPointReady(MenuIndex.Heart, (int)HeartShopTabIndex.FreeHeart);
 		}
 		if ( m_dtHelperEnd <= CWebManager.Instance.CLIENT_T )
 		{
-			UpdatePoint.SetPointReady(MenuIndex.Heart, 501);
+			UpdatePoint.SetPointReady(MenuIndex.Heart, (int)HeartShopTabIndex.MusicHelper);
 		}
 	}
 	private bool ShowFreeHeartTime()
@@ -2029,14 +2029,14 @@ public class GameScene : Updater
 		bool RE = ( AD_GEM_END <= CWebManager.Instance.CLIENT_T );
 		if ( RE )
 		{
-			UpdatePoint.SetPointReady(MenuIndex.Shop, 600);
+			UpdatePoint.SetPointReady(MenuIndex.Shop, (int)GemShopTabIndex.FreeGem);
 		}
 		else
 		{
 			if ( AdGemCoroutine != null )	StopCoroutine( AdGemCoroutine );
 			AdGemCoroutine = ShopGemAdTimer();
 			StartCoroutine( AdGemCoroutine );
-			UpdatePoint.SetPointNone(MenuIndex.Shop, 600);
+			UpdatePoint.SetPointNone(MenuIndex.Shop, (int)GemShopTabIndex.FreeGem);
 		}
 	}
 	
@@ -2051,7 +2051,7 @@ public class GameScene : Updater
 			{ break; }
 			yield return waitSec;
 		}
-		UpdatePoint.SetPointReady(MenuIndex.Shop, 600);
+		UpdatePoint.SetPointReady(MenuIndex.Shop, (int)GemShopTabIndex.FreeGem);
 		UIControlManager.Instance.CheckBtnInteractable();
 	}
 
@@ -2145,35 +2145,35 @@ public class GameScene : Updater
 
 	public void CheckResetCount()
 	{
-		if ( m_Achievement.ResetCount == Table.Data_Artifact[418].UnlockType )
+		if ( m_Achievement.ResetCount == Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact19].UnlockType )
 		{
 		}
 
-		if ( m_Achievement.ResetCount >= Table.Data_Artifact[413].UnlockType && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact14) )
+		if ( m_Achievement.ResetCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact14].UnlockType && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact14) )
 		{
 			Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
 			if ( popNotice != null )
-			{	popNotice.SetDataArtifact( 413 );}
+			{	popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact14 );}
 			Instance.SetArtifactLevel( ArtifactTabIndex2.Artifact14, 0 );
 		}
 
-		if ( m_Achievement.ResetCount == Table.Data_Artifact[415].UnlockType )
+		if ( m_Achievement.ResetCount == Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact16].UnlockType )
 		{
 		}
 
-		if ( m_Achievement.ResetCount >= Table.Data_Artifact[414].UnlockType && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact15) )
+		if ( m_Achievement.ResetCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact15].UnlockType && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact15) )
 		{
 			Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
 			if ( popNotice != null )
-			{	popNotice.SetDataArtifact( 414 );}
+			{	popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact15 );}
 			Instance.SetArtifactLevel( ArtifactTabIndex2.Artifact15, 0 );
 		}
 
-		if ( m_Achievement.ResetCount >= Table.Data_Artifact[416].UnlockType )
+		if ( m_Achievement.ResetCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact17].UnlockType )
 		{
 		}
 
-		if ( m_Achievement.ResetCount == Table.Data_Artifact[419].UnlockType )
+		if ( m_Achievement.ResetCount == Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact20].UnlockType )
 		{
 		}
 	}
@@ -2452,25 +2452,25 @@ public class GameScene : Updater
 	{
 		switch ( num )
 		{
-		case 200:
+		case (int)QuestTabIndex.Quest1:
 			return m_LvSave.Quest1Auto;
-		case 201:
+		case (int)QuestTabIndex.Quest2:
 			return m_LvSave.Quest2Auto;
-		case 202:
+		case (int)QuestTabIndex.Quest3:
 			return m_LvSave.Quest3Auto;
-		case 203:
+		case (int)QuestTabIndex.Quest4:
 			return m_LvSave.Quest4Auto;
-		case 204:
+		case (int)QuestTabIndex.Quest5:
 			return m_LvSave.Quest5Auto;
-		case 205:
+		case (int)QuestTabIndex.Quest6:
 			return m_LvSave.Quest6Auto;
-		case 206:
+		case (int)QuestTabIndex.Quest7:
 			return m_LvSave.Quest7Auto;
-		case 207:
+		case (int)QuestTabIndex.Quest8:
 			return m_LvSave.Quest8Auto;
-		case 208:
+		case (int)QuestTabIndex.Quest9:
 			return m_LvSave.Quest9Auto;
-		case 209:
+		case (int)QuestTabIndex.Quest10:
 			return m_LvSave.Quest10Auto;
 		default:
 			return false;
@@ -2480,53 +2480,53 @@ public class GameScene : Updater
 	{
 		switch ( num )
 		{
-		case 100:
+		case (int)OasisTapIndex.Oasis:
 			return m_LvSave.OasisLv;
-		case 101:
+		case (int)OasisTapIndex.Seed:
 			return m_LvSave.SeedLv;
-		case 102:
+		case (int)OasisTapIndex.Cloud:
 			return m_LvSave.CloudLv;
-		case 103:
+		case (int)OasisTapIndex.Waterhole:
 			return m_LvSave.WaterholeLv;
-		case 104:
+		case (int)OasisTapIndex.Rain:
 			return m_LvSave.RainLv;
-		case 105:
+		case (int)OasisTapIndex.Wind:
 			return m_LvSave.WindLv;
-		case 106:
+		case (int)OasisTapIndex.Goddess:
 			return m_LvSave.GoddessLv;
-		case 107:
+		case (int)OasisTapIndex.Spring:
 			return m_LvSave.SpringLv;
-		case 108:
+		case (int)OasisTapIndex.Flower:
 			return m_LvSave.FlowerLv;
-		case 109:
+		case (int)OasisTapIndex.Mirage:
 			return m_LvSave.MirageLv;
-		case 200:
+		case (int)QuestTabIndex.Quest1:
 			return m_LvSave.Quest1Lv;
-		case 201:
+		case (int)QuestTabIndex.Quest2:
 			return m_LvSave.Quest2Lv;
-		case 202:
+		case (int)QuestTabIndex.Quest3:
 			return m_LvSave.Quest3Lv;
-		case 203:
+		case (int)QuestTabIndex.Quest4:
 			return m_LvSave.Quest4Lv;
-		case 204:
+		case (int)QuestTabIndex.Quest5:
 			return m_LvSave.Quest5Lv;
-		case 205:
+		case (int)QuestTabIndex.Quest6:
 			return m_LvSave.Quest6Lv;
-		case 206:
+		case (int)QuestTabIndex.Quest7:
 			return m_LvSave.Quest7Lv;
-		case 207:
+		case (int)QuestTabIndex.Quest8:
 			return m_LvSave.Quest8Lv;
-		case 208:
+		case (int)QuestTabIndex.Quest9:
 			return m_LvSave.Quest9Lv;
-		case 209:
+		case (int)QuestTabIndex.Quest10:
 			return m_LvSave.Quest10Lv;
-		case 300:
+		case (int)ExploreTabIndex.Explore1:
 			return m_LvSave.Explore1Lv;
-		case 301:
+		case (int)ExploreTabIndex.Explore2:
 			return m_LvSave.Explore2Lv;
-		case 302:
+		case (int)ExploreTabIndex.Explore3:
 			return m_LvSave.Explore3Lv;
-		case 303:
+		case (int)ExploreTabIndex.Explore4:
 			return m_LvSave.Explore4Lv;
 		default:
 			return 0;
@@ -2544,16 +2544,16 @@ public class GameScene : Updater
 		{
 			for( int i=0; i<Table.Data_Quest_Tab.Count; i++)
 			{
-				quest_lv = GetLevel(200+i);
+				quest_lv = GetLevel((int)QuestTabIndex.Quest1+i);
 				if ( quest_lv == 0 ) all_open = false;
 				level += quest_lv;
 			}
-			if ( level >= Table.Data_Artifact[405].UnlockType )
+			if ( level >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact06].UnlockType )
 			{
 				if( Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact06) )
 				{
 					Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
-					if ( popNotice != null )		popNotice.SetDataArtifact( 405 );
+					if ( popNotice != null )		popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact06 );
 					Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact06, 0);
 				}
 			}
@@ -2573,7 +2573,7 @@ public class GameScene : Updater
 			if ( all_open && Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact07) )
 			{
 				Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
-				if ( popNotice != null )		popNotice.SetDataArtifact( 406 );
+				if ( popNotice != null )		popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact07 );
 				Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact07, 0);
 			}
 		}
@@ -2588,12 +2588,12 @@ public class GameScene : Updater
 		{
 			for ( int i=0; i<3; i++ )
 			{
-				level += GetLevel( 300+i );
+				level += GetLevel( (int)ExploreTabIndex.Explore1+i );
 			}
-			if ( level >= Table.Data_Artifact[407].UnlockType )
+			if ( level >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact08].UnlockType )
 			{
 				Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
-				if ( popNotice != null )		popNotice.SetDataArtifact( 407 );
+				if ( popNotice != null )		popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact08 );
 				SetArtifactLevel(ArtifactTabIndex2.Artifact08, 0);
 			}
 		}
@@ -2604,16 +2604,16 @@ public class GameScene : Updater
 	{
 		switch ( idx )
 		{
-		case 300:
+		case (int)ExploreTabIndex.Explore1:
 			m_LvSave.Explore1Lv = level;
 			break;
-		case 301:
+		case (int)ExploreTabIndex.Explore2:
 			m_LvSave.Explore2Lv = level;
 			break;
-		case 302:
+		case (int)ExploreTabIndex.Explore3:
 			m_LvSave.Explore3Lv = level;
 			break;
-		case 303:
+		case (int)ExploreTabIndex.Explore4:
 			m_LvSave.Explore4Lv = level;
 			break;
 		}
@@ -2623,13 +2623,13 @@ public class GameScene : Updater
 	{
 		switch ( idx )
 		{
-		case 300:
+		case (int)ExploreTabIndex.Explore1:
 			return m_LvSave.Explore1Lv;
-		case 301:
+		case (int)ExploreTabIndex.Explore2:
 			return m_LvSave.Explore2Lv;
-		case 302:
+		case (int)ExploreTabIndex.Explore3:
 			return m_LvSave.Explore3Lv;
-		case 303:
+		case (int)ExploreTabIndex.Explore4:
 			return m_LvSave.Explore4Lv;
 		default:
 			return 0;
@@ -2686,21 +2686,21 @@ public class GameScene : Updater
 		m_Achievement.ArtifactCount = 0;
 		for ( int i=0; i<Table.Data_Artifact.Count; i++ )
 		{
-			if ( GetArtifactLevel( (ArtifactTabIndex2)(400+i) ) > 0 )
+			if ( GetArtifactLevel( ArtifactTabIndex2.Artifact01+i ) > 0 )
 			{	m_Achievement.ArtifactCount++; }
 		}
 
-		if ( IsArtifactLocked( ArtifactTabIndex2.Artifact13 ) && m_Achievement.ArtifactCount >= Table.Data_Artifact[412].UnlockType )
+		if ( IsArtifactLocked( ArtifactTabIndex2.Artifact13 ) && m_Achievement.ArtifactCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact13].UnlockType )
 		{
 			Notice_Popup popNotice = UIControlManager.Instance.ShowPopupNotice(true);
-			if ( popNotice != null )		popNotice.SetDataArtifact( 412 );
+			if ( popNotice != null )		popNotice.SetDataArtifact( (int)ArtifactTabIndex2.Artifact13 );
 			SetArtifactLevel( ArtifactTabIndex2.Artifact13, 0 );
 		}
 	}
 
 	public void UpateArtifactNew()
 	{
-		for ( int i=400; i<420; i++ )
+		for ( int i=(int)ArtifactTabIndex2.Artifact01; i<(int)ArtifactTabIndex2.Max; i++ )
 		{
 			if ( GetArtifactLevel( (ArtifactTabIndex2)i ) == 0 )
 			{	UpdatePoint.SetPointReady( MenuIndex.Artifact, i ); }
@@ -2727,7 +2727,7 @@ public class GameScene : Updater
 	/// < 터치 하트 재계산
 	public void RefreshTapHeart()
 	{
-		int key = 100;
+		int key = (int)OasisTapIndex.Oasis;
 		BigInteger tapHeart = new BigInteger();
 		int Lv_Tab = GetLevel(key);
 		BigInteger Increase = Table.Data_Oasis_Tab[key].HeartIncrease;
@@ -2764,7 +2764,7 @@ public class GameScene : Updater
 	/// < 씨앗 획득량 재계산
 	public void RefreshSeed()
 	{
-		int key = 101;
+		int key = (int)OasisTapIndex.Seed;
 		BigInteger secHeart = new BigInteger();
 		BigInteger Increase = Table.Data_Oasis_Tab[key].HeartIncrease;
 		int Lv_Seed = GetLevel(key);
@@ -2823,7 +2823,7 @@ public class GameScene : Updater
 	private BigInteger CalcElapsedHeart( long sec )
 	{
 		BigInteger _total = 0;
-		for ( int i=200; i < 210; i++ )
+		for ( int i=(int)QuestTabIndex.Quest1; i < (int)QuestTabIndex.Max; i++ )
 		{
 			if ( GetAuto(i) )
 			{
@@ -2840,85 +2840,85 @@ public class GameScene : Updater
 	/// < 결제 상품 목록
 	private void SettingPaymentItem()
 	{
-		if ( !dicPaymentItem.ContainsKey( 604 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem100 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 3;
 			item.itemname = "100宝石";
 			item.itemid = "myoasis.100gem";
-			dicPaymentItem.Add( 604, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem100, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 605 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem600 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 15;
 			item.itemname = "600宝石";
 			item.itemid = "myoasis.600gem";
-			dicPaymentItem.Add( 605, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem600, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 606 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem1300 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 34;
 			item.itemname = "1300宝石";
 			item.itemid = "myoasis.1300gem";
-			dicPaymentItem.Add( 606, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem1300, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 607 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem3500 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 64;
 			item.itemname = "2800宝石";
 			item.itemid = "myoasis.2800gem";
-			dicPaymentItem.Add( 607, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem3500, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 608 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem7500 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 164;
 			item.itemname = "7500宝石";
 			item.itemid = "myoasis.7500gem";
-			dicPaymentItem.Add( 608, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem7500, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 609 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.Gem20000 ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 324;
 			item.itemname = "20000宝石";
 			item.itemid = "myoasis.20000gem";
-			dicPaymentItem.Add( 609, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.Gem20000, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 601 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.GemPkg ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 3;
 			item.itemname = "小礼物（仅限1次）";
 			item.itemid = "myoasis.gempkg";
-			dicPaymentItem.Add( 601, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.GemPkg, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 602 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.PiecePkg ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 49;
 			item.itemname = "记忆碎片礼包（仅限1次）";
 			item.itemid = "myoasis.piecepkg";
-			dicPaymentItem.Add( 602, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.PiecePkg, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 603 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.HeartPkg ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 116;
 			item.itemname = "爱心礼包（仅限1次）";
 			item.itemid = "myoasis.heartpkg";
-			dicPaymentItem.Add( 603, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.HeartPkg, item );
 		}
-		if ( !dicPaymentItem.ContainsKey( 610 ) )
+		if ( !dicPaymentItem.ContainsKey( (int)GemShopTabIndex.BuyAdsOff ) )
 		{
 			stPaymentItem item = new stPaymentItem();
 			item.amount = 6;
 			item.itemname = "去除对话框广告";
 			item.itemid = "myoasis.removeads";
-			dicPaymentItem.Add( 610, item );
+			dicPaymentItem.Add( (int)GemShopTabIndex.BuyAdsOff, item );
 		}
 	}
 

@@ -24,7 +24,7 @@ public class Login_Popup : WindowPanel
         GameScene.Instance.SetText(Util.Find_N_Get<Text>(transform, "Title/Btn_Login_Ads/Btn_Text"), 100122);
 
         // Checks the ad button's state with type 4 when the popup opens.
-        GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, 4);
+        GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, EA_ADMOB.DOUBLE);
     }
 
     public void Update()
@@ -41,7 +41,7 @@ public class Login_Popup : WindowPanel
         if (lastCheckStep != tIndex)
         {
             lastCheckStep = tIndex;
-            GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, 4);
+            GameScene.Instance.CheckNAttachDisconnect(Btn_Ad, EA_ADMOB.DOUBLE);
         }
     }
 

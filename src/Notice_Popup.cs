@@ -77,34 +77,34 @@ public class Notice_Popup : WindowPanel
         switch (id)
         {
             case "myoasis.100gem":
-                ID = 604;
+                ID = (int)GemShopTabIndex.Gem100;
                 break;
             case "myoasis.600gem":
-                ID = 605;
+                ID = (int)GemShopTabIndex.Gem600;
                 break;
             case "myoasis.1300gem":
-                ID = 606;
+                ID = (int)GemShopTabIndex.Gem1300;
                 break;
             case "myoasis.2800gem":
-                ID = 607;
+                ID = (int)GemShopTabIndex.Gem3500;
                 break;
             case "myoasis.7500gem":
-                ID = 608;
+                ID = (int)GemShopTabIndex.Gem7500;
                 break;
             case "myoasis.piecepkg":
-                ID = 602;
+                ID = (int)GemShopTabIndex.PiecePkg;
                 break;
             case "myoasis.heartpkg":
-                ID = 603;
+                ID = (int)GemShopTabIndex.HeartPkg;
                 break;
             case "myoasis.20000gem":
-                ID = 609;
+                ID = (int)GemShopTabIndex.Gem20000;
                 break;
             case "myoasis.gempkg":
-                ID = 601;
+                ID = (int)GemShopTabIndex.GemPkg;
                 break;
             case "myoasis.removeads":
-                ID = 610;
+                ID = (int)GemShopTabIndex.BuyAdsOff;
                 break;
         }
 
@@ -119,7 +119,7 @@ public class Notice_Popup : WindowPanel
     public void RestoreDataShop()
     {
         // Restore always shows row 603, the same row as "myoasis.heartpkg".
-        int ID = 603;
+        int ID = (int)GemShopTabIndex.HeartPkg;
 
         GameScene.Instance.SetText(Txt_Title, 100017);
         Img_Icon.sprite = (Sprite)Resources.Load(Table.Data_ShopGem[ID].IconName, typeof(Sprite));

@@ -51,9 +51,9 @@ public class PanelController : PanelCommon
 		int Lv  = GameScene.Instance.GetLevel (num);
 
 
-		if (num == 100) {
+		if (num == (int)OasisTapIndex.Oasis) {
 			GameScene.Instance.SetText (BtnTxt2, 100069, new object[0]);
-		} else if (num == 101) {
+		} else if (num == (int)OasisTapIndex.Seed) {
 			GameScene.Instance.SetText (BtnTxt2, 100069, new object[0]);
 		} else {
 			if (Lv == 0) {
@@ -85,7 +85,7 @@ public class PanelController : PanelCommon
 		switch (g_ListIndex)
 		{
 			// Tap++
-		case 100:
+		case (int)OasisTapIndex.Oasis:
 			{
 				BigInteger increase = (BigInteger)Table.Data_Oasis_Tab [num].HeartIncrease;
 				Option_Slider.gameObject.SetActive (true);
@@ -125,7 +125,7 @@ public class PanelController : PanelCommon
 			break;
 
 			// Auto++
-		case 101:
+		case (int)OasisTapIndex.Seed:
 			{
 				BigInteger increase = (BigInteger)Table.Data_Oasis_Tab [num].HeartIncrease;
 				// Unlike case 100, this case returns early without a slider, which skips the cost
@@ -162,19 +162,19 @@ public class PanelController : PanelCommon
 			break;
 
 			// Oasis
-		case 102:
-		case 103:
-		case 104:
-		case 105:
+		case (int)OasisTapIndex.Cloud:
+		case (int)OasisTapIndex.Waterhole:
+		case (int)OasisTapIndex.Rain:
+		case (int)OasisTapIndex.Wind:
 			{
 				// Linear growth: InitValue + HeartIncrease * (lv - 1). For example, 10 + 5 * (3 -
 				// 1) = 20 at level 3.
 				value = (BigInteger)(Table.Data_Oasis_Tab [num].InitValue + Table.Data_Oasis_Tab [num].HeartIncrease * (lv - 1));
-				if(num == 104){
+				if(num == (int)OasisTapIndex.Rain){
 					// Feeds the rain and wind values to CalcSystem as int; BigInteger.ToInt32
 					// needs the value to fit in an int.
 					CalcSystem.Instance.RainValue = BigInteger.ToInt32(value);
-				} else if( num == 105){
+				} else if( num == (int)OasisTapIndex.Wind){
 					CalcSystem.Instance.WindValue = BigInteger.ToInt32(value);
 				}
 				GameScene.Instance.SetText (Infotxt, Table.Data_Oasis_Tab [num].Info, new object[]{ value });
@@ -184,10 +184,10 @@ public class PanelController : PanelCommon
 				Infotxt.rectTransform.sizeDelta = new Vector2 (332.2f, 80.0f);
 			}
 			break;
-		case 106:
-		case 107:
-		case 108:
-		case 109:
+		case (int)OasisTapIndex.Goddess:
+		case (int)OasisTapIndex.Spring:
+		case (int)OasisTapIndex.Flower:
+		case (int)OasisTapIndex.Mirage:
 			{
 				value = (BigInteger)(Table.Data_Oasis_Tab [num].InitValue + Table.Data_Oasis_Tab [num].HeartIncrease * (lv - 1));
 				GameScene.Instance.SetText (Infotxt, Table.Data_Oasis_Tab [num].Info, new object[]{ value });
@@ -211,9 +211,9 @@ public class PanelController : PanelCommon
 
 		if (null != DetailBtn) {
 			DetailBtn.onClick.RemoveAllListeners ();
-			if (num == 101) { // auto incrementer info
+			if (num == (int)OasisTapIndex.Seed) { // auto incrementer info
 				DetailBtn.onClick.AddListener (() => ClickSeedDetailInfo ());
-			} else if( num == 100) {
+			} else if( num == (int)OasisTapIndex.Oasis) {
 				DetailBtn.onClick.AddListener (() => ClickOasisDetailInfo ());
 			}
 		}
@@ -250,17 +250,17 @@ public class PanelController : PanelCommon
 
 		int lv = GameScene.Instance.GetLevel(num);
 		
-		if(num >= 106){
+		if(num >= (int)OasisTapIndex.Goddess){
 			g_BuyCost = (BigInteger)Table.Data_Oasis_Tab[num].CostG;
 			Util.SetText (BtnTxt, EditText.AddString (new string[] { Table.Data_Oasis_Tab[num].CostG.ToString() }));
 			
 			GameScene.Instance.SetText (BtnTxt2, 100069, new object[0]);
-		}else if (num >= 102) {
+		}else if (num >= (int)OasisTapIndex.Cloud) {
 			g_BuyCost = (BigInteger)Table.Data_Oasis_Tab[num].CostG;
 			Util.SetText (BtnTxt, EditText.AddString (new string[] { Table.Data_Oasis_Tab[num].CostG.ToString() }));
 
 			GameScene.Instance.SetText (BtnTxt2, 100069, new object[0]);
-		} else if (num >= 100) {
+		} else if (num >= (int)OasisTapIndex.Oasis) {
 			CalcNextValue (num);
 			g_BuyCost = (BigInteger)Table.Data_Oasis_Tab[num].CostH;
 			// Each step raises the price by CostIncrease percent. Only the steps from lv - 2 on
@@ -278,12 +278,12 @@ public class PanelController : PanelCommon
 				TotalBuyCost += (BigInteger)Table.Data_Oasis_Tab[num].CostH;
 			}
 			if(TotalBuyCost != 0) {
-				if(GameScene.Instance.m_ArtifactData.Artifact2Lv > 0 && num == 100){
+				if(GameScene.Instance.m_ArtifactData.Artifact2Lv > 0 && num == (int)OasisTapIndex.Oasis){
 					// Artifact discounts are whole-percent cuts of the total, applied only to the
 					// matching index.
 					TotalBuyCost -= ((TotalBuyCost * (BigInteger)(int)GameScene.Instance.m_ArtifactData.Artifact2Effect) / 100);
 				}
-				if(GameScene.Instance.m_ArtifactData.Artifact5Lv > 0 && num == 101){
+				if(GameScene.Instance.m_ArtifactData.Artifact5Lv > 0 && num == (int)OasisTapIndex.Seed){
 					TotalBuyCost -= ((TotalBuyCost * (BigInteger)(int)GameScene.Instance.m_ArtifactData.Artifact5Effect) / 100);
 				}
 				g_BuyCost = TotalBuyCost;
@@ -312,7 +312,7 @@ public class PanelController : PanelCommon
 	public void ClickeventOasis(){
 		SoundManager.PlayEffect ("levelup");
 		switch (g_ListIndex) {
-		case 100:
+		case (int)OasisTapIndex.Oasis:
 			{
 				if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost) {
 					PlayBtnAni ("Click");
@@ -324,7 +324,7 @@ public class PanelController : PanelCommon
 				}
 			}
 			break;
-		case 101:
+		case (int)OasisTapIndex.Seed:
 			{
 				if (CalcSystem.Instance.SAVE_HEART >= g_BuyCost) {
 					PlayBtnAni ("Click");
@@ -334,25 +334,25 @@ public class PanelController : PanelCommon
 					// The first time the auto level reaches the unlock level for artifact 402, a
 					// notice is shown and the artifact is set to level 0.
 					if(GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact03)
-						 && GameScene.Instance.m_LvSave.SeedLv >= Table.Data_Artifact[402].UnlockType)
+						 && GameScene.Instance.m_LvSave.SeedLv >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact03].UnlockType)
 					{
 						Notice_Popup popup = UIControlManager.Instance.ShowPopupNotice(true);
 						if(null != popup){
-							popup.SetDataArtifact (402);
+							popup.SetDataArtifact ((int)ArtifactTabIndex2.Artifact03);
 						}
 						GameScene.Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact03 , 0);
 					}
 				}
 			}
 			break;
-		case 102:
-		case 103:
-		case 104:
-		case 105:
-		case 106:
-		case 107:
-		case 108:
-		case 109:	
+		case (int)OasisTapIndex.Cloud:
+		case (int)OasisTapIndex.Waterhole:
+		case (int)OasisTapIndex.Rain:
+		case (int)OasisTapIndex.Wind:
+		case (int)OasisTapIndex.Goddess:
+		case (int)OasisTapIndex.Spring:
+		case (int)OasisTapIndex.Flower:
+		case (int)OasisTapIndex.Mirage:	
 			{
 				PlayBtnAni ("Click");
 				BuyPopup pop = UIControlManager.Instance.PopBuy ();
@@ -377,7 +377,7 @@ public class PanelController : PanelCommon
 	public override void CheckBtnInteractable(){
 		// Gem items stay locked until OASIS_LV reaches their Oasis_Level and cannot be bought once
 		// they reach MaxLv.
-		if (g_ListIndex >= 102) {
+		if (g_ListIndex >= (int)OasisTapIndex.Cloud) {
 			if (Table.Data_Oasis_Tab [g_ListIndex].Oasis_Level <= GameScene.Instance.OASIS_LV) {
 				OnButtonInfo();
 				if(null != Btn ){
@@ -391,7 +391,7 @@ public class PanelController : PanelCommon
 			}
 		} else {
 			OnButtonInfo();
-			if(g_ListIndex >= 100 && null != Btn){
+			if(g_ListIndex >= (int)OasisTapIndex.Oasis && null != Btn){
 				Btn.interactable = (g_BuyCost <= CalcSystem.Instance.SAVE_HEART);
 			}
 		}
@@ -454,7 +454,7 @@ public class PanelController : PanelCommon
 		int prev_lv = 0;
 		int new_lv = 0;
 		int lv = GameScene.Instance.GetLevel(index);
-		if (index == 100) {
+		if (index == (int)OasisTapIndex.Oasis) {
 			for(int i=0; i < Table.Data_Oasis_Up.Count; ++i) {
 				int key = 1000 + i;
 				if(Table.Data_Oasis_Up.ContainsKey(key) == false)
@@ -470,7 +470,7 @@ public class PanelController : PanelCommon
 					break;
 				}
 			}
-		} else if (index == 101) {
+		} else if (index == (int)OasisTapIndex.Seed) {
 			for(int i=0; i < Table.Data_Seed_Up.Count; ++i){
 				int key = 1100 + i;
 				if(Table.Data_Seed_Up.ContainsKey(key) == false)

@@ -328,7 +328,7 @@ public class PanelMenu : StaticPanel
 				GameScene.Instance.m_Achievement.ArtifactCount = 0;
                 for(int i=0; i<Table.Data_Artifact.Count; ++i)
                 {
-                    if (GameScene.Instance.GetArtifactLevel((ArtifactTabIndex2)(400+i)) > 0)
+                    if (GameScene.Instance.GetArtifactLevel(ArtifactTabIndex2.Artifact01+i) > 0)
                     {
 						GameScene.Instance.m_Achievement.ArtifactCount++;
                     }
@@ -438,11 +438,11 @@ public class PanelMenu : StaticPanel
 			// These artifact ids are never given a panel in the list.
 			if(PanelMenu.CUR_TAB == MenuIndex.Artifact)
 			{
-				if(num == 415||
-				num == 416 ||
-				num == 419 ||
-				num == 417 ||
-				num == 418
+				if(num == (int)ArtifactTabIndex2.Artifact16||
+				num == (int)ArtifactTabIndex2.Artifact17 ||
+				num == (int)ArtifactTabIndex2.Artifact20 ||
+				num == (int)ArtifactTabIndex2.Artifact18 ||
+				num == (int)ArtifactTabIndex2.Artifact19
 				)
 				{
 					continue;
@@ -504,11 +504,11 @@ public class PanelMenu : StaticPanel
 		{
 			#region Check CategoryIndex
 			if(PanelMenu.CUR_TAB == MenuIndex.Artifact &&
-				(num == 415||
-				num == 416 ||
-				num == 419 ||
-				num == 417 ||
-				num == 418
+				(num == (int)ArtifactTabIndex2.Artifact16||
+				num == (int)ArtifactTabIndex2.Artifact17 ||
+				num == (int)ArtifactTabIndex2.Artifact20 ||
+				num == (int)ArtifactTabIndex2.Artifact18 ||
+				num == (int)ArtifactTabIndex2.Artifact19
 				))
 			{
 				continue;

@@ -120,7 +120,7 @@ public class QuestPanel : PanelCommon
         set_rewardable = false;
         this.g_ListIndex = num;
         // Quest slots are numbered from 200, so list index 203 maps to slot 3.
-        this.zero_index = this.g_ListIndex - 200;
+        this.zero_index = this.g_ListIndex - (int)QuestTabIndex.Quest1;
         // data is assigned before the table check, so Update keeps using it even if the early
         // return below skips the rest.
         this.data = GameScene.Instance.GetQuestData(zero_index);
@@ -444,7 +444,7 @@ public class QuestPanel : PanelCommon
 
         // Index 100 and 101 read other milestone tables keyed from 1000 and 1100; all others use
         // the quest table keyed from 2000.
-        if (index == 100)//오아시스
+        if (index == (int)OasisTapIndex.Oasis)//오아시스
         {
             for (int i = 0; i < Table.Data_Oasis_Up.Count; i++)
             {
@@ -466,7 +466,7 @@ public class QuestPanel : PanelCommon
                 }
             }
         }
-        else if(index == 101)//탐험
+        else if(index == (int)OasisTapIndex.Seed)//탐험
         {
             for (int i = 0; i < Table.Data_Seed_Up.Count; i++)
             {

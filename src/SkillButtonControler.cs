@@ -209,7 +209,7 @@ public class SkillButtonControler : MonoBehaviour
 					// 0.05 s left over, so payout rate does not drift.
 					pre_time.DATE = now.AddSeconds(ticks * tick_value - elapsed);
 					total_value -= ticks;
-					CalcSystem.Instance.CheckCalcType(1, CalcSystem.Instance.TAP_HEART * ticks, true);
+					CalcSystem.Instance.CheckCalcType((int)eCASH.TYPE_TAP, CalcSystem.Instance.TAP_HEART * ticks, true);
 					GameScene.Instance.GetHearts(CalcSystem.Instance.TAP_HEART);
 					SaveUpdateTime();
 				}
@@ -224,7 +224,7 @@ public class SkillButtonControler : MonoBehaviour
 			// Any Cloud hearts not paid by the end of the run are paid at once when cooldown
 			// starts.
 			if (total_value > 0) {
-				CalcSystem.Instance.CheckCalcType(1, total_value * CalcSystem.Instance.TAP_HEART, true);
+				CalcSystem.Instance.CheckCalcType((int)eCASH.TYPE_TAP, total_value * CalcSystem.Instance.TAP_HEART, true);
 				total_value = 0;
 			}
 			pre_time.DATE = now;
@@ -316,7 +316,7 @@ public class SkillButtonControler : MonoBehaviour
 		var vec = cam.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, 25));
 		GameObject go = ResourceManager.Clone( "BigHeart");
 		go.transform.position = vec;
-		CalcSystem.Instance.CheckCalcType(4, CalcSystem.Instance.TAP_HEART * VALUE, false);
+		CalcSystem.Instance.CheckCalcType((int)eCASH.TYPE_SKILL, CalcSystem.Instance.TAP_HEART * VALUE, false);
 
 		UseSkill();
 	}

@@ -34,7 +34,7 @@ public class TreasureReward_Popup : WindowPanel
         }
         else
         {
-            var auto = GameScene.Instance.GetQuestAutoTotalHeart(500);
+            var auto = GameScene.Instance.GetQuestAutoTotalHeart((int)HeartShopTabIndex.FreeHeart);
 				auto = Heart.TapHeart * Public_Argument.GET.CalcEventTreasureValue( Public_Argument.GET.TREASURE_TAP_RATE ) + auto * Public_Argument.GET.CalcEventTreasureValue( Public_Argument.GET.TREASURE_AUTO_RATE );
 				CalcSystem.Instance.CheckCalcType(CalcIndex.GetHeart, auto, false);
             Img_Icon.sprite = (Sprite)Resources.Load("ui/store_heart01", typeof(Sprite));

@@ -154,7 +154,7 @@ public class UIControlManager : Updater {
     public void UpdateUpdateNew() {
         // Checks menu entries from Oasis up to enum value 7 (excluded). The badge turns on at the
         // first entry that has an update point.
-        for (MenuIndex i = MenuIndex.Oasis; (int)i < 7; ++i) {
+        for (MenuIndex i = MenuIndex.Oasis; (int)i < (int)MenuIndex.Max; ++i) {
             if (UpdatePoint.IsPoint(i)) {
                 UPDATE_NEW = true;
                 return;
@@ -181,7 +181,7 @@ public class UIControlManager : Updater {
         if(IS_MENU)
         {
             // Tab values below 4 are the tabs whose buttons depend on the heart balance.
-            if ((int)PanelMenu.CUR_TAB < 4)
+            if ((int)PanelMenu.CUR_TAB < (int)MenuIndex.Artifact)
             {
                 CheckBtnInteractable();
             }
@@ -700,7 +700,7 @@ public class UIControlManager : Updater {
     public void ShowSkillButton(int Index, bool show, bool bSkill = false) {
         // Skill ids start at 102 and map to button slots from 0. Example: 102 is slot 0 and 105 is
         // slot 3.
-        var skill = SkillButtonManager.GetSkillButton(Index - 102);
+        var skill = SkillButtonManager.GetSkillButton(Index - (int)OasisTapIndex.Cloud);
         if (skill != null) {
             if (bSkill && !skill.gameObject.activeSelf) {
                 skill.ShowEffect();
@@ -1278,7 +1278,7 @@ public class UIControlManager : Updater {
     public void StartExploer(int idx)
     {
         ExpProgress.Set(idx);
-        SetExploreSliderText(Public_Argument.GET.GetBigIntStr(CalcSystem.Instance.m_ExploreSave[idx - 300].Exvalue, false), Public_Argument.GET.GetBigIntStr(CalcSystem.Instance.GetExploreGoal(idx), false));
+        SetExploreSliderText(Public_Argument.GET.GetBigIntStr(CalcSystem.Instance.m_ExploreSave[idx - (int)ExploreTabIndex.Explore1].Exvalue, false), Public_Argument.GET.GetBigIntStr(CalcSystem.Instance.GetExploreGoal(idx), false));
        
         WindowPanel windowPanel = this.ShowChild<WindowPanel>("Panel_Explore");
         if (windowPanel == null)
@@ -1388,11 +1388,11 @@ public class UIControlManager : Updater {
 
         // Artifact 408 unlocks the first time the exploration count reaches its UnlockType
         // threshold while Artifact09 is still locked.
-        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact09) && GameScene.Instance.m_Achievement.ExploreCount >= Table.Data_Artifact[408].UnlockType)
+        if (GameScene.Instance.IsArtifactLocked(ArtifactTabIndex2.Artifact09) && GameScene.Instance.m_Achievement.ExploreCount >= Table.Data_Artifact[(int)ArtifactTabIndex2.Artifact09].UnlockType)
         {
             var noticePopup = ShowPopupNotice();
             if (noticePopup != null)
-                noticePopup.SetDataArtifact(408);
+                noticePopup.SetDataArtifact((int)ArtifactTabIndex2.Artifact09);
 
             GameScene.Instance.SetArtifactLevel(ArtifactTabIndex2.Artifact09,0);
         }
