@@ -12,8 +12,8 @@ public static class OBJECT_DEFINE
 }
 
 /// <summary>
-/// Source of a heart gain, the type argument of CalcSystem.CheckCalcType. Callers that pass raw
-/// numbers use 0 for rewards (explore, events), 1 for taps, 2 for quests and 4 for a skill.
+/// Source of a heart gain, the type argument of CalcSystem.CheckCalcType. Rewards (explore, events)
+/// pass TYPE_BONUSHEART; quests pass 2, which has no member.
 /// </summary>
 public enum eCASH
 {
